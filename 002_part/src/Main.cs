@@ -6,7 +6,6 @@ using DopplerInteractive.TidyTileMapper.Examples.SimpleDungeon;
 using DopplerInteractive.TidyTileMapper.Utilities;
 using UnityStandardAssets.CrossPlatformInput;
 using UnityStandardAssets.Characters.FirstPerson;
-using UnityStandardAssets.ImageEffects;
 
 public class Main : MonoBehaviour
 {
@@ -716,6 +715,27 @@ public class Main : MonoBehaviour
 		ReadyTime = 4;
 		StartCoroutine("OnReadyGame", 2f);
 	}
+
+	// Counts down like SingleGameControl: 3 to 0 show the ready animation and -1 starts the game.
+	IEnumerator OnReadyGame(float wTime)
+	{
+		ReadyTime -= 1;
+		if (ReadyTime == -1)
+		{
+			StartGame();
+		}
+		else if (ReadyTime <= 3)
+		{
+			OnReadyAnim(ReadyTime);
+		}
+
+		yield return new WaitForSeconds(wTime);
+
+		if (ReadyTime >= 0)
+		{
+			StartCoroutine("OnReadyGame", wTime);
+		}
+	}
 	#endregion
 
 
@@ -1216,7 +1236,7 @@ public class Main : MonoBehaviour
 		{
 			if (StateManager.instance.ViewState == ViewState.SingleGame)
 			{
-				ReSpawnPlayer();
+				SetReSpawnTimePopUp();
 			}
 			else if (StateManager.instance.ViewState == ViewState.MultiGame)
 			{

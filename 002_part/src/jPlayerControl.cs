@@ -1,5 +1,3 @@
-using Extensions;
-using Photon;
 using System;
 using System.Collections;
 using UnityEngine;

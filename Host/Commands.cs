@@ -1,0 +1,127 @@
+// The host's typed commands: its input, physics and network peer. Each command but frames and wait
+// is followed by one frame.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityStandardAssets.CrossPlatformInput;
+
+namespace Host
+{
+	public static class Commands
+	{
+		static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
+
+		// Runs one command line; false when it asks to quit. Bad commands print an error.
+		public static bool Run(string line, TextWriter output)
+		{
+			string[] a = Words(line, 0);
+			if (a.Length == 0 || a[0].StartsWith("#")) return true;
+			try
+			{
+				switch (a[0])
+				{
+					case "quit": return false;
+					case "frames": Engine.Frames(int.Parse(a[1])); return true;
+					case "wait": Engine.Seconds(Num(a[1])); return true;
+					case "send":
+						a = Words(line, 4);
+						Find(a[1]).SendMessage(a[2], a.Length > 3 ? Value(a[3]) : null);
+						break;
+					case "click":
+						Button b = GameObject.Find(a[1]) ? GameObject.Find(a[1]).GetComponent<Button>() : null;
+						if (b != null) b.onClick.Invoke();
+						else Engine.ClickGUI(Words(line, 2)[1]);
+						break;
+					case "key": Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), a[1])); break;
+					case "mouse":
+						Vector3 at = new Vector3(Num(a[2]), Num(a[3]), 0);
+						if (a.Length > 4) Engine.Pointer(Find(a[4]), a[1], at);
+						else Engine.SetMouse(0, a[1] == "move" ? Input.GetMouseButton(0) : a[1] == "down", at);
+						break;
+					case "axis": CrossPlatformInputManager.SetAxis(a[1], Num(a[2])); break;
+					case "type":
+						a = Words(line, 3);
+						GameObject o = Find(a[1]);
+						string text = a.Length > 2 ? a[2] : "";
+						if (o.GetComponent<InputField>() != null) o.GetComponent<InputField>().text = text;
+						else o.GetComponent<Text>().text = text;
+						break;
+					case "put": Find(a[1]).transform.position = new Vector3(Num(a[2]), Num(a[3]), Num(a[4])); break;
+					case "trigger":
+						Find(a[1]).SendMessage(a[3] == "exit" ? "OnTriggerExit" : "OnTriggerEnter", Find(a[2]).GetComponent<Collider>(), SendMessageOptions.DontRequireReceiver);
+						break;
+					case "opponent": Opponent(a); break;
+					case "screen": Show(output); break;
+					default: output.WriteLine("unknown command: " + line); return true;
+				}
+				Engine.Frame();
+			}
+			catch (Exception e)
+			{
+				output.WriteLine("error: " + line + ": " + (e.InnerException ?? e).Message);
+			}
+			return true;
+		}
+
+		static string[] Words(string line, int n)
+		{
+			return n == 0 ? line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries)
+				: line.Trim().Split((char[])null, n, StringSplitOptions.RemoveEmptyEntries);
+		}
+		static float Num(string s) { return float.Parse(s, Inv); }
+		static object Value(string s) { int i; return int.TryParse(s, NumberStyles.Integer, Inv, out i) ? i : (object)s; }
+		static GameObject Find(string name)
+		{
+			GameObject g = GameObject.Find(name);
+			if (g == null) throw new Exception("no active object " + name);
+			return g;
+		}
+
+		// The Photon stand-in's remote peer.
+		static void Opponent(string[] a)
+		{
+			switch (a[1])
+			{
+				case "join":
+					if (PhotonCloud.Join(Player(a.Length > 2 ? a[2] : "Opponent")) == null) throw new Exception("no open room to join");
+					break;
+				case "leave": PhotonCloud.Leave(); break;
+				case "rpc":
+					int view, at = int.TryParse(a[2], out view) ? 3 : 2;
+					if (at == 2) view = MultiConnector.ScenePhotonView.viewID;
+					PhotonCloud.Rpc(view, a[at], a.Skip(at + 1).Select(Value).ToArray());
+					break;
+				case "instantiate":
+				case "sceneobject":
+					PhotonCloud.Instantiate(a[2], new Vector3(Num(a[3]), Num(a[4]), Num(a[5])), Quaternion.identity,
+						a.Skip(6).Select(Value).ToArray(), a[1] == "sceneobject");
+					break;
+				default: throw new Exception("unknown opponent command " + a[1]);
+			}
+		}
+
+		// What the opponent's game writes into its player's properties.
+		static ExitGames.Client.Photon.Hashtable Player(string name)
+		{
+			return new ExitGames.Client.Photon.Hashtable { { "skinIndex", 0 }, { "myProfileName", name }, { "myTexture", new byte[0] }, { "myCountryCode", "xx" } };
+		}
+
+		// What the player would see: the active texts by object, the open popups and the GUI labels.
+		static void Show(TextWriter output)
+		{
+			foreach (Text t in Scene.Roots.Where(g => g && g.activeInHierarchy).SelectMany(g => g.GetComponentsInChildren<Text>()))
+			{
+				Transform up = t.transform.parent;
+				string who = up != null && up.GetComponent<Button>() != null ? "button " + up.name : t.name;
+				if (t.enabled && t.text != "") output.WriteLine(who + ": " + t.text.Replace("\n", " / "));
+			}
+			N_Popup n = GameObject.Find("N_PopupObject").GetComponent<N_Popup>();
+			if (n.isPopupOpen) output.WriteLine("popup open: " + n.txtTitle.text);
+			if (GameObject.Find("S_PopupObject").GetComponent<S_Popup>().isPopupOpen) output.WriteLine("skill popup open");
+			foreach (string l in Engine.GUILabels) output.WriteLine("gui: " + l);
+		}
+	}
+}

@@ -1,0 +1,58 @@
+// Stands in for Unity's engine (UnityEngine): the pointer and drag handlers of UnityEngine.EventSystems.
+// There is no event system: the host sends presses through Engine.Pointer.
+
+namespace UnityEngine.EventSystems
+{
+	public interface IEventSystemHandler { }
+	public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+	public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+	public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
+	public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
+	public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
+
+	public struct RaycastResult
+	{
+		public GameObject gameObject;
+	}
+
+	public class PointerEventData
+	{
+		public Vector2 position;
+		public RaycastResult pointerCurrentRaycast;
+	}
+}
+
+namespace UnityEngine
+{
+	using UnityEngine.EventSystems;
+
+	public static partial class Engine
+	{
+		static PointerEventData pointerData;   // one pointer; its data lives from press to release, as handlers may keep it
+
+		// Sends a press ("down"), a drag ("move") or a release ("up") at a screen position to the
+		// pointer and drag handlers of the target's enabled components, as the event system does.
+		public static void Pointer(GameObject target, string phase, Vector2 position)
+		{
+			if (phase == "down" || pointerData == null) pointerData = new PointerEventData();
+			PointerEventData data = pointerData;
+			data.position = position;
+			data.pointerCurrentRaycast.gameObject = target;
+			foreach (Component c in target.GetComponents<Component>())
+			{
+				if (c is Behaviour b && !b.enabled) continue;
+				if (phase == "down")
+				{
+					(c as IPointerDownHandler)?.OnPointerDown(data);
+					(c as IBeginDragHandler)?.OnBeginDrag(data);
+				}
+				else if (phase == "move") (c as IDragHandler)?.OnDrag(data);
+				else if (phase == "up")
+				{
+					(c as IEndDragHandler)?.OnEndDrag(data);
+					(c as IPointerUpHandler)?.OnPointerUp(data);
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,81 @@
+// Stands in for Unity's engine (UnityEngine): the uGUI components (UnityEngine.UI) and UnityEvent
+// (UnityEngine.Events), as plain state. Nothing is drawn.
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+
+	public class UnityEvent
+	{
+		List<UnityAction> listeners = new List<UnityAction>();
+
+		public void AddListener(UnityAction call) { listeners.Add(call); }
+		public void RemoveAllListeners() { listeners.Clear(); }
+		public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
+	}
+}
+
+namespace UnityEngine
+{
+	public class Canvas : Behaviour { }
+
+	public class CanvasGroup : Behaviour
+	{
+		public float alpha = 1f;
+	}
+}
+
+namespace UnityEngine.UI
+{
+	using UnityEngine.Events;
+
+	public class Graphic : MonoBehaviour
+	{
+		public Color color = Color.white;
+		public RectTransform rectTransform { get { return transform as RectTransform; } }
+	}
+
+	public class MaskableGraphic : Graphic { }
+
+	public class Text : MaskableGraphic
+	{
+		public string text = "";
+		public int fontSize = 14;
+	}
+
+	public class Image : MaskableGraphic
+	{
+		public Sprite sprite;
+		public float fillAmount = 1f;
+	}
+
+	public class RawImage : MaskableGraphic
+	{
+		public Texture texture;
+	}
+
+	public class Selectable : MonoBehaviour
+	{
+		public Image image { get { return GetComponent<Image>(); } }
+	}
+
+	public class Button : Selectable
+	{
+		public class ButtonClickedEvent : UnityEvent { }
+
+		public ButtonClickedEvent onClick = new ButtonClickedEvent();
+	}
+
+	public class InputField : Selectable
+	{
+		public Text textComponent;
+		string m_Text = "";
+
+		public string text
+		{
+			get { return m_Text; }
+			set { m_Text = value ?? ""; if (textComponent != null) textComponent.text = m_Text; }
+		}
+	}
+}
