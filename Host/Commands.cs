@@ -6,6 +6,8 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using DopplerInteractive.TidyTileMapper.LevelGeneration;
+using DopplerInteractive.TidyTileMapper.Utilities;
 using UnityStandardAssets.CrossPlatformInput;
 
 namespace Host
@@ -14,11 +16,12 @@ namespace Host
 	{
 		static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
 
-		// Runs one command line; false when it asks to quit. Bad commands print an error.
+		// Runs one command line (# starts a comment); false when it asks to quit. Bad commands print an error.
 		public static bool Run(string line, TextWriter output)
 		{
+			if (line.Contains('#')) line = line.Substring(0, line.IndexOf('#'));
 			string[] a = Words(line, 0);
-			if (a.Length == 0 || a[0].StartsWith("#")) return true;
+			if (a.Length == 0) return true;
 			try
 			{
 				switch (a[0])
@@ -32,6 +35,7 @@ namespace Host
 						break;
 					case "click":
 						Button b = GameObject.Find(a[1]) ? GameObject.Find(a[1]).GetComponent<Button>() : null;
+						if (b != null && !b.enabled) throw new Exception("the button is disabled");
 						if (b != null) b.onClick.Invoke();
 						else Engine.ClickGUI(Words(line, 2)[1]);
 						break;
@@ -51,7 +55,8 @@ namespace Host
 						break;
 					case "put": Find(a[1]).transform.position = new Vector3(Num(a[2]), Num(a[3]), Num(a[4])); break;
 					case "trigger":
-						Find(a[1]).SendMessage(a[3] == "exit" ? "OnTriggerExit" : "OnTriggerEnter", Find(a[2]).GetComponent<Collider>(), SendMessageOptions.DontRequireReceiver);
+						Collider other = Find(a[2]).GetComponent<Collider>() ?? throw new Exception(a[2] + " has no collider");
+						Find(a[1]).SendMessage(a[3] == "exit" ? "OnTriggerExit" : "OnTriggerEnter", other, SendMessageOptions.DontRequireReceiver);
 						break;
 					case "opponent": Opponent(a); break;
 					case "screen": Show(output); break;
@@ -99,6 +104,10 @@ namespace Host
 					PhotonCloud.Instantiate(a[2], new Vector3(Num(a[3]), Num(a[4]), Num(a[5])), Quaternion.identity,
 						a.Skip(6).Select(Value).ToArray(), a[1] == "sceneobject");
 					break;
+				case "room":
+					if (PhotonCloud.CreateRoom(a[2], Room(a.Length > 3 ? int.Parse(a[3]) : 0), new[] { RoomProperty.MapIndex }, true, Player(a.Length > 4 ? a[4] : "Opponent")) == null)
+						throw new Exception("a room of that name exists");
+					break;
 				default: throw new Exception("unknown opponent command " + a[1]);
 			}
 		}
@@ -109,10 +118,31 @@ namespace Host
 			return new ExitGames.Client.Photon.Hashtable { { "skinIndex", 0 }, { "myProfileName", name }, { "myTexture", new byte[0] }, { "myCountryCode", "xx" } };
 		}
 
+		// What the opponent's game puts into the properties of a room it makes: a 15 x 15 maze on grass.
+		static ExitGames.Client.Photon.Hashtable Room(int mapIndex)
+		{
+			const int size = 15;
+			bool[,] maze = MazeGenerator.GenerateMaze(size, size, MazeGenerator.MazeType.RecursiveBacktracker);
+			BlockMap map = BlockUtilities.CreateBlockMap("DynamicMap", Vector3.one, size, size, BlockMap.GrowthAxis.Forward);
+			Vector3 at = new Vector3((size + 1) / 2f, 0.5f, (size + 1) / 2f);
+			Vector3[] open = (from y in Enumerable.Range(0, size) from x in Enumerable.Range(0, size) where maze[x, y]
+				select BlockUtilities.GetMathematicalPosition(map, x, y) + at).ToArray();
+			UnityEngine.Object.Destroy(map.gameObject);
+			Func<int, int> door = x => Enumerable.Range(1, size - 2).First(y => maze[x, y]);
+			return new ExitGames.Client.Photon.Hashtable { { RoomProperty.MapIndex, mapIndex }, { RoomProperty.MapName, "DynamicMap" },
+				{ RoomProperty.TileSize, Vector3.one }, { RoomProperty.Width, size }, { RoomProperty.Height, size },
+				{ RoomProperty.StartIdx, door(1) }, { RoomProperty.FinishIdx, door(size - 2) },
+				{ RoomProperty.GrowthAxis, (int)BlockMap.GrowthAxis.Forward }, { RoomProperty.MazeType, (int)MazeGenerator.MazeType.RecursiveBacktracker },
+				{ RoomProperty.MazeData, DynamicMapController.ToOneDimension(maze) }, { RoomProperty.BackGroundType, 0 }, { RoomProperty.WeatherType, 0 },
+				{ RoomProperty.MazeX, size }, { RoomProperty.MazeY, size }, { RoomProperty.EmptyBlocks, open }, { RoomProperty.MatTypes, new int[0] } };
+		}
+
 		// What the player would see: the active texts by object, the open popups and the GUI labels.
 		static void Show(TextWriter output)
 		{
-			foreach (Text t in Scene.Roots.Where(g => g && g.activeInHierarchy).SelectMany(g => g.GetComponentsInChildren<Text>()))
+			// The reward popup's panel stays active, off the screen, between its slides.
+			foreach (Text t in Scene.Roots.Where(g => g && g.activeInHierarchy && !(g.GetComponent<A_Popup>() && !g.GetComponent<A_Popup>().isAnimate))
+				.SelectMany(g => g.GetComponentsInChildren<Text>()))
 			{
 				Transform up = t.transform.parent;
 				string who = up != null && up.GetComponent<Button>() != null ? "button " + up.name : t.name;
@@ -121,6 +151,8 @@ namespace Host
 			N_Popup n = GameObject.Find("N_PopupObject").GetComponent<N_Popup>();
 			if (n.isPopupOpen) output.WriteLine("popup open: " + n.txtTitle.text);
 			if (GameObject.Find("S_PopupObject").GetComponent<S_Popup>().isPopupOpen) output.WriteLine("skill popup open");
+			GameObject count = GameObject.Find("ImageObject");
+			if (count && count.GetComponent<Image>().sprite) output.WriteLine("countdown: " + count.GetComponent<Image>().sprite.name);
 			foreach (string l in Engine.GUILabels) output.WriteLine("gui: " + l);
 		}
 	}

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityStandardAssets.CrossPlatformInput;
@@ -14,9 +15,12 @@ namespace Host
 		// The scene's root objects, in the order they were made.
 		public static readonly List<GameObject> Roots = new List<GameObject>();
 
-		// Builds the scene as a scene load: Awake and OnEnable run once every object exists.
+		// Builds the scene as a scene load: Awake and OnEnable run once every object exists. The game's
+		// singletons start again first, as in a new process.
 		public static void Load()
 		{
+			foreach (FieldInfo f in typeof(Main).Assembly.GetTypes().SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.NonPublic)))
+				if (f.FieldType == f.DeclaringType) f.SetValue(null, null);
 			Roots.Clear();
 			Engine.BeginScene();
 			Build();
@@ -31,7 +35,7 @@ namespace Host
 			else g.transform.SetParent(parent);
 			return g;
 		}
-		static T Add<T>(string name, Transform parent) where T : Component { return (T)Obj(name, parent, typeof(T)).GetComponent(typeof(T)); }
+		static T Add<T>(string name, Transform parent) where T : Component { return Obj(name, parent, typeof(T)).GetComponent<T>(); }
 		static RectTransform Rt(string name, Transform parent, params Type[] types)
 		{
 			return (RectTransform)Obj(name, parent, new[] { typeof(RectTransform) }.Concat(types).ToArray()).transform;
@@ -45,7 +49,7 @@ namespace Host
 			return Enumerable.Range(0, n).Select(i => make(name + i, parent)).ToArray();
 		}
 		static T Off<T>(T c) where T : Component { c.gameObject.SetActive(false); return c; }
-		static RectTransform Canvas(string name) { return Rt(name, null, typeof(Canvas)); }
+		static T Canvas<T>(string name) where T : Component { return Rt(name, null, typeof(Canvas), typeof(T)).GetComponent<T>(); }
 
 		static void Build()
 		{
@@ -62,7 +66,7 @@ namespace Host
 				"Game_PickObject_Other_AudioSource", "UI_Audio", "UI_Spin_Audio" })
 				Add<AudioSource>(n, null);
 
-			A_Popup a = Canvas("A_PopupObject").gameObject.AddComponent<A_Popup>();
+			A_Popup a = Canvas<A_Popup>("A_PopupObject");
 			a.popupPanel = Rt("popupPanel", a.transform);
 			a.txtRewardDescription = Txt("txtRewardDescription", a.popupPanel);
 			a.txtRewardValue = Txt("txtRewardValue", a.popupPanel);
@@ -79,12 +83,13 @@ namespace Host
 			BuildTitleScene();
 			BuildMatchingScene();
 
-			AnimCanvasControl anim = Canvas("AnimCanvas").gameObject.AddComponent<AnimCanvasControl>();
+			AnimCanvasControl anim = Add<AnimCanvasControl>("AnimCanvas", null);
 			anim.UiPanel = Rt("UiPanel", anim.transform);
 			Rt("ImageObject", anim.UiPanel, typeof(Image), typeof(CanvasGroup));
 
-			GameObject multi = Obj("MultiController", null, typeof(MultiConnector), typeof(ShowStatusWhenConnecting), typeof(PhotonView));
+			GameObject multi = Obj("MultiController", null, typeof(MultiConnector), typeof(ShowStatusWhenConnecting), typeof(ConnectAndJoinRandom), typeof(PhotonView));
 			multi.GetComponent<ShowStatusWhenConnecting>().main = main;
+			multi.GetComponent<PhotonView>().viewID = 1;
 			Add<SingleGameControl>("SingleGameController", null);
 			Obj("Main Camera", Add<CameraMoveMent>("CameraObject", null).transform, typeof(Camera)).tag = "MainCamera";
 			BuildControls();
@@ -97,7 +102,7 @@ namespace Host
 		// The common popup; its input field and description are also the coupon form's.
 		static void BuildPopup()
 		{
-			N_Popup n = Canvas("N_PopupObject").gameObject.AddComponent<N_Popup>();
+			N_Popup n = Add<N_Popup>("N_PopupObject", null);
 			Transform p = n.popupPanel = Rt("popupPanel", n.transform);
 			n.txtTitle = Txt("txtTitle", p);
 			n.txtDescription = Txt("txtDescription", p);
@@ -114,7 +119,7 @@ namespace Host
 
 		static void BuildSkillPopup()
 		{
-			S_Popup s = Canvas("S_PopupObject").gameObject.AddComponent<S_Popup>();
+			S_Popup s = Add<S_Popup>("S_PopupObject", null);
 			Transform p = s.panSkill = Off(Rt("panSkill", s.transform));
 			s.btnSkillUpgrade = Row("btnSkillUpgrade", p, 4, (n, t) => { Button b = Btn(n, t); b.gameObject.AddComponent<CanvasGroup>(); return b; });
 			s.txtSkillTitle = Txt("txtSkillTitle", p);
@@ -134,7 +139,7 @@ namespace Host
 
 		static void BuildMainScene()
 		{
-			MainScene m = Canvas("MainSceneCanvas").gameObject.AddComponent<MainScene>();
+			MainScene m = Canvas<MainScene>("MainSceneCanvas");
 			Transform p = m.UiPanel = Rt("UiPanel", m.transform);
 			m.leftBtn_0 = Btn("leftBtn_0", p); m.leftBtn_1 = Btn("leftBtn_1", p); m.leftBtn_2 = Btn("leftBtn_2", p);
 			m.leftBtn_3 = Btn("leftBtn_3", p); m.leftBtn_4 = Btn("leftBtn_4", p);
@@ -160,7 +165,7 @@ namespace Host
 
 		static void BuildTitleScene()
 		{
-			TitleScene t = Canvas("TitleSceneCanvas").gameObject.AddComponent<TitleScene>();
+			TitleScene t = Add<TitleScene>("TitleSceneCanvas", null);
 			Transform title = t.TitlePanel = Rt("TitlePanel", t.transform);
 			t.playBtn = Btn("playBtn", title).gameObject;
 			t.noticeBtn_0 = Off(Btn("noticeBtn_0", title));
@@ -182,7 +187,7 @@ namespace Host
 
 		static void BuildMatchingScene()
 		{
-			MatchingScene m = Canvas("MatchingSceneCanvas").gameObject.AddComponent<MatchingScene>();
+			MatchingScene m = Canvas<MatchingScene>("MatchingSceneCanvas");
 			Transform p = m.UiPanel = Rt("UiPanel", m.transform);
 			m.titleImage = Add<SpriteRenderer>("titleImage", p).gameObject;
 			m.myCountryImage = Ui<RawImage>("myCountryImage", p);
@@ -198,7 +203,7 @@ namespace Host
 
 		static void BuildControls()
 		{
-			InGameUIControl c = Canvas("MobilePadcraftControls").gameObject.AddComponent<InGameUIControl>();
+			InGameUIControl c = Canvas<InGameUIControl>("MobilePadcraftControls");
 			Transform ui = c.UiPanel = Rt("UiPanel", c.transform);
 			Img("myRankObject", ui);
 			Transform panel = Rt("Panel", ui);

@@ -4,6 +4,8 @@
 # starts with no code used yet.
 bash parse/install.sh
 bash parse/start.sh
+# the tests start from empty single-map rankings
+(cd / && runuser -u postgres -- psql -q -d "${PARSE_DB:-parse}" -c 'TRUNCATE "SingleRank"')
 dotnet build stubs/CouponServer/CouponServer.csproj -nologo -v q
 export COUPON_PORT=${COUPON_PORT:-8089}
 export COUPON_URL=${COUPON_URL:-http://127.0.0.1:$COUPON_PORT/}

@@ -1085,7 +1085,7 @@ public class Main : MonoBehaviour
 				//텔레포트할 유령 배치
 				int idx = UnityEngine.Random.Range(0, emptyBlocksPosition.Length);
 				Vector3 ghostPosition = new Vector3(emptyBlocksPosition[idx].x, 0, emptyBlocksPosition[idx].z);
-                if (playMode == PlayMode.Demo) //데모모드인 경우 싱글로 실행 및 NetworkNPCControl false
+                if (playMode != PlayMode.Multi) //데모모드인 경우 싱글로 실행 및 NetworkNPCControl false
                 {
                     gameObject = Instantiate(NPC, ghostPosition, Quaternion.identity) as GameObject;
                     gameObject.GetComponent<NetworkNPCControl>().enabled = false;
@@ -1093,9 +1093,7 @@ public class Main : MonoBehaviour
                 else if (playMode == PlayMode.Multi)
                 {
                     // In multi play the scene object is created through Photon, and the
-                    // instantiation data carries the type, index and dinosaur type. For a play
-                    // mode that is neither Demo nor Multi, gameObject stays null and the next line
-                    // fails.
+                    // instantiation data carries the type, index and dinosaur type.
                     gameObject = PhotonNetwork.InstantiateSceneObject("Prefabs/Ghost", ghostPosition, Quaternion.identity, 0, new object[] { "Ghost", i });
                 }
                 gameObject.name = "Ghost" + i;
@@ -1113,7 +1111,7 @@ public class Main : MonoBehaviour
 				//텔레포트할 공룡 배치
 				int idx = UnityEngine.Random.Range(0, emptyBlocksPosition.Length);
 				Vector3 dinoPosition = new Vector3(emptyBlocksPosition[idx].x, 0, emptyBlocksPosition[idx].z);
-				if (playMode == PlayMode.Demo) //데모모드인 경우 싱글로 실행 및 NetworkNPCControl false
+				if (playMode != PlayMode.Multi) //데모모드인 경우 싱글로 실행 및 NetworkNPCControl false
 				{
 					gameObject = Instantiate(NPC, dinoPosition, Quaternion.identity) as GameObject;
 					NetworkNPCControl nc = gameObject.GetComponent<NetworkNPCControl>();

@@ -27,10 +27,9 @@ namespace GooglePlayGames
 			get { return user; }
 		}
 
-		public static PlayGamesPlatform Activate()
+		public static void Activate()
 		{
 			Social.Active = Instance;
-			return Instance;
 		}
 
 		public void ReportScore(long score, string board, Action<bool> callback)

@@ -168,16 +168,17 @@ public class PhotonMono : MonoBehaviour
         instance.queue.Add(action);
     }
 
+    // Serializes first, so that objects made by this frame's answers have started by their first write.
     void Update()
     {
-        Action[] due = queue.ToArray();
-        queue.Clear();
-        foreach (Action action in due) action();
-
         if (PhotonNetwork.inRoom && Time.time >= nextSerialize)
         {
             nextSerialize = Time.time + 1f / PhotonNetwork.sendRateOnSerialize;
             PhotonView.SerializeOwn();
         }
+
+        Action[] due = queue.ToArray();
+        queue.Clear();
+        foreach (Action action in due) action();
     }
 }
