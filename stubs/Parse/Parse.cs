@@ -8,6 +8,7 @@ using System.Net.Http;
 using System.Text;
 using System.Text.Json;
 using System.Threading.Tasks;
+using UnityEngine;
 
 namespace Parse
 {
@@ -26,7 +27,7 @@ namespace Parse
 
 		internal static Task<JsonElement> Request(HttpMethod method, string path, object body)
 		{
-			return Task.Run(async () =>
+			return Engine.Network(Task.Run(async () =>
 			{
 				HttpRequestMessage request = new HttpRequestMessage(method, ServerURL.TrimEnd('/') + "/" + path);
 				request.Headers.Add("X-Parse-Application-Id", ApplicationId);
@@ -40,7 +41,7 @@ namespace Parse
 						throw new HttpRequestException((int)response.StatusCode + " " + text);
 					return JsonDocument.Parse(text).RootElement.Clone();
 				}
-			});
+			}));
 		}
 	}
 
@@ -108,7 +109,12 @@ namespace Parse
 			return this;
 		}
 
-		public async Task<IEnumerable<T>> FindAsync()
+		public Task<IEnumerable<T>> FindAsync()
+		{
+			return Engine.Network(Find());
+		}
+
+		async Task<IEnumerable<T>> Find()
 		{
 			string path = "classes/" + className + "?where=" + Uri.EscapeDataString(JsonSerializer.Serialize(where))
 				+ (order == null ? "" : "&order=" + Uri.EscapeDataString(order)) + (limit < 0 ? "" : "&limit=" + limit);
@@ -124,7 +130,12 @@ namespace Parse
 	{
 		JsonElement parameters;
 
-		public static async Task<ParseConfig> GetAsync()
+		public static Task<ParseConfig> GetAsync()
+		{
+			return Engine.Network(Get());
+		}
+
+		static async Task<ParseConfig> Get()
 		{
 			JsonElement reply = await ParseClient.Request(HttpMethod.Get, "config", null);
 			return new ParseConfig { parameters = reply.GetProperty("params") };

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 
 namespace UnityEngine
 {
@@ -31,6 +32,8 @@ namespace UnityEngine
 			loading = null;
 			Time.Restart();
 			Input.Clear();
+			clickedLabels.Clear();
+			drawnLabels.Clear();
 			Resources.cache.Clear();
 			QuitRequested = false;
 		}
@@ -51,6 +54,11 @@ namespace UnityEngine
 			}
 		}
 
+		// The requests in flight: the next frame waits for them, so a reply arrives in the frame after
+		// its request whatever this machine's speed.
+		static readonly List<Task> network = new List<Task>();
+		public static T Network<T>(T task) where T : Task { network.Add(task); return task; }
+
 		public static void Frames(int n) { for (int i = 0; i < n; i++) Frame(); }
 		public static void Seconds(float s) { Frames((int)Math.Ceiling(s / FrameTime - 1e-3)); }
 
@@ -58,6 +66,8 @@ namespace UnityEngine
 		// end of frame (WaitForEndOfFrame), then the objects destroyed in this frame.
 		public static void Frame()
 		{
+			foreach (Task t in network.ToArray()) t.Wait(TimeSpan.FromSeconds(10));
+			network.Clear();
 			Time.Advance();
 			Input.BeginFrame();
 			Behaviour[] all = objects.Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.components).OfType<Behaviour>().ToArray();

@@ -28,7 +28,7 @@ namespace UnityEngine
 
 		public WWW(string url, WWWForm form)
 		{
-			Task.Run(async () =>
+			Engine.Network(Task.Run(async () =>
 			{
 				try
 				{
@@ -39,7 +39,7 @@ namespace UnityEngine
 				}
 				catch (System.Exception e) { error = e.Message; }
 				done = true;
-			});
+			}));
 		}
 	}
 }
