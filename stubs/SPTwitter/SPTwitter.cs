@@ -14,11 +14,21 @@ public class TWResult
 	}
 }
 
-public class SPTwitter
+public class SPTwitter : MonoBehaviour
 {
 	public static bool AccountRefuses = !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("TWITTER_REFUSES"));
 
-	public static readonly SPTwitter instance = new SPTwitter();
+	// An object of the scene, made on first use, so its listeners go with the scene; the sign-in stays.
+	static SPTwitter s_instance;
+	static bool s_authed;
+	public static SPTwitter instance
+	{
+		get
+		{
+			if (s_instance == null) s_instance = new GameObject("SPTwitter").AddComponent<SPTwitter>();
+			return s_instance;
+		}
+	}
 	public static SPTwitter Instance
 	{
 		get { return instance; }
@@ -28,7 +38,10 @@ public class SPTwitter
 	public event Action<TWResult> OnAuthCompleteAction;
 	public event Action<TWResult> OnPostingCompleteAction;
 
-	public bool IsAuthed;
+	public bool IsAuthed
+	{
+		get { return s_authed; }
+	}
 
 	public void Init(string consumerKey, string consumerSecret)
 	{
@@ -40,7 +53,7 @@ public class SPTwitter
 
 	public void AuthenticateUser()
 	{
-		IsAuthed = true;
+		s_authed = true;
 		if (OnAuthCompleteAction != null)
 		{
 			OnAuthCompleteAction(new TWResult(true));

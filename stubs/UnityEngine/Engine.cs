@@ -66,7 +66,7 @@ namespace UnityEngine
 		// end of frame (WaitForEndOfFrame), then the objects destroyed in this frame.
 		public static void Frame()
 		{
-			foreach (Task t in network.ToArray()) t.Wait(TimeSpan.FromSeconds(10));
+			foreach (Task t in network.ToArray()) Task.WhenAny(t).Wait(TimeSpan.FromSeconds(10));   // a failed one too
 			network.Clear();
 			Time.Advance();
 			Input.BeginFrame();
