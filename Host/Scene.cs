@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityStandardAssets.CrossPlatformInput;
@@ -16,10 +17,12 @@ namespace Host
 		public static readonly List<GameObject> Roots = new List<GameObject>();
 
 		// Builds the scene as a scene load: Awake and OnEnable run once every object exists. The game's
-		// singletons start again first, as in a new process.
+		// singletons (a private static field of its own class) start again first, as in a new process;
+		// the compiler's own classes are left alone.
 		public static void Load()
 		{
-			foreach (FieldInfo f in typeof(Main).Assembly.GetTypes().SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.NonPublic)))
+			foreach (FieldInfo f in typeof(Main).Assembly.GetTypes().Where(t => !t.IsDefined(typeof(CompilerGeneratedAttribute)) && !t.Name.StartsWith("<"))
+				.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.NonPublic)))
 				if (f.FieldType == f.DeclaringType) f.SetValue(null, null);
 			Roots.Clear();
 			Engine.BeginScene();
@@ -43,7 +46,7 @@ namespace Host
 		static T Ui<T>(string name, Transform parent) where T : Component { return Rt(name, parent, typeof(T)).GetComponent<T>(); }
 		static Text Txt(string name, Transform parent) { return Ui<Text>(name, parent); }
 		static Image Img(string name, Transform parent) { return Ui<Image>(name, parent); }
-		static Button Btn(string name, Transform parent) { return Rt(name, parent, typeof(Image), typeof(Button)).GetComponent<Button>(); }
+		static Button Btn(string name, Transform parent) { return Rt(name, parent, typeof(Button)).GetComponent<Button>(); }
 		static T[] Row<T>(string name, Transform parent, int n, Func<string, Transform, T> make)
 		{
 			return Enumerable.Range(0, n).Select(i => make(name + i, parent)).ToArray();
@@ -181,8 +184,10 @@ namespace Host
 			t.soundSettingTxt = Txt("soundSettingTxt", set); t.qualitySettingTxt = Txt("qualitySettingTxt", set);
 			t.qualitySettingTxt_0 = Txt("qualitySettingTxt_0", set); t.qualitySettingTxt_1 = Txt("qualitySettingTxt_1", set);
 			t.qualitySettingTxt_2 = Txt("qualitySettingTxt_2", set);
-			t.soundBtn_0 = Btn("soundBtn_0", set); t.soundBtn_1 = Btn("soundBtn_1", set);
-			t.qualityBtn_0 = Btn("qualityBtn_0", set); t.qualityBtn_1 = Btn("qualityBtn_1", set); t.qualityBtn_2 = Btn("qualityBtn_2", set);
+			// The setting buttons show their state by their image.
+			Func<string, Button> lit = n => Rt(n, set, typeof(Image), typeof(Button)).GetComponent<Button>();
+			t.soundBtn_0 = lit("soundBtn_0"); t.soundBtn_1 = lit("soundBtn_1");
+			t.qualityBtn_0 = lit("qualityBtn_0"); t.qualityBtn_1 = lit("qualityBtn_1"); t.qualityBtn_2 = lit("qualityBtn_2");
 		}
 
 		static void BuildMatchingScene()
@@ -208,7 +213,7 @@ namespace Host
 			Img("myRankObject", ui);
 			Transform panel = Rt("Panel", ui);
 			Txt("MyText", panel); Txt("OtherText", panel);
-			Txt("text_gold", ui); Txt("text_gem", ui); Img("image_gold", ui); Img("image_gem", ui);
+			Txt("text_gold", ui); Txt("text_gem", ui); Rt("image_gold", ui); Rt("image_gem", ui);
 			Btn("viewPointButton", ui);
 			c.skillText = Row("skillText", ui, 4, Txt);
 			foreach (string n in PlayerData.instance.GetSkillNames())
@@ -217,14 +222,14 @@ namespace Host
 				b.tag = "SkillBtn";
 				b.gameObject.AddComponent<CoolTimeButton>().UiPanel = (RectTransform)ui;
 				Img("Image", b.transform); Img("btn_bg", b.transform); Txt("Text", b.transform);
-				Img(n + "ImageObjectDuring", ui); Img(n + "ImageObjectDuring_dim", ui);
+				Rt(n + "ImageObjectDuring", ui); Img(n + "ImageObjectDuring_dim", ui);
 			}
 			c.PadPanel = Rt("PadPanel", c.transform);
 			Jpad move = Ui<Jpad>("Jpad", c.PadPanel);
 			Rt("UpRight", c.PadPanel); Rt("UpLeft", c.PadPanel);
 			c.PadLook = Rt("PadLook", c.transform);
 			Jpad look = Ui<Jpad>("JpadLook", c.PadLook);
-			look.lookPad = Img("LookPad", c.PadLook).gameObject;
+			look.lookPad = Rt("LookPad", c.PadLook).gameObject;
 			move.horizontalAxisName = "Horizontal"; move.verticalAxisName = "Vertical";
 			look.horizontalAxisName = "Mouse X"; look.verticalAxisName = "Mouse Y";
 		}

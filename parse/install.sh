@@ -5,6 +5,6 @@ set -e
 cd "$(dirname "$0")"
 if ! command -v pg_ctlcluster >/dev/null || ! command -v curl >/dev/null; then
 	apt-get update
-	apt-get install -y postgresql curl
+	DEBIAN_FRONTEND=noninteractive apt-get install -y postgresql curl
 fi
 [ -d node_modules/parse-server ] || npm ci

@@ -2,7 +2,6 @@
 // rules they rest on: the stakes, the opponent leaving, the guest rebuilding the master's maze.
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using DopplerInteractive.TidyTileMapper.Utilities;
 using UnityEngine;
@@ -19,9 +18,6 @@ namespace Tests
 		// the carousel dragged to the stake's slot (0: 1000, 1: 5000, 2: 10000 gold).
 		static void ToMapList(int mode, int stake = 0, int gold = 0)
 		{
-			// A new process: the game's lazy singletons (view state, match flags, the guest's MultiType) start again.
-			foreach (Type t in new[] { typeof(GameData), typeof(StateManager), typeof(PlayerData), typeof(PopupManager) })
-				t.GetField("s_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 			Game.Start();
 			Game.Run("wait 2", "send N_PopupObject uiBtnClick 1", "send TitleSceneCanvas uiBtnClick 0", "send MainSceneCanvas uiBtnClick 1",
 				"wait 6", "send MainSceneCanvas uiBtnClick 1");

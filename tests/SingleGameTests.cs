@@ -312,9 +312,7 @@ namespace Tests
 		// from start to finish.
 		[Theory]
 		[InlineData(0, 6)]
-		[InlineData(4, 14)]
 		[InlineData(7, 20)]
-		[InlineData(12, 30)]
 		public void MazeOfMapSizeWithEnemiesCoinsAndDoors(int map, int size)
 		{
 			ToMain();

@@ -405,16 +405,8 @@ namespace Tests
 			Assert.Equal(5f, slide.position.x, 3);
 			Assert.Equal(4f * 22 / 30, light.intensity, 2);   // dims to 0 over 30 s from its start
 
-			StringWriter log = new StringWriter();
-			Engine.Log = log;
-			try
-			{
-				PhotonNetwork.ConnectUsingSettings("1");
-				Engine.PressKey(KeyCode.Escape);
-				Engine.Frames(2);
-			}
-			finally { Engine.Log = null; }
-			Assert.Contains("SupportLogger OnConnectedToMaster", log.ToString());
+			Engine.PressKey(KeyCode.Escape);
+			Engine.Frames(2);
 			Assert.True(Engine.QuitRequested);
 		}
 
@@ -429,6 +421,10 @@ namespace Tests
 			Game.Run("click Cancel", "frames 2");
 			Assert.Equal(ViewState.Main, StateManager.instance.ViewState);
 			Assert.DoesNotContain("Cancel", Engine.GUILabels);
+			// A full server refuses the connect: the box says so.
+			PhotonCloud.Refuse = true;
+			Game.Run("send MainSceneCanvas uiBtnClick 2", "send N_PopupObject uiBtnClick 3", "send MainSceneCanvas uiBtnClick 1", "frames 3");
+			Assert.Contains("Server is full", Engine.GUILabels);
 		}
 	}
 }

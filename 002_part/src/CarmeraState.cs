@@ -1,10 +1,9 @@
 /// <summary>
-/// Camera modes; the first and third person names match GameState's view mode keys.
+/// Camera modes; Main sets ThirdViewMode when it puts the camera behind the player in a game.
 /// </summary>
 public enum CarmeraState
 {
     UIViewMode,
-    FirstViewMode,
     ThirdViewMode
 }
 

@@ -710,8 +710,7 @@ public class Main : MonoBehaviour
 	{
 		PopupManager.instance.State = PopupState.GameStart;
 		PopupManager.instance.IsActive = true;
-		// Countdown start value; the OnReadyGame coroutine must be present on this component,
-		// because StartCoroutine by name fails otherwise.
+		// Countdown start value; OnReadyGame counts it down.
 		ReadyTime = 4;
 		StartCoroutine("OnReadyGame", 2f);
 	}

@@ -1,7 +1,7 @@
 // Stand-in for the Parse SDK for Unity (namespace Parse): the members that the game's
 // ParseManagerClass calls, over Parse's REST API with HttpClient. Each call runs in the background
-// and returns a Task; the game's coroutines wait for task.IsCompleted. The server and its keys are
-// settings (ParseClient), by default the parse-server that parse/start.sh runs on this machine.
+// and returns a Task; the game's coroutines wait for task.IsCompleted. The server (ParseClient.ServerURL)
+// and its keys are settings, by default the parse-server that parse/start.sh runs on this machine.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -15,8 +15,8 @@ namespace Parse
 	public static class ParseClient
 	{
 		public static string ServerURL = Env("PARSE_SERVER_URL", "http://127.0.0.1:" + Env("PARSE_PORT", "1337") + "/parse/");
-		public static string ApplicationId = Env("PARSE_APP_ID", "localApp");
-		public static string RestApiKey = Env("PARSE_REST_KEY", "localRestKey");
+		static readonly string ApplicationId = Env("PARSE_APP_ID", "localApp");
+		static readonly string RestApiKey = Env("PARSE_REST_KEY", "localRestKey");
 
 		static readonly HttpClient http = new HttpClient();
 
@@ -63,7 +63,6 @@ namespace Parse
 
 		public object this[string key]
 		{
-			get { return data[key]; }
 			set { data[key] = value; }
 		}
 

@@ -61,20 +61,17 @@ public static class PhotonCloud
     public static bool Refuse;
     // What the local side sent to the opponent (RPCs, instantiations, destroys); each is printed too.
     public static readonly List<string> Sent = new List<string>();
-    // The last values each local view wrote in OnPhotonSerializeView, by view id.
-    public static readonly Dictionary<int, object[]> Serialized = new Dictionary<int, object[]>();
-    // The opponent while it is in a room.
-    public static PhotonPlayer Opponent { get; private set; }
     internal static readonly List<Room> rooms = new List<Room>();
+    // The opponent while it is in a room.
+    static PhotonPlayer opponent;
     static Room opponentRoom;
 
     public static void Reset()
     {
         Refuse = false;
         Sent.Clear();
-        Serialized.Clear();
         rooms.Clear();
-        Opponent = null;
+        opponent = null;
         opponentRoom = null;
         PhotonNetwork.Reset();
         PhotonView.Reset();
@@ -86,8 +83,8 @@ public static class PhotonCloud
         Room room = PhotonNetwork.room;
         if (room == null || !room.open || room.playerCount >= room.maxPlayers) return null;
         EnterOpponent(room, playerProps);
-        PhotonNetwork.SendCallback("OnPhotonPlayerConnected", Opponent);
-        return Opponent;
+        PhotonNetwork.SendCallback("OnPhotonPlayerConnected", opponent);
+        return opponent;
     }
 
     // The opponent makes a visible room of its own, as its master, for the local player to join.
@@ -101,12 +98,12 @@ public static class PhotonCloud
 
     public static void Leave()
     {
-        if (Opponent == null) return;
-        PhotonPlayer gone = Opponent;
+        if (opponent == null) return;
+        PhotonPlayer gone = opponent;
         Room room = opponentRoom;
         bool wasMaster = room.master == gone;
         RemovePlayer(room, gone);
-        Opponent = null;
+        opponent = null;
         opponentRoom = null;
         if (room != PhotonNetwork.room) return;
         PhotonView.DestroyInstantiated(gone);
@@ -125,22 +122,15 @@ public static class PhotonCloud
     // The opponent's copy of its character (or, with sceneObject, of a scene object it made as master).
     public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, object[] data, bool sceneObject = false)
     {
-        return PhotonView.Instantiate(prefabName, position, rotation, data, sceneObject ? null : Opponent, Opponent);
-    }
-
-    // The opponent's serialized values, read at once by the view's OnPhotonSerializeView.
-    public static void Serialize(int viewID, params object[] values)
-    {
-        PhotonView view = PhotonView.Find(viewID);
-        if (view != null) view.Serialize(new PhotonStream(false, values), Opponent);
+        return PhotonView.Instantiate(prefabName, position, rotation, data, sceneObject ? null : opponent, opponent);
     }
 
     static void EnterOpponent(Room room, Hashtable playerProps)
     {
         Leave();
-        Opponent = new PhotonPlayer();
-        Opponent.customProperties.Merge(playerProps);
-        AddPlayer(room, Opponent);
+        opponent = new PhotonPlayer();
+        opponent.customProperties.Merge(playerProps);
+        AddPlayer(room, opponent);
         opponentRoom = room;
     }
 

@@ -4,12 +4,6 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
-namespace Photon
-{
-    public class MonoBehaviour : UnityEngine.MonoBehaviour { }
-}
-
-
 public class PhotonMessageInfo
 {
     public PhotonPlayer sender;
@@ -22,31 +16,25 @@ public class PhotonMessageInfo
     }
 }
 
+// The local side only writes: nothing is received from the opponent's views.
 public class PhotonStream
 {
-    readonly List<object> data;
+    readonly List<object> data = new List<object>();
     int read;
-    public bool isWriting { get; private set; }
-
-    internal PhotonStream(bool write, object[] values)
-    {
-        isWriting = write;
-        data = new List<object>(values ?? new object[0]);
-    }
+    public bool isWriting { get { return true; } }
 
     public void SendNext(object obj) { data.Add(obj); }
     public object ReceiveNext() { return data[read++]; }
-    internal object[] ToArray() { return data.ToArray(); }
 }
 
-public class PhotonView : Photon.MonoBehaviour
+public class PhotonView : MonoBehaviour
 {
     static readonly List<PhotonView> views = new List<PhotonView>();
 
     public int viewID;
     public object[] instantiationData;
     // null for a scene object, which belongs to the master client.
-    public PhotonPlayer owner;
+    internal PhotonPlayer owner;
     bool instantiated;
 
     public bool isMine { get { return owner == null ? PhotonNetwork.isMasterClient : owner == PhotonNetwork.player; } }
@@ -71,7 +59,7 @@ public class PhotonView : Photon.MonoBehaviour
     // Calls the [RPC] methods of that name on the view's object; text arguments are turned into the parameter types.
     internal void Run(string methodName, object[] parameters)
     {
-        foreach (UnityEngine.MonoBehaviour c in GetComponents<UnityEngine.MonoBehaviour>())
+        foreach (MonoBehaviour c in GetComponents<MonoBehaviour>())
         {
             foreach (MethodInfo m in c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
             {
@@ -113,25 +101,18 @@ public class PhotonView : Photon.MonoBehaviour
         }
     }
 
-    // Calls OnPhotonSerializeView on the view's components with the stream; returns what was written.
-    internal object[] Serialize(PhotonStream stream, PhotonPlayer sender)
-    {
-        object[] args = { stream, new PhotonMessageInfo(sender) };
-        foreach (UnityEngine.MonoBehaviour c in GetComponents<UnityEngine.MonoBehaviour>())
-        {
-            MethodInfo m = c.GetType().GetMethod("OnPhotonSerializeView", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (m != null) m.Invoke(c, BindingFlags.DoNotWrapExceptions, null, args, null);
-        }
-        return stream.ToArray();
-    }
-
+    // Calls OnPhotonSerializeView on the components of every active view of this side with a writing stream.
     internal static void SerializeOwn()
     {
         foreach (PhotonView v in views.ToArray())
         {
             if (v == null || !v.isMine || !v.gameObject.activeInHierarchy) continue;
-            object[] written = v.Serialize(new PhotonStream(true, null), PhotonNetwork.player);
-            if (written.Length > 0) PhotonCloud.Serialized[v.viewID] = written;
+            object[] args = { new PhotonStream(), new PhotonMessageInfo(PhotonNetwork.player) };
+            foreach (MonoBehaviour c in v.GetComponents<MonoBehaviour>())
+            {
+                MethodInfo m = c.GetType().GetMethod("OnPhotonSerializeView", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                if (m != null) m.Invoke(c, BindingFlags.DoNotWrapExceptions, null, args, null);
+            }
         }
     }
 

@@ -6,7 +6,6 @@ public class SupportLogging : MonoBehaviour
     public bool LogTrafficStats;
 
     void OnConnectedToMaster() { Log("OnConnectedToMaster"); }
-    void OnFailedToConnectToPhoton() { Log("OnFailedToConnectToPhoton"); }
     void OnJoinedRoom() { Log("OnJoinedRoom " + PhotonNetwork.room.name + " as player " + PhotonNetwork.player.ID); }
     void OnDisconnectedFromPhoton() { Log("OnDisconnectedFromPhoton"); }
 

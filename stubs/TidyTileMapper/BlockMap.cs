@@ -7,7 +7,6 @@ public class BlockMap : MonoBehaviour
 	public enum GrowthAxis { Forward }
 
 	public Vector3 tileSize = Vector3.one;
-	public GrowthAxis growthAxis;
 	public bool hasInitializedBase;
 	internal Block[,] blocks = new Block[0, 0];
 

@@ -8,11 +8,13 @@ namespace DopplerInteractive.TidyTileMapper.Utilities
 {
 	public static class BlockUtilities
 	{
+		/// <summary>
+		/// The grid grows one way only here, so the growth axis is not read.
+		/// </summary>
 		public static BlockMap CreateBlockMap(string name, Vector3 tileSize, int width, int height, BlockMap.GrowthAxis growthAxis)
 		{
 			BlockMap map = new GameObject(name).AddComponent<BlockMap>();
 			map.tileSize = tileSize;
-			map.growthAxis = growthAxis;
 			map.blocks = new Block[width, height];
 			return map;
 		}

@@ -4,11 +4,6 @@ using System;
 
 namespace UnityEngine
 {
-	public class AndroidJavaException : Exception
-	{
-		public AndroidJavaException(string message) : base(message) { }
-	}
-
 	public class AndroidJavaObject
 	{
 		public void Call(string methodName, params object[] args) { }
@@ -19,11 +14,11 @@ namespace UnityEngine
 	{
 		public AndroidJavaClass(string className)
 		{
-			if (className != "com.unity3d.player.UnityPlayer") throw new AndroidJavaException("java.lang.ClassNotFoundException: " + className);
+			if (className != "com.unity3d.player.UnityPlayer") throw new Exception("java.lang.ClassNotFoundException: " + className);
 		}
 		public T GetStatic<T>(string fieldName)
 		{
-			if (fieldName != "currentActivity") throw new AndroidJavaException("java.lang.NoSuchFieldError: " + fieldName);
+			if (fieldName != "currentActivity") throw new Exception("java.lang.NoSuchFieldError: " + fieldName);
 			return (T)(object)new AndroidJavaObject();
 		}
 		public T CallStatic<T>(string methodName, params object[] args) { return default(T); }

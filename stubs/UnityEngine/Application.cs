@@ -7,7 +7,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 	public enum SystemLanguage { Chinese, Japanese, Korean, Unknown }
 
 	public static class Application
@@ -36,19 +36,18 @@ namespace UnityEngine
 	{
 		public static int width { get { return 1280; } }
 		public static int height { get { return 720; } }
-		public static int sleepTimeout = SleepTimeout.SystemSetting;
+		public static int sleepTimeout;
 	}
 
 	public static class SleepTimeout
 	{
-		public const int NeverSleep = -1, SystemSetting = -2;
+		public const int NeverSleep = -1;
 	}
 
 	public static class QualitySettings
 	{
-		static int level = 2;
 		public static int vSyncCount = 1;
-		public static void SetQualityLevel(int index) { level = index; }
+		public static void SetQualityLevel(int index) { } // nothing is drawn
 	}
 
 	public static class SystemInfo

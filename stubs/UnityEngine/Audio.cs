@@ -1,17 +1,9 @@
 // Stands in for Unity's engine (UnityEngine): AudioSource and AudioClip as plain state. No sound is
-// made; a source counts as playing for its clip's length, or until stopped when it loops.
+// made and every clip here is empty, so a source counts as playing only while it loops, until stopped.
 
 namespace UnityEngine
 {
-	public class AudioClip : Object
-	{
-		public float length { get; private set; }
-
-		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-		{
-			return new AudioClip { name = name, length = frequency > 0 ? (float)lengthSamples / frequency : 0f };
-		}
-	}
+	public class AudioClip : Object { }
 
 	public class AudioSource : Behaviour
 	{
@@ -20,14 +12,10 @@ namespace UnityEngine
 		public bool mute;
 		public float volume = 1f;
 		bool playing;
-		float startTime;
 
-		public bool isPlaying
-		{
-			get { return playing && clip != null && (loop || Time.time < startTime + clip.length); }
-		}
+		public bool isPlaying { get { return playing && clip != null && loop; } }
 
-		public void Play() { playing = true; startTime = Time.time; }
+		public void Play() { playing = true; }
 		public void Stop() { playing = false; }
 	}
 }

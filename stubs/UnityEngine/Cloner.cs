@@ -1,6 +1,7 @@
 // Stands in for Unity's engine (UnityEngine): what Object.Instantiate does. A hierarchy is copied with its
-// components; references into the copy are re-pointed at the copy. Engine components keep all their state;
-// script fields are copied as Unity serializes them (public or [SerializeField]; others start fresh).
+// components; references into the copy are re-pointed at the copy. Engine components keep their fields of
+// plain values, engine objects, arrays and lists; script fields are copied as Unity serializes them (public
+// or [SerializeField]; others start fresh).
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,5 +1,6 @@
 // Stands in for Unity's engine (UnityEngine): Component and Behaviour, the parts a GameObject is made of.
 using System;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -15,10 +16,9 @@ namespace UnityEngine
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
+		public T GetComponentInChildren<T>() { return owner.GetComponentsInChildren<T>().FirstOrDefault(); }
+		public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
 		public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { owner.SendMessage(methodName, value, options); }
 	}
 
 	public class Behaviour : Component

@@ -11,7 +11,6 @@ namespace UnityEngine
 	public static partial class Engine
 	{
 		public static string DataPath = Path.Combine(AppContext.BaseDirectory, "data");
-		public static string ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
 		public static NetworkReachability Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static bool QuitRequested;
 		public static TextWriter Log;
@@ -163,7 +162,6 @@ namespace UnityEngine
 				DestroyComponent(c, c.gameObject.activeInHierarchy);
 				c.gameObject.components.Remove(c);
 			}
-			else if (!(obj is Component)) obj.destroyed = true;
 		}
 		static void DestroyComponent(Component c, bool active)
 		{

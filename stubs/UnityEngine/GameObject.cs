@@ -14,7 +14,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public Transform transform { get; internal set; }
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -29,7 +28,6 @@ namespace UnityEngine
 		public bool activeSelf { get { return activeSelfFlag; } }
 		public bool activeInHierarchy { get { return activeSelfFlag && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		public bool GetActive() { return activeSelf; }
-		public bool CompareTag(string t) { return tag == t; }
 
 		public void SetActive(bool value)
 		{
@@ -62,20 +60,19 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
 		public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
-		public Component GetComponent(Type type) { return components.FirstOrDefault(type.IsInstanceOfType); }
+		internal Component GetComponent(Type type) { return components.FirstOrDefault(type.IsInstanceOfType); }
 		public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
-		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+		public T[] GetComponentsInChildren<T>()
 		{
 			var list = new List<T>();
-			Collect(this, includeInactive, list);
+			Collect(this, list);
 			return list.ToArray();
 		}
-		static void Collect<T>(GameObject g, bool includeInactive, List<T> list)
+		static void Collect<T>(GameObject g, List<T> list)
 		{
-			if (!includeInactive && !g.activeInHierarchy) return;
+			if (!g.activeInHierarchy) return;
 			list.AddRange(g.components.OfType<T>());
-			foreach (Transform c in g.transform.children.ToArray()) Collect(c.gameObject, includeInactive, list);
+			foreach (Transform c in g.transform.children.ToArray()) Collect(c.gameObject, list);
 		}
 		public T GetComponentInParent<T>()
 		{
@@ -97,7 +94,6 @@ namespace UnityEngine
 			if (!any && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 	}
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }

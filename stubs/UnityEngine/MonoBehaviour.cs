@@ -34,26 +34,22 @@ namespace UnityEngine
 		public void StopAllCoroutines() { foreach (Coroutine c in coroutines.ToArray()) c.Stop(); }
 	}
 
-	public class YieldInstruction { }
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForEndOfFrame { }
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-	public abstract class CustomYieldInstruction : IEnumerator
+	public abstract class CustomYieldInstruction
 	{
 		public abstract bool keepWaiting { get; }
-		public object Current { get { return null; } }
-		public bool MoveNext() { return keepWaiting; }
-		public void Reset() { }
 	}
 
 	// A running coroutine: steps its iterator once per frame (or at the end of frame) until it ends.
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		readonly MonoBehaviour owner;
-		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+		readonly IEnumerator routine;
 		internal readonly string methodName;
 		internal bool done, atEndOfFrame;
 		float resumeAt;
@@ -65,7 +61,7 @@ namespace UnityEngine
 		{
 			this.owner = owner;
 			this.methodName = methodName;
-			stack.Push(routine);
+			this.routine = routine;
 		}
 
 		internal void Stop() { done = true; owner.coroutines.Remove(this); }
@@ -81,28 +77,22 @@ namespace UnityEngine
 		internal void Step()
 		{
 			atEndOfFrame = false; waitFor = null; custom = null; resumeAt = 0;
-			while (!done)
+			if (done) return;
+			bool more;
+			try { more = routine.MoveNext(); }
+			catch (Exception ex) { Debug.LogException(ex); Stop(); return; }
+			if (!more)
 			{
-				if (stack.Count == 0)
-				{
-					Stop();
-					foreach (Coroutine waiter in waiters) if (!waiter.done && waiter.waitFor == this) waiter.Step(); // resumes in the same frame
-					return;
-				}
-				IEnumerator it = stack.Peek();
-				bool more;
-				try { more = it.MoveNext(); }
-				catch (Exception ex) { Debug.LogException(ex); Stop(); return; }
-				if (!more) { stack.Pop(); continue; }
-				object y = it.Current;
-				if (y is WaitForSeconds w) resumeAt = Time.time + Math.Max(w.seconds, 1e-3f);
-				else if (y is WaitForEndOfFrame) atEndOfFrame = true;
-				else if (y is Coroutine c) { waitFor = c; c.waiters.Add(this); }
-				else if (y is CustomYieldInstruction cy) custom = cy;
-				else if (y is IEnumerator nested) { stack.Push(nested); continue; }
-				else resumeAt = Time.time + 1e-3f; // null or anything else: the next frame
+				Stop();
+				foreach (Coroutine waiter in waiters) if (!waiter.done && waiter.waitFor == this) waiter.Step(); // resumes in the same frame
 				return;
 			}
+			object y = routine.Current;
+			if (y is WaitForSeconds w) resumeAt = Time.time + Math.Max(w.seconds, 1e-3f);
+			else if (y is WaitForEndOfFrame) atEndOfFrame = true;
+			else if (y is Coroutine c) { waitFor = c; c.waiters.Add(this); }
+			else if (y is CustomYieldInstruction cy) custom = cy;
+			else resumeAt = Time.time + 1e-3f; // null or anything else: the next frame
 		}
 	}
 

@@ -12,7 +12,6 @@ namespace UnityEngine
 		[NonSerialized] string objectName;
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
-		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		static bool Alive(Object o) { return (object)o != null && !o.destroyed; }
 		public static implicit operator bool(Object o) { return Alive(o); }

@@ -1,7 +1,6 @@
 // Stands in for Unity's engine (UnityEngine): reads a prefab file into a GameObject template (not in the world).
-// Format: one object a line, children indented 2 more spaces: `Name [#Tag] [inactive] [: Comp Comp(field=value, ...) ...]`; a value is an object path from the root (`.`, `a/b`) or else a Resources path for engine-object fields, a number, true/false, space-separated numbers for a vector/colour, or text; arrays join values with `|`.
+// Format: one object a line, children indented 2 more spaces: `Name [#Tag] [inactive] [: Comp Comp(field=value, ...) ...]`; a value is an object path from the root (`.`, `a/b`) for a GameObject or Component field, or else a number, true/false or text.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -93,40 +92,17 @@ namespace UnityEngine
 			{
 				FieldInfo f = t.GetField(member, Members | BindingFlags.DeclaredOnly);
 				if (f != null) { f.SetValue(c, Convert(root, f.FieldType, value)); return; }
-				PropertyInfo p = t.GetProperty(member, Members | BindingFlags.DeclaredOnly);
-				if (p != null && p.CanWrite) { p.SetValue(c, Convert(root, p.PropertyType, value)); return; }
 			}
 			throw new UnityException("Prefab field not found: " + c.GetType().Name + "." + member);
 		}
 
 		static object Convert(GameObject root, Type type, string value)
 		{
-			if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
-			{
-				Type e = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
-				string[] parts = value.Length == 0 ? new string[0] : value.Split('|');
-				Array a = Array.CreateInstance(e, parts.Length);
-				for (int i = 0; i < parts.Length; i++) a.SetValue(Convert(root, e, parts[i].Trim()), i);
-				if (type.IsArray) return a;
-				var list = (IList)Activator.CreateInstance(type);
-				foreach (object o in a) list.Add(o);
-				return list;
-			}
 			if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
 			{
 				Transform t = value == "." ? root.transform : root.transform.Find(value);
-				if (t == null) return Resources.Load(value, type);
+				if (t == null) throw new UnityException("Prefab object not found: " + value);
 				return type == typeof(GameObject) ? t.gameObject : (object)t.gameObject.GetComponent(type);
-			}
-			if (typeof(Object).IsAssignableFrom(type)) return Resources.Load(value, type);
-			if (type == typeof(string)) return value;
-			if (type.IsEnum) return Enum.Parse(type, value);
-			if (type == typeof(Vector2) || type == typeof(Vector3) || type == typeof(Color))
-			{
-				float[] n = value.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray();
-				if (type == typeof(Vector2)) return new Vector2(n[0], n[1]);
-				if (type == typeof(Vector3)) return new Vector3(n[0], n[1], n[2]);
-				return new Color(n[0], n[1], n[2], n.Length > 3 ? n[3] : 1f);
 			}
 			return System.Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
 		}

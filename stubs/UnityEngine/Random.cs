@@ -1,13 +1,11 @@
-// Stands in for Unity's engine (UnityEngine): Random, the engine's random numbers (seedable for tests).
-using System;
+// Stands in for Unity's engine (UnityEngine): Random, the engine's random numbers.
 
 namespace UnityEngine
 {
 	public static class Random
 	{
-		static System.Random rng = new System.Random();
+		static readonly System.Random rng = new System.Random();
 
-		public static void InitState(int seed) { rng = new System.Random(seed); }
 		public static int Range(int min, int max) { return max > min ? rng.Next(min, max) : min; } // max excluded
 		public static float value { get { return (float)rng.Next(0, 1 << 24) / ((1 << 24) - 1); } } // 0..1, both included
 		public static Vector3 insideUnitSphere

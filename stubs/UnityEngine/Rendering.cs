@@ -9,7 +9,7 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Color color = Color.white;
-		public Vector2 mainTextureScale = Vector2.one;
+		public Vector2 mainTextureScale = new Vector2(1, 1);
 		Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 		internal Renderer owner;
 
@@ -22,52 +22,30 @@ namespace UnityEngine
 			textures = new Dictionary<string, Texture>(source.textures);
 		}
 
-		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+		public Texture mainTexture { get { return textures.TryGetValue("_MainTex", out Texture t) ? t : null; } set { SetTexture("_MainTex", value); } }
 		public void SetTexture(string propertyName, Texture texture) { textures[propertyName] = texture; }
-		public Texture GetTexture(string propertyName)
-		{
-			Texture t;
-			return textures.TryGetValue(propertyName, out t) ? t : null;
-		}
 	}
 
-	public class Texture : Object
-	{
-		public virtual int width { get; set; }
-		public virtual int height { get; set; }
-	}
+	public class Texture : Object { }
 
 	public class Texture2D : Texture
 	{
 		byte[] data;
 
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height) { }   // no caller reads a texture's size
 
-		// The image is kept as the bytes it was loaded from; a PNG's size is read from its header.
+		// The image is kept as the bytes it was loaded from.
 		public bool LoadImage(byte[] bytes)
 		{
 			if (bytes == null) return false;
 			data = (byte[])bytes.Clone();
-			if (bytes.Length >= 24 && bytes[1] == 'P' && bytes[2] == 'N' && bytes[3] == 'G')
-			{
-				width = bytes[16] << 24 | bytes[17] << 16 | bytes[18] << 8 | bytes[19];
-				height = bytes[20] << 24 | bytes[21] << 16 | bytes[22] << 8 | bytes[23];
-			}
 			return true;
 		}
 
 		public byte[] EncodeToPNG() { return data == null ? new byte[0] : (byte[])data.Clone(); }
 	}
 
-	public class Sprite : Object
-	{
-		public Texture2D texture { get; private set; }
-
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-		{
-			return new Sprite { texture = texture, name = texture != null ? texture.name : "" };
-		}
-	}
+	public class Sprite : Object { }
 
 	public class Renderer : Component
 	{
@@ -87,7 +65,6 @@ namespace UnityEngine
 				}
 				return sharedMaterial;
 			}
-			set { sharedMaterial = value; }
 		}
 
 		public Material[] materials { get { return new[] { material }; } }
@@ -106,7 +83,6 @@ namespace UnityEngine
 	public class TextMesh : Component
 	{
 		public string text = "";
-		public Color color = Color.white;
 	}
 
 	public class Light : Behaviour
@@ -116,7 +92,7 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60f;
+		const float FieldOfView = 60f;   // Unity's default; no caller changes it
 
 		// The first enabled camera on an active object tagged MainCamera.
 		public static Camera main
@@ -126,7 +102,7 @@ namespace UnityEngine
 				foreach (GameObject go in Engine.LiveObjects())
 				{
 					Camera c = go.GetComponent<Camera>();
-					if (c != null && c.enabled && go.CompareTag("MainCamera") && go.activeInHierarchy) return c;
+					if (c != null && c.enabled && go.tag == "MainCamera" && go.activeInHierarchy) return c;
 				}
 				return null;
 			}
@@ -135,7 +111,7 @@ namespace UnityEngine
 		// The ray from the camera through a screen point, by the camera's field of view.
 		public Ray ScreenPointToRay(Vector3 position)
 		{
-			float t = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+			float t = (float)System.Math.Tan(FieldOfView * 0.5f * System.Math.PI / 180);
 			float x = (position.x / Screen.width * 2f - 1f) * t * Screen.width / Screen.height;
 			float y = (position.y / Screen.height * 2f - 1f) * t;
 			return new Ray(transform.position, transform.rotation * new Vector3(x, y, 1f));
@@ -146,10 +122,8 @@ namespace UnityEngine
 	{
 		public float startSize = 1f;
 		public float startLifetime = 5f;
-		bool playing;
 
-		public bool isPlaying { get { return playing; } }
-		public void Play() { playing = true; }
+		public void Play() { }
 		public void Clear() { }
 	}
 }

@@ -1,5 +1,5 @@
-// Stands in for Unity's engine (UnityEngine): Resources.Load, reading Resources/<path>.<ext> under
-// Engine.ResourcesPath: .prefab a GameObject template, .png a Texture2D (or a Sprite), .wav an AudioClip,
+// Stands in for Unity's engine (UnityEngine): Resources.Load, reading Resources/<path>.<ext> next to the
+// running program: .prefab a GameObject template, .png a Texture2D (or a Sprite), .wav an AudioClip,
 // .mat a Material. A path with no file gives null. Each asset is loaded once.
 using System;
 using System.Collections.Generic;
@@ -10,6 +10,7 @@ namespace UnityEngine
 	public static class Resources
 	{
 		internal static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
+		static readonly string root = Path.Combine(AppContext.BaseDirectory, "Resources");
 
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
@@ -20,9 +21,9 @@ namespace UnityEngine
 				string key = path + ext + (systemTypeInstance == typeof(Sprite) ? "#sprite" : "");
 				if (!cache.TryGetValue(key, out Object asset))
 				{
-					string file = Path.Combine(Engine.ResourcesPath, path + ext);
+					string file = Path.Combine(root, path + ext);
 					if (!File.Exists(file)) continue;
-					asset = Read(path, file, ext, systemTypeInstance);
+					asset = Read(file, ext, systemTypeInstance);
 					cache[key] = asset;
 				}
 				if (systemTypeInstance.IsInstanceOfType(asset)) return asset;
@@ -39,20 +40,15 @@ namespace UnityEngine
 			return new[] { ".prefab", ".png", ".wav", ".mat" };
 		}
 
-		static Object Read(string path, string file, string ext, Type type)
+		static Object Read(string file, string ext, Type type)
 		{
 			string name = Path.GetFileNameWithoutExtension(file);
 			switch (ext)
 			{
 				case ".prefab": return PrefabLoader.Load(name, File.ReadAllLines(file));
-				case ".wav": return AudioClip.Create(name, 0, 1, 44100, false);
+				case ".wav": return new AudioClip { name = name };
 				case ".mat": return new Material(new Shader()) { name = name };
-				default:
-					if (type != typeof(Sprite)) return new Texture2D(2, 2) { name = name };
-					var texture = (Texture2D)Load(path, typeof(Texture2D));
-					Sprite sprite = Sprite.Create(texture, new Rect(0, 0, 2, 2), new Vector2(0.5f, 0.5f));
-					sprite.name = name;
-					return sprite;
+				default: return type == typeof(Sprite) ? new Sprite { name = name } : (Object)new Texture2D(2, 2) { name = name };
 			}
 		}
 	}

@@ -5,7 +5,7 @@ namespace UnityEngine
 	{
 		static int frames, levelFrame;
 
-		public static int frameCount { get { return frames; } }
+		internal static int frameCount { get { return frames; } }
 		public static float deltaTime { get { return Engine.FrameTime; } }
 		public static float time { get { return (float)(frames / 30.0); } }
 		public static float timeSinceLevelLoad { get { return (float)((frames - levelFrame) / 30.0); } }

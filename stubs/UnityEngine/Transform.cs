@@ -36,9 +36,9 @@ namespace UnityEngine
 			return new Vector3(s.x == 0 ? 0 : q.x / s.x, s.y == 0 ? 0 : q.y / s.y, s.z == 0 ? 0 : q.z / s.z);
 		}
 
-		public Transform parent { get { return parentT; } set { SetParent(value, true); } }
-		public void SetParent(Transform p) { SetParent(p, true); }
-		public void SetParent(Transform p, bool worldPositionStays)
+		public Transform parent { get { return parentT; } set { SetParent(value); } }
+		// Keeps the world position, rotation and scale.
+		public void SetParent(Transform p)
 		{
 			Vector3 pos = position, scl = lossyScale;
 			Quaternion rot = rotation;
@@ -46,12 +46,9 @@ namespace UnityEngine
 			if (parentT != null) parentT.children.Remove(this);
 			parentT = p;
 			if (p != null) p.children.Add(this);
-			if (worldPositionStays)
-			{
-				position = pos; rotation = rot;
-				Vector3 ps = p == null ? Vector3.one : p.lossyScale;
-				localScl = new Vector3(ps.x == 0 ? scl.x : scl.x / ps.x, ps.y == 0 ? scl.y : scl.y / ps.y, ps.z == 0 ? scl.z : scl.z / ps.z);
-			}
+			position = pos; rotation = rot;
+			Vector3 ps = p == null ? Vector3.one : p.lossyScale;
+			localScl = new Vector3(ps.x == 0 ? scl.x : scl.x / ps.x, ps.y == 0 ? scl.y : scl.y / ps.y, ps.z == 0 ? scl.z : scl.z / ps.z);
 			if (wasActive != gameObject.activeInHierarchy) Engine.ActiveChanged(gameObject, !wasActive);
 		}
 		public Transform root { get { return parentT == null ? this : parentT.root; } }
@@ -99,7 +96,7 @@ namespace UnityEngine
 
 	public class RectTransform : Transform
 	{
-		public Vector2 sizeDelta = new Vector2(100, 100);
-		public Rect rect { get { return new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y); } }
+		Vector2 size = new Vector2(100, 100);   // no caller sizes a rect
+		public Rect rect { get { return new Rect(-size.x / 2, -size.y / 2, size.x, size.y); } }
 	}
 }

@@ -36,38 +36,30 @@ namespace UnityEngine.UI
 		public RectTransform rectTransform { get { return transform as RectTransform; } }
 	}
 
-	public class MaskableGraphic : Graphic { }
-
-	public class Text : MaskableGraphic
+	public class Text : Graphic
 	{
 		public string text = "";
 		public int fontSize = 14;
 	}
 
-	public class Image : MaskableGraphic
+	public class Image : Graphic
 	{
 		public Sprite sprite;
 		public float fillAmount = 1f;
 	}
 
-	public class RawImage : MaskableGraphic
+	public class RawImage : Graphic
 	{
 		public Texture texture;
 	}
 
-	public class Selectable : MonoBehaviour
+	public class Button : MonoBehaviour
 	{
+		public UnityEvent onClick = new UnityEvent();
 		public Image image { get { return GetComponent<Image>(); } }
 	}
 
-	public class Button : Selectable
-	{
-		public class ButtonClickedEvent : UnityEvent { }
-
-		public ButtonClickedEvent onClick = new ButtonClickedEvent();
-	}
-
-	public class InputField : Selectable
+	public class InputField : MonoBehaviour
 	{
 		public Text textComponent;
 		string m_Text = "";

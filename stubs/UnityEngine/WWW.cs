@@ -1,5 +1,5 @@
-// Stands in for Unity's engine (UnityEngine): WWW and WWWForm over real HTTP (HttpClient). The
-// request runs in the background; `yield return www` waits until it is done.
+// Stands in for Unity's engine (UnityEngine): WWW and WWWForm, a form posted over real HTTP (HttpClient).
+// The request runs in the background; `yield return www` waits until it is done.
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
@@ -18,13 +18,10 @@ namespace UnityEngine
 		static readonly HttpClient client = new HttpClient();
 
 		public string error { get; private set; }
-		public byte[] bytes { get; private set; }
+		byte[] bytes;
 		public string text { get { return bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes); } }
 		volatile bool done;
-		public bool isDone { get { return done; } }
 		public override bool keepWaiting { get { return !done; } }
-
-		public WWW(string url) : this(url, (WWWForm)null) { }
 
 		public WWW(string url, WWWForm form)
 		{
@@ -32,8 +29,7 @@ namespace UnityEngine
 			{
 				try
 				{
-					HttpResponseMessage r = form == null ? await client.GetAsync(url)
-						: await client.PostAsync(url, new FormUrlEncodedContent(form.fields));
+					HttpResponseMessage r = await client.PostAsync(url, new FormUrlEncodedContent(form.fields));
 					bytes = await r.Content.ReadAsByteArrayAsync();
 					if (!r.IsSuccessStatusCode) error = (int)r.StatusCode + " " + r.ReasonPhrase;
 				}

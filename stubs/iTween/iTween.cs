@@ -1,6 +1,6 @@
 // Stands in for iTween (tweening library): MoveBy, ScaleTo and PunchScale run over frames as an iTween
 // component added to the target, easing by easeType, and send their onupdate/oncomplete messages with
-// their params (to onupdatetarget/oncompletetarget when given, else to the target).
+// their params to onupdatetarget/oncompletetarget.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -35,7 +35,7 @@ public class iTween : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Moves the target's local position by x/y/z.
+	/// Moves the target's local position by x/y.
 	/// </summary>
 	public static void MoveBy(GameObject target, Hashtable args)
 	{
@@ -43,7 +43,7 @@ public class iTween : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Scales the target to x/y/z; an axis not given keeps its scale.
+	/// Scales the target to x/y; z keeps its scale.
 	/// </summary>
 	public static void ScaleTo(GameObject target, Hashtable args)
 	{
@@ -52,7 +52,7 @@ public class iTween : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Swings the target's scale out by x/y/z and back in a decaying wobble, ending where it began.
+	/// Swings the target's scale out by x/y and back in a decaying wobble, ending where it began.
 	/// </summary>
 	public static void PunchScale(GameObject target, Hashtable args)
 	{
@@ -76,10 +76,7 @@ public class iTween : MonoBehaviour
 
 	static Vector3 Axes(Hashtable args, Vector3 value)
 	{
-		if (args.Contains("x")) value.x = Convert.ToSingle(args["x"]);
-		if (args.Contains("y")) value.y = Convert.ToSingle(args["y"]);
-		if (args.Contains("z")) value.z = Convert.ToSingle(args["z"]);
-		return value;
+		return new Vector3(Convert.ToSingle(args["x"]), Convert.ToSingle(args["y"]), value.z);
 	}
 
 	static void Launch(GameObject target, Hashtable args, Vector3 amount, bool move, bool punch)
@@ -123,11 +120,7 @@ public class iTween : MonoBehaviour
 	{
 		if (!args.Contains(message))
 			return;
-		GameObject receiver = args.Contains(message + "target") ? (GameObject)args[message + "target"] : gameObject;
-		if (args.Contains(message + "params"))
-			receiver.SendMessage((string)args[message], args[message + "params"]);
-		else
-			receiver.SendMessage((string)args[message]);
+		((GameObject)args[message + "target"]).SendMessage((string)args[message], args[message + "params"]);
 	}
 
 	void Halt()

@@ -17,7 +17,6 @@ namespace UnityStandardAssets.Characters.FirstPerson
         [SerializeField] private float m_GravityMultiplier = 2f;
         [SerializeField] private float m_StickToGroundForce = 10f;
         [SerializeField] private float m_LookSensitivity = 0.5f;
-        [SerializeField] private float m_BobAmount = 0.05f;
 
         protected Transform myTransform;
         private CharacterController m_CharacterController;
@@ -28,9 +27,6 @@ namespace UnityStandardAssets.Characters.FirstPerson
         private bool m_PreviouslyGrounded = true;
         private Vector3 m_StartPosition;
         private Quaternion m_StartRotation;
-        private bool m_UseHeadBob;
-        private Vector3 m_OriginalCameraPosition;
-        private float m_StepCycle;
 
         public virtual void Start()
         {
@@ -44,7 +40,7 @@ namespace UnityStandardAssets.Characters.FirstPerson
             m_StartRotation = myTransform.rotation;
         }
 
-        protected void Update()
+        private void Update()
         {
             if (!isControllable || (m_PhotonView != null && PhotonNetwork.inRoom && !m_PhotonView.isMine))
             {
@@ -95,8 +91,6 @@ namespace UnityStandardAssets.Characters.FirstPerson
             }
             m_PreviouslyGrounded = m_CharacterController.isGrounded;
             m_Animator.SetInteger(global::CharacterAniState.AnimationParamName, (int)aniState);
-
-            UpdateCameraPosition(input.magnitude * m_WalkSpeed);
         }
 
         // Nothing to do on a hit here; subclasses add their own handling.
@@ -116,13 +110,9 @@ namespace UnityStandardAssets.Characters.FirstPerson
             m_MoveDir = Vector3.zero;
         }
 
+        // This controller has no head bob; Main only ever turns it off.
         public void SetHeadBob(bool value)
         {
-            m_UseHeadBob = value;
-            if (value && Camera.main != null)
-            {
-                m_OriginalCameraPosition = Camera.main.transform.localPosition;
-            }
         }
 
         // The look pad's drag turns the character, and the camera with it; y is not used because
@@ -132,15 +122,10 @@ namespace UnityStandardAssets.Characters.FirstPerson
             myTransform.Rotate(0f, x * m_LookSensitivity, 0f);
         }
 
-        // With head bob on, the camera rises and falls with the steps taken at the given speed.
+        // The camera is the character's child in a game (Main.SetCameraObject), so it turns and moves
+        // with it; with no head bob there is nothing more to place.
         public void UpdateCameraPosition(float speed)
         {
-            if (!m_UseHeadBob || Camera.main == null)
-            {
-                return;
-            }
-            m_StepCycle += speed * Time.deltaTime;
-            Camera.main.transform.localPosition = m_OriginalCameraPosition + Vector3.up * Mathf.Sin(m_StepCycle * Mathf.PI) * m_BobAmount;
         }
     }
 }
