@@ -1,6 +1,7 @@
 // The scene as the Host starts it, on a save folder of its own, driven by the Host's commands.
 using System;
 using System.IO;
+using GooglePlayGames;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -11,9 +12,13 @@ namespace Tests
 {
 	public static class Game
 	{
-		// A first start: no save yet. Pass the folder of an earlier start to start again on its save.
-		public static string Start(string dataPath = null)
+		// A first start: no save yet. Pass the folder of an earlier start to start again on its save,
+		// and a user to start signed in.
+		public static string Start(string dataPath = null, string user = null)
 		{
+			PlayGamesPlatform.SignedInUser = user;
+			PlayGamesPlatform.Instance.SignOut();
+			PlayGamesPlatform.Instance.Scores.Clear();
 			Engine.Reset();
 			PhotonCloud.Reset();
 			Engine.DataPath = dataPath ?? Directory.CreateTempSubdirectory("maze-test").FullName;
@@ -39,6 +44,16 @@ namespace Tests
 		public static T Find<T>(string name) where T : Component
 		{
 			return GameObject.Find(name).GetComponent<T>();
+		}
+
+		// What the action printed (the stand-ins print the store's, the boards' and the ads' answers).
+		public static string Console(Action a)
+		{
+			StringWriter w = new StringWriter();
+			TextWriter old = System.Console.Out;
+			System.Console.SetOut(w);
+			try { a(); } finally { System.Console.SetOut(old); }
+			return w.ToString();
 		}
 	}
 }

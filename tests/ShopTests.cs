@@ -2,11 +2,7 @@
 // rest on: roulette cost, pet upgrade costs and cap, collection tiers, the map list, the store refusing.
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.IO;
 using System.Linq;
-using System.Threading;
-using GooglePlayGames;
 using OnePF;
 using UnityEngine;
 using Xunit;
@@ -25,13 +21,8 @@ namespace Tests
 		// with it) arrived and closed.
 		static void Start()
 		{
-			PlayGamesPlatform.SignedInUser = null;
-			PlayGamesPlatform.Instance.SignOut();
-			StateManager.instance.ViewState = ViewState.Title;
 			Game.Start();
-			Stopwatch w = Stopwatch.StartNew();
-			while (!Popup.isPopupOpen && w.Elapsed.TotalSeconds < 5) { Engine.Frame(); Thread.Sleep(5); }
-			Game.Run("send N_PopupObject uiBtnClick 1");
+			Game.Run("frames 2", "send N_PopupObject uiBtnClick 1");
 		}
 
 		// A start whose save owns these heroes, the first one in use, then the main screen's title
@@ -69,15 +60,6 @@ namespace Tests
 			int x = 2000;
 			Game.Run($"mouse down {x} 400", "frames 10", $"mouse move {x + dx + 10} 400", $"mouse move {x + dx + 5} 400",
 				$"mouse move {x + dx} 400", $"mouse up {x + dx} 400", "wait 3");
-		}
-
-		static string Console(Action a)
-		{
-			StringWriter w = new StringWriter();
-			TextWriter old = System.Console.Out;
-			System.Console.SetOut(w);
-			try { a(); } finally { System.Console.SetOut(old); }
-			return w.ToString();
 		}
 
 		// Job 8: the first hero comes from the roulette for 30 gems; a second hero unlocks the
@@ -140,7 +122,7 @@ namespace Tests
 				string screen = Game.Screen();
 				Assert.Contains("centerTxt_3: X-Hero", screen);
 				Assert.Contains("centerTxt_0: $1.49", screen);
-				string billing = Console(() => Game.Run("send MainSceneCanvas uiBtnClick 1"));
+				string billing = Game.Console(() => Game.Run("send MainSceneCanvas uiBtnClick 1"));
 				Assert.Contains("purchase of mazeheroes.character.x_hero not paid", billing);
 				Assert.Equal("listCharacter", Main.currentMode);
 				Assert.Equal(2, Data.getCollectedCharacter());
@@ -270,7 +252,7 @@ namespace Tests
 			string screen = Game.Screen();
 			Assert.Contains("button btnPopup5: 10000 Gold  $0.99", screen);
 			Assert.Contains("button btnPopup12: 500 Gem  $9.99", screen);
-			string billing = Console(() => Game.Run(Enumerable.Range(5, 8).Select(i => "send N_PopupObject uiBtnClick " + i).ToArray()));
+			string billing = Game.Console(() => Game.Run(Enumerable.Range(5, 8).Select(i => "send N_PopupObject uiBtnClick " + i).ToArray()));
 			for (int i = 0; i < 8; i++) Assert.Contains("purchase of " + Data.INAPP_PRODUCT_SKU[i, 1] + " not paid", billing);
 			Assert.Equal(5000, Data.getGoldES2());
 			Assert.Equal(60, Data.getGemES2());
@@ -338,7 +320,7 @@ namespace Tests
 			Assert.Contains("button btnPopup2: Single", screen);
 			Assert.Contains("button btnPopup3: VS World", screen);
 			Assert.Contains("button btnPopup4: VS Friend", screen);
-			string ads = Console(() => Game.Run("send N_PopupObject uiBtnClick 2", "wait 1"));
+			string ads = Game.Console(() => Game.Run("send N_PopupObject uiBtnClick 2", "wait 1"));
 			Assert.Contains("AdMob: interstitial", ads);
 			Assert.Equal("listMap", Main.currentMode);
 			Assert.Contains("centerTxt_2: 8 x 8", Game.Screen());

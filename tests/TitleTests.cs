@@ -7,7 +7,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
-using GooglePlayGames;
 using Parse;
 using UnityEngine;
 using Xunit;
@@ -26,11 +25,7 @@ namespace Tests
 		// showing; the server notice (shown on a first start) is closed.
 		internal static string Start(string save = null, string user = null)
 		{
-			PlayGamesPlatform.SignedInUser = user;
-			PlayGamesPlatform.Instance.SignOut();
-			PlayGamesPlatform.Instance.Scores.Clear();
-			StateManager.instance.ViewState = ViewState.Title;
-			save = Game.Start(save);
+			save = Game.Start(save, user);
 			Game.Run("frames 2");
 			if (Popup.isPopupOpen) Game.Run("send N_PopupObject uiBtnClick 1");
 			return save;
@@ -42,15 +37,6 @@ namespace Tests
 			Game.Run("send TitleSceneCanvas uiBtnClick 0", "send MainSceneCanvas uiBtnClick 1", "wait 6", "send MainSceneCanvas uiBtnClick 1",
 				"type inputField Hunter", "send N_PopupObject uiBtnClick 1", "send N_PopupObject uiBtnClick 1");
 			Assert.Equal("title", Main.currentMode);
-		}
-
-		static string Console(Action a)
-		{
-			StringWriter w = new StringWriter();
-			TextWriter old = System.Console.Out;
-			System.Console.SetOut(w);
-			try { a(); } finally { System.Console.SetOut(old); }
-			return w.ToString();
 		}
 
 		static int ClosedPort()
@@ -160,7 +146,6 @@ namespace Tests
 		[Fact]
 		public void ServerNoticeShownOncePerVersionAndAgainFromItsButton()
 		{
-			StateManager.instance.ViewState = ViewState.Title;
 			string save = Game.Start();
 			Game.Run("frames 2");
 			string notice = Popup.txtDescription.text;
@@ -215,12 +200,12 @@ namespace Tests
 			Start(null, "Hunter");
 			Data.setZombieKillES2(10);
 			Data.setDinosaurKillES2(5);
-			Assert.Contains("Leaderboard LEADERBOARD_ID_GOLD_RANKING: Hunter 20", Console(() => Game.Run("send TitleSceneCanvas uiBtnClick 13")));
+			Assert.Contains("Leaderboard LEADERBOARD_ID_GOLD_RANKING: Hunter 20", Game.Console(() => Game.Run("send TitleSceneCanvas uiBtnClick 13")));
 
 			ToMainWithHero();
 			Data.setMultiGameWinES2(1, 0);
 			Game.Run("send MainSceneCanvas uiBtnClick 2", "send N_PopupObject uiBtnClick 3");
-			Assert.Contains("Leaderboard LEADERBOARD_ID_BRONZE: Hunter 1", Console(() => Game.Run("send MainSceneCanvas uiBtnClick 13")));
+			Assert.Contains("Leaderboard LEADERBOARD_ID_BRONZE: Hunter 1", Game.Console(() => Game.Run("send MainSceneCanvas uiBtnClick 13")));
 
 			// Single map 6 x 6: the five best times on Parse, one of them just sent.
 			string nick = "T1_" + Guid.NewGuid().ToString("N").Substring(0, 6);
@@ -258,12 +243,8 @@ namespace Tests
 			Start();
 			string guest = "Guest_" + SystemInfo.deviceUniqueIdentifier.Substring(0, 7);
 			Assert.Equal(new[] { guest, guest, "0" }, new[] { Data.getNameES2(), PlayerData.instance.MyProfileName, Data.getSocialLoginedES2() });
-			try
-			{
-				Start(null, "Alice");
-				Assert.Equal(new[] { "Alice", "Alice", "1" }, new[] { Data.getNameES2(), PlayerData.instance.MyProfileName, Data.getSocialLoginedES2() });
-			}
-			finally { PlayGamesPlatform.SignedInUser = null; PlayGamesPlatform.Instance.SignOut(); }
+			Start(null, "Alice");
+			Assert.Equal(new[] { "Alice", "Alice", "1" }, new[] { Data.getNameES2(), PlayerData.instance.MyProfileName, Data.getSocialLoginedES2() });
 		}
 
 		[Fact]
@@ -368,7 +349,7 @@ namespace Tests
 			Game.Run(playAndQuit);
 			Assert.Equal("Review and Rating", Popup.txtTitle.text);
 			int gold = Data.getGoldES2();
-			Assert.Contains("OpenURL http://store.example/android", Console(() => Game.Run("send N_PopupObject uiBtnClick 1")));
+			Assert.Contains("OpenURL http://store.example/android", Game.Console(() => Game.Run("send N_PopupObject uiBtnClick 1")));
 			Assert.Equal(new[] { gold + 30000, 2 }, new[] { Data.getGoldES2(), Data.getRatingES2() });
 			Assert.Equal((gold + 30000).ToString(), Main.rightTxt_2.text);
 		}
