@@ -3,12 +3,13 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Tests.Game;
 
 namespace Tests
 {
 	public class DataSetTests
 	{
-		static string[] Flags(string key) { return TitleTests.Esm.getMyStuffBoolArray(key).Take(6).Select(f => f ? "x" : "-").ToArray(); }
+		static string[] Flags(string key) { return Save.getMyStuffBoolArray(key).Take(6).Select(f => f ? "x" : "-").ToArray(); }
 
 		// Reaching three tiers at once grants only the lowest; each later check grants the next.
 		[Theory]
@@ -19,8 +20,8 @@ namespace Tests
 		public void AchievementGrantsOneTierPerCall(string kind, int first, int second)
 		{
 			TitleTests.Start();
-			DataSet d = TitleTests.Data;
-			EasySaveManager e = TitleTests.Esm;
+			DataSet d = Data;
+			EasySaveManager e = Save;
 			A_Popup reward = Game.Find<A_Popup>("A_PopupObject");
 			Action check;
 			string key;
@@ -48,11 +49,11 @@ namespace Tests
 		public void GoldAchievementGrantsLowerTiersAndTheNestedOne()
 		{
 			TitleTests.Start();
-			DataSet d = TitleTests.Data;
+			DataSet d = Data;
 			A_Popup reward = Game.Find<A_Popup>("A_PopupObject");
 			d.setGoldES2(48000);
 			Assert.Equal(58000, d.getGoldES2());
-			Assert.Equal(new[] { "x", "x", "x", "-", "-", "-" }, Flags(TitleTests.Esm.MY_ACHIVEMENT_EARN_GOLD_INFOMATION));
+			Assert.Equal(new[] { "x", "x", "x", "-", "-", "-" }, Flags(Save.MY_ACHIVEMENT_EARN_GOLD_INFOMATION));
 			Assert.Equal(3, reward.cnt);
 			Assert.Equal(new[] { "Earn 10000 gold !", "2000", "Earn 30000 gold !", "5000", "Earn 50000 gold !", "5000" },
 				Enumerable.Range(1, 3).SelectMany(i => new[] { reward.infoPopupData[i, 0], reward.infoPopupData[i, 1] }));

@@ -36,6 +36,11 @@ namespace Tests
 			return output.ToString();
 		}
 
+		// The save and the popup that most checks read.
+		public static DataSet Data { get { return Find<DataSet>("DataObject"); } }
+		public static EasySaveManager Save { get { return Find<EasySaveManager>("DataObject"); } }
+		public static N_Popup Popup { get { return Find<N_Popup>("N_PopupObject"); } }
+
 		public static string Screen()
 		{
 			return Run("screen");

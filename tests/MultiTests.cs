@@ -6,6 +6,7 @@ using System.Text.RegularExpressions;
 using DopplerInteractive.TidyTileMapper.Utilities;
 using UnityEngine;
 using Xunit;
+using static Tests.Game;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 namespace Tests
@@ -31,7 +32,6 @@ namespace Tests
 		// The result popup's title: 1 win, 2 lose.
 		static string Title(int n) { return LocalizedString.GAME_OVER_TITLE[LocalizedString.LANGUAGE, n]; }
 
-		static DataSet Data { get { return Game.Find<DataSet>("DataObject"); } }
 
 		// The opponent joins the room, its character appears, it says it is ready: the countdown runs to the race.
 		static void ToRace()

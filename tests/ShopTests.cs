@@ -6,15 +6,13 @@ using System.Linq;
 using OnePF;
 using UnityEngine;
 using Xunit;
+using static Tests.Game;
 
 namespace Tests
 {
 	public class ShopTests
 	{
-		static DataSet Data { get { return Game.Find<DataSet>("DataObject"); } }
-		static EasySaveManager Esm { get { return Game.Find<EasySaveManager>("DataObject"); } }
 		static MainScene Main { get { return Game.Find<MainScene>("MainSceneCanvas"); } }
-		static N_Popup Popup { get { return Game.Find<N_Popup>("N_PopupObject"); } }
 		static string Name(int hero) { return CharacterSkinSets.CHARACTER_INFO_NAME[hero, 0].Replace('_', ' '); }
 
 		// A first start on the title, nobody signed in, the server notice (and the ad rewards read
@@ -31,14 +29,14 @@ namespace Tests
 		{
 			Start();
 			Own(heroes);
-			Esm.saveMyStuffIndex(Esm.MY_CHARACTER_INDEX, heroes[0]);
+			Save.saveMyStuffIndex(Save.MY_CHARACTER_INDEX, heroes[0]);
 			Game.Run("send TitleSceneCanvas uiBtnClick 0", "key Escape");
 			Assert.False(Popup.isPopupOpen);
 		}
 
 		static void Own(IEnumerable<int> heroes)
 		{
-			EasySaveManager e = Esm;
+			EasySaveManager e = Save;
 			Dictionary<string, CharacterInfoClass> d = e.getMyCharacterDictionary(e.MY_CHARACTERS_INFOMATION);
 			foreach (int i in heroes) d[CharacterSkinSets.CHARACTER_INFO_NAME[i, 0]].isPurchase = true;
 			e.saveMyCharacterDictionary(e.MY_CHARACTERS_INFOMATION, d);
@@ -46,7 +44,7 @@ namespace Tests
 
 		static void OwnPet(int pet)
 		{
-			EasySaveManager e = Esm;
+			EasySaveManager e = Save;
 			Dictionary<string, PetInfoClass> d = e.getMyPetDictionary(e.MY_PETS_INFOMATION);
 			d[Data.PET_INFO_NAME[pet, 0]].isPurchase = true;
 			e.saveMyPetDictionary(e.MY_PETS_INFOMATION, d);
@@ -77,10 +75,10 @@ namespace Tests
 			Assert.Equal("rouletteStop", Main.currentMode);
 			Assert.Equal(30, Data.getGemES2());
 			Assert.Equal(1, Data.getCollectedCharacter());
-			int hero = Enumerable.Range(0, 30).Single(i => Esm.getMyCharacterDictionary(Esm.MY_CHARACTERS_INFOMATION)[CharacterSkinSets.CHARACTER_INFO_NAME[i, 0]].isPurchase);
+			int hero = Enumerable.Range(0, 30).Single(i => Save.getMyCharacterDictionary(Save.MY_CHARACTERS_INFOMATION)[CharacterSkinSets.CHARACTER_INFO_NAME[i, 0]].isPurchase);
 			Game.Run("send MainSceneCanvas uiBtnClick 1", "key Escape");
 			Assert.Equal("title", Main.currentMode);
-			Assert.Equal(hero, Esm.getMyStuffIndex(Esm.MY_CHARACTER_INDEX));
+			Assert.Equal(hero, Save.getMyStuffIndex(Save.MY_CHARACTER_INDEX));
 			Assert.Contains("centerTxt_3: " + Name(hero), Game.Screen());
 			Assert.Equal(new[] { false, false, false, false }, Pets());
 
@@ -115,7 +113,7 @@ namespace Tests
 				Assert.False(Main.centerTxt_0.gameObject.activeSelf);
 				Game.Run("send MainSceneCanvas uiBtnClick 1", "key Escape");
 				Assert.Equal("title", Main.currentMode);
-				Assert.Equal(29, Esm.getMyStuffIndex(Esm.MY_CHARACTER_INDEX));
+				Assert.Equal(29, Save.getMyStuffIndex(Save.MY_CHARACTER_INDEX));
 
 				Game.Run("send MainSceneCanvas uiBtnClick 1", "frames 10");
 				Drag(200);
@@ -126,7 +124,7 @@ namespace Tests
 				Assert.Contains("purchase of mazeheroes.character.x_hero not paid", billing);
 				Assert.Equal("listCharacter", Main.currentMode);
 				Assert.Equal(2, Data.getCollectedCharacter());
-				Assert.Equal(29, Esm.getMyStuffIndex(Esm.MY_CHARACTER_INDEX));
+				Assert.Equal(29, Save.getMyStuffIndex(Save.MY_CHARACTER_INDEX));
 				Assert.Equal(60, Data.getGemES2());
 				Drag(200);
 				Assert.Contains("centerTxt_0: $0.99", Game.Screen());
@@ -175,7 +173,7 @@ namespace Tests
 			Assert.Equal(0, Data.getGemES2());
 			Assert.Equal("rouletteStop", Main.currentMode);
 			Game.Run("send MainSceneCanvas uiBtnClick 1");
-			Assert.Equal(17, Esm.getMyStuffIndex(Esm.MY_CHARACTER_INDEX));
+			Assert.Equal(17, Save.getMyStuffIndex(Save.MY_CHARACTER_INDEX));
 			Assert.Equal(30, Data.getCollectedCharacter());
 			Assert.Equal(0, Data.getGemES2());
 		}
@@ -221,8 +219,8 @@ namespace Tests
 		{
 			StartOwning(0);
 			OwnPet(2);
-			Esm.saveMyStuffBoolArray(Esm.MY_ACHIVEMENT_EARN_GOLD_INFOMATION, Enumerable.Repeat(true, 10).ToArray());
-			Esm.saveMyStuffIndex(Esm.MY_GOLD, 380000);
+			Save.saveMyStuffBoolArray(Save.MY_ACHIVEMENT_EARN_GOLD_INFOMATION, Enumerable.Repeat(true, 10).ToArray());
+			Save.saveMyStuffIndex(Save.MY_GOLD, 380000);
 			S_Popup s = Game.Find<S_Popup>("S_PopupObject");
 			Game.Run("send MainSceneCanvas uiBtnClick 6");
 			int gold = 380000;
@@ -237,7 +235,7 @@ namespace Tests
 			Assert.Equal("15sec", s.txtSkillDescription[2].text);
 			Assert.Equal("", s.txtSkillRequire[2].text);
 			Assert.All(Main.skillUpgradeImg_2, i => Assert.True(i.gameObject.activeSelf));
-			Esm.saveMyStuffIndex(Esm.MY_GOLD, 1000000);
+			Save.saveMyStuffIndex(Save.MY_GOLD, 1000000);
 			Game.Run("send S_PopupObject uiBtnClick 0", "send MainSceneCanvas uiBtnClick 6");
 			Assert.False(s.btnSkillUpgrade[2].enabled);
 		}
@@ -285,7 +283,7 @@ namespace Tests
 			OpenIAB.ConfirmNextPurchase();
 			Game.Run("send MainSceneCanvas uiBtnClick 1");
 			Assert.Equal(2, Data.getCollectedCharacter());
-			Assert.Equal(1, Esm.getMyStuffIndex(Esm.MY_CHARACTER_INDEX));
+			Assert.Equal(1, Save.getMyStuffIndex(Save.MY_CHARACTER_INDEX));
 			Assert.Contains("rightTxt_0: 2/30", Game.Screen());
 			Assert.Equal(new[] { true, false, false, false }, Pets());
 		}
@@ -314,7 +312,7 @@ namespace Tests
 		public void PlayModeOpensMapListsLockedByProgressAndGold()
 		{
 			StartOwning(0);
-			Esm.saveMyStuffIndex(Esm.MY_SINGLE_MAP_INDEX, 1);
+			Save.saveMyStuffIndex(Save.MY_SINGLE_MAP_INDEX, 1);
 			Game.Run("send MainSceneCanvas uiBtnClick 2");
 			string screen = Game.Screen();
 			Assert.Contains("button btnPopup2: Single", screen);
@@ -348,7 +346,7 @@ namespace Tests
 		{
 			Start();
 			DataSet d = Data;
-			Esm.saveMyStuffBoolArray(Esm.MY_ACHIVEMENT_EARN_GOLD_INFOMATION, Enumerable.Repeat(true, 10).ToArray());
+			Save.saveMyStuffBoolArray(Save.MY_ACHIVEMENT_EARN_GOLD_INFOMATION, Enumerable.Repeat(true, 10).ToArray());
 			Own(Enumerable.Range(0, 4));
 			d.checkAchievementCollectCharacter();
 			d.checkAchievementCollectCharacter();
@@ -380,7 +378,7 @@ namespace Tests
 			Assert.Equal(new[] { 1, 5500 }, new[] { d.getSingleMapES2(), d.getGoldES2() });
 			d.setSingleMapES2(13);
 			Assert.Equal(1, d.getSingleMapES2());
-			Assert.False(Esm.getMySingleMapDictionary(Esm.MY_SINGLE_MAP_INFOMATION)["?x"].isOpen);
+			Assert.False(Save.getMySingleMapDictionary(Save.MY_SINGLE_MAP_INFOMATION)["?x"].isOpen);
 			d.setSingleMapES2(1);
 			d.setSingleMapES2(2);
 			Assert.Equal(new[] { 3, 6500 }, new[] { d.getSingleMapES2(), d.getGoldES2() });
@@ -392,7 +390,7 @@ namespace Tests
 		public void MapListSlotIndexAndLock()
 		{
 			StartOwning(0);
-			Esm.saveMyStuffIndex(Esm.MY_SINGLE_MAP_INDEX, 3);
+			Save.saveMyStuffIndex(Save.MY_SINGLE_MAP_INDEX, 3);
 			Game.Run("send MainSceneCanvas uiBtnClick 2", "send N_PopupObject uiBtnClick 2", "wait 1");
 			Action<float, int, bool> at = (x, slot, open) =>
 			{
@@ -410,9 +408,9 @@ namespace Tests
 
 			Game.Run("key Escape", "send MainSceneCanvas uiBtnClick 2", "send N_PopupObject uiBtnClick 3", "wait 1");
 			at(-9f, 1, true);
-			Esm.saveMyStuffIndex(Esm.MY_GOLD, 4999);
+			Save.saveMyStuffIndex(Save.MY_GOLD, 4999);
 			at(-9f, 1, false);
-			Esm.saveMyStuffIndex(Esm.MY_GOLD, 10000);
+			Save.saveMyStuffIndex(Save.MY_GOLD, 10000);
 			at(-18f, 2, true);
 		}
 	}

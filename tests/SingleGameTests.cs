@@ -7,15 +7,13 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityStandardAssets.CrossPlatformInput;
 using Xunit;
+using static Tests.Game;
 
 namespace Tests
 {
 	public class SingleGameTests
 	{
-		static EasySaveManager Save { get { return Game.Find<EasySaveManager>("DataObject"); } }
-		static DataSet Data { get { return Game.Find<DataSet>("DataObject"); } }
 		static Main Main { get { return Game.Find<Main>("GameMain"); } }
-		static N_Popup Popup { get { return Game.Find<N_Popup>("N_PopupObject"); } }
 		static Transform Player { get { return Main.player; } }
 		static int Lang { get { return LocalizedString.LANGUAGE; } }
 

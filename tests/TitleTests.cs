@@ -10,14 +10,12 @@ using System.Threading.Tasks;
 using Parse;
 using UnityEngine;
 using Xunit;
+using static Tests.Game;
 
 namespace Tests
 {
 	public class TitleTests
 	{
-		internal static DataSet Data { get { return Game.Find<DataSet>("DataObject"); } }
-		internal static EasySaveManager Esm { get { return Game.Find<EasySaveManager>("DataObject"); } }
-		static N_Popup Popup { get { return Game.Find<N_Popup>("N_PopupObject"); } }
 		static TitleScene Title { get { return Game.Find<TitleScene>("TitleSceneCanvas"); } }
 		static MainScene Main { get { return Game.Find<MainScene>("MainSceneCanvas"); } }
 
@@ -53,7 +51,7 @@ namespace Tests
 		{
 			Start();
 			DataSet d = Data;
-			EasySaveManager e = Esm;
+			EasySaveManager e = Save;
 			Assert.Equal(new[] { 60, 5000, 1, 2, 0 }, new[] { d.getGemES2(), d.getGoldES2(), d.getSoundES2(), d.getQualityES2(), d.getSingleMapES2() });
 			Assert.Equal("0", d.getNameChangedES2());
 			Assert.Equal(30, e.getMyCharacterDictionary(e.MY_CHARACTERS_INFOMATION).Values.Count(h => !h.isPurchase));
@@ -334,7 +332,7 @@ namespace Tests
 			Start();
 			ToMainWithHero();
 			for (int map = 0; map < 5; map++) Data.setSingleMapES2(map);
-			Esm.saveMyStuffBoolArray(Esm.MY_ACHIVEMENT_EARN_GOLD_INFOMATION, Enumerable.Repeat(true, 10).ToArray());
+			Save.saveMyStuffBoolArray(Save.MY_ACHIVEMENT_EARN_GOLD_INFOMATION, Enumerable.Repeat(true, 10).ToArray());
 			string[] playAndQuit = { "send MainSceneCanvas uiBtnClick 1", "wait 1", "key Escape", "send N_PopupObject uiBtnClick 1", "wait 2" };
 			Game.Run("send MainSceneCanvas uiBtnClick 2", "send N_PopupObject uiBtnClick 2");
 			Game.Run(playAndQuit);
