@@ -104,6 +104,12 @@ namespace Host
 					PhotonCloud.Instantiate(a[2], new Vector3(Num(a[3]), Num(a[4]), Num(a[5])), Quaternion.identity,
 						a.Skip(6).Select(Value).ToArray(), a[1] == "sceneobject");
 					break;
+				case "move":
+					// What the opponent's game sends of its character: position, rotation, scale, walking.
+					Transform other = Find("other").transform;
+					PhotonCloud.Serialize(other.GetComponent<PhotonView>().viewID, new Vector3(Num(a[2]), Num(a[3]), Num(a[4])),
+						other.rotation, other.localScale, (int)UnityStandardAssets.Characters.FirstPerson.CharacterAniState.Walk);
+					break;
 				case "room":
 					if (PhotonCloud.CreateRoom(a[2], Room(a.Length > 3 ? int.Parse(a[3]) : 0), new[] { RoomProperty.MapIndex }, true, Player(a.Length > 4 ? a[4] : "Opponent")) == null)
 						throw new Exception("a room of that name exists");

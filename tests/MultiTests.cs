@@ -81,6 +81,13 @@ namespace Tests
 			Assert.Contains("OtherText: Bob : " + far + "M", race);
 			Assert.Equal(ViewState.MultiGame, StateManager.instance.ViewState);
 
+			// The opponent runs into the maze from its end: its copy here follows what it sends, and this
+			// player, still at the start, is second.
+			Vector3 f = GameObject.Find("FinishBox").transform.position, ahead = new Vector3(f.x - Math.Sign(f.x), 0, f.z);
+			Game.Run(FormattableString.Invariant($"opponent move {ahead.x} 0 {ahead.z}"), "wait 2", "trigger FinishBox other exit", "frames 2");
+			Assert.InRange(Vector3.Distance(GameObject.Find("other").transform.position, ahead), 0f, 0.1f);
+			Assert.Equal("2ND (1)", Game.Find<InGameUIControl>("MobilePadcraftControls").UiPanel.Find("myRankObject").GetComponent<UnityEngine.UI.Image>().sprite.name);
+
 			RunThrough();
 			string result = Game.Screen();
 			Assert.Contains("popup open: " + Title(1), result);

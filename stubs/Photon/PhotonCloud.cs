@@ -125,6 +125,12 @@ public static class PhotonCloud
         return PhotonView.Instantiate(prefabName, position, rotation, data, sceneObject ? null : opponent, opponent);
     }
 
+    // The opponent's serialized values for one of its views, read at once by the view's OnPhotonSerializeView.
+    public static void Serialize(int viewID, params object[] values)
+    {
+        PhotonView.Find(viewID).Serialize(values, opponent);
+    }
+
     static void EnterOpponent(Room room, Hashtable playerProps)
     {
         Leave();

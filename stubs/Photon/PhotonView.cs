@@ -16,12 +16,18 @@ public class PhotonMessageInfo
     }
 }
 
-// The local side only writes: nothing is received from the opponent's views.
+// What a view of this side writes, or what the opponent sent for one of its views.
 public class PhotonStream
 {
-    readonly List<object> data = new List<object>();
+    readonly List<object> data;
     int read;
-    public bool isWriting { get { return true; } }
+    public bool isWriting { get; private set; }
+
+    internal PhotonStream(object[] received)
+    {
+        isWriting = received == null;
+        data = new List<object>(received ?? new object[0]);
+    }
 
     public void SendNext(object obj) { data.Add(obj); }
     public object ReceiveNext() { return data[read++]; }
@@ -101,19 +107,22 @@ public class PhotonView : MonoBehaviour
         }
     }
 
-    // Calls OnPhotonSerializeView on the components of every active view of this side with a writing stream.
+    // Calls OnPhotonSerializeView on the view's components: writing, or reading what the sender sent.
+    internal void Serialize(object[] received, PhotonPlayer sender)
+    {
+        object[] args = { new PhotonStream(received), new PhotonMessageInfo(sender) };
+        foreach (MonoBehaviour c in GetComponents<MonoBehaviour>())
+        {
+            MethodInfo m = c.GetType().GetMethod("OnPhotonSerializeView", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            if (m != null) m.Invoke(c, BindingFlags.DoNotWrapExceptions, null, args, null);
+        }
+    }
+
+    // Every active view of this side writes.
     internal static void SerializeOwn()
     {
         foreach (PhotonView v in views.ToArray())
-        {
-            if (v == null || !v.isMine || !v.gameObject.activeInHierarchy) continue;
-            object[] args = { new PhotonStream(), new PhotonMessageInfo(PhotonNetwork.player) };
-            foreach (MonoBehaviour c in v.GetComponents<MonoBehaviour>())
-            {
-                MethodInfo m = c.GetType().GetMethod("OnPhotonSerializeView", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                if (m != null) m.Invoke(c, BindingFlags.DoNotWrapExceptions, null, args, null);
-            }
-        }
+            if (v != null && v.isMine && v.gameObject.activeInHierarchy) v.Serialize(null, PhotonNetwork.player);
     }
 
     internal static void Reset()
