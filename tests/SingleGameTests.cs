@@ -268,9 +268,9 @@ namespace Tests
 			Game.Run(string.Format(CultureInfo.InvariantCulture, "wait {0}", time - Time.time));
 		}
 
-		// Job 25 and the Jpad axes: the move pad's drag gives axes clamped to its range of 100, moves
-		// the player and shows the diagonal buttons from 80 up; letting go stops it. The look pad's
-		// drag turns the player by half its x movement.
+		// Job 25 and the Jpad axes: a finger held still on the move pad walks the player; the pad's
+		// drag gives axes clamped to its range of 100, moves the player and shows the diagonal buttons
+		// from 80 up; letting go stops it. The look pad's drag turns the player by half its x movement.
 		[Fact]
 		public void JoystickMovesAndLookPadTurns()
 		{
@@ -278,6 +278,10 @@ namespace Tests
 			Play();
 			Vector3 pad = GameObject.Find("Jpad").transform.position;
 			Func<float, float, string> at = (x, y) => string.Format(CultureInfo.InvariantCulture, "{0} {1}", pad.x + x, pad.y + y);
+			Vector3 from = Player.position;
+			Game.Run("mouse down " + at(0, 100) + " Jpad", "wait 1");
+			Assert.InRange(from.x - Player.position.x, 1.8f, 2.2f);
+			Game.Run("mouse up " + at(0, 100) + " Jpad");
 			Game.Run("mouse down " + at(0, 0) + " Jpad", "mouse move " + at(30, -20) + " Jpad");
 			Assert.Equal(new Vector2(0.3f, -0.2f), new Vector2(CrossPlatformInputManager.GetAxis("Horizontal"), CrossPlatformInputManager.GetAxis("Vertical")));
 			Assert.Null(GameObject.Find("UpRight"));
@@ -286,7 +290,7 @@ namespace Tests
 			Assert.Equal(0.8f, CrossPlatformInputManager.GetAxis("Vertical"), 3);
 			Assert.NotNull(GameObject.Find("UpRight"));
 			Game.Run("mouse move " + at(0, 100) + " Jpad");
-			Vector3 from = Player.position;
+			from = Player.position;
 			Game.Run("wait 1");
 			Assert.InRange(from.x - Player.position.x, 1.8f, 2.2f);
 			Game.Run("mouse up " + at(0, 100) + " Jpad");

@@ -28,6 +28,7 @@ namespace UnityEngine
 	public static partial class Engine
 	{
 		static PointerEventData pointerData;   // one pointer; its data lives from press to release, as handlers may keep it
+		static bool dragging;                  // a drag begins at the first move after the press
 
 		// Sends a press ("down"), a drag ("move") or a release ("up") at a screen position to the
 		// pointer and drag handlers of the target's enabled components, as the event system does.
@@ -37,21 +38,19 @@ namespace UnityEngine
 			PointerEventData data = pointerData;
 			data.position = position;
 			data.pointerCurrentRaycast.gameObject = target;
+			bool began = dragging;
+			dragging = phase == "move";
+			if (phase == "down") Send<IPointerDownHandler>(target, h => h.OnPointerDown(data));
+			if (phase == "move" && !began) Send<IBeginDragHandler>(target, h => h.OnBeginDrag(data));
+			if (phase == "move") Send<IDragHandler>(target, h => h.OnDrag(data));
+			if (phase == "up" && began) Send<IEndDragHandler>(target, h => h.OnEndDrag(data));
+			if (phase == "up") Send<IPointerUpHandler>(target, h => h.OnPointerUp(data));
+		}
+
+		static void Send<T>(GameObject target, System.Action<T> call)
+		{
 			foreach (Component c in target.GetComponents<Component>())
-			{
-				if (c is Behaviour b && !b.enabled) continue;
-				if (phase == "down")
-				{
-					(c as IPointerDownHandler)?.OnPointerDown(data);
-					(c as IBeginDragHandler)?.OnBeginDrag(data);
-				}
-				else if (phase == "move") (c as IDragHandler)?.OnDrag(data);
-				else if (phase == "up")
-				{
-					(c as IEndDragHandler)?.OnEndDrag(data);
-					(c as IPointerUpHandler)?.OnPointerUp(data);
-				}
-			}
+				if (c is T handler && !(c is Behaviour b && !b.enabled)) call(handler);
 		}
 	}
 }

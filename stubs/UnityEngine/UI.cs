@@ -38,8 +38,14 @@ namespace UnityEngine.UI
 
 	public class Text : Graphic
 	{
-		public string text = "";
+		string m_Text = "";
 		public int fontSize = 14;
+
+		public string text
+		{
+			get { return m_Text; }
+			set { m_Text = value ?? ""; }
+		}
 	}
 
 	public class Image : Graphic
