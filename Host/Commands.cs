@@ -36,8 +36,10 @@ namespace Host
 					case "click":
 						Button b = GameObject.Find(a[1]) ? GameObject.Find(a[1]).GetComponent<Button>() : null;
 						if (b != null && !b.enabled) throw new Exception("the button is disabled");
+						string label = Words(line, 2)[1];
 						if (b != null) b.onClick.Invoke();
-						else Engine.ClickGUI(Words(line, 2)[1]);
+						else if (Engine.GUILabels.Contains(label)) Engine.ClickGUI(label);
+						else throw new Exception("no button " + label + " is shown");
 						break;
 					case "key": Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), a[1])); break;
 					case "mouse":

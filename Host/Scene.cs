@@ -52,6 +52,11 @@ namespace Host
 			return Enumerable.Range(0, n).Select(i => make(name + i, parent)).ToArray();
 		}
 		static T Off<T>(T c) where T : Component { c.gameObject.SetActive(false); return c; }
+		// The buttons' OnClick as the scene's inspector sets it: their script's uiBtnClick(first + i).
+		static void Link(Action<int> uiBtnClick, int first, params Button[] buttons)
+		{
+			for (int i = 0; i < buttons.Length; i++) { int n = first + i; buttons[i].onClick.AddListener(() => uiBtnClick(n)); }
+		}
 		static T Canvas<T>(string name) where T : Component { return Rt(name, null, typeof(Canvas), typeof(T)).GetComponent<T>(); }
 
 		static void Build()
@@ -113,6 +118,7 @@ namespace Host
 			n.inputField = Ui<InputField>("inputField", p);
 			n.inputField.textComponent = Txt("inputText", n.inputField.transform);
 			n.btnPopup = Row("btnPopup", p, 13, (k, t) => { Button b = Btn(k, t); Txt("Text", b.transform); return b; });
+			Link(n.uiBtnClick, 0, n.btnPopup);
 			CouponClass coupon = n.couponClass = Add<CouponClass>("CouponObject", null);
 			coupon.url = Environment.GetEnvironmentVariable("COUPON_URL")
 				?? "http://127.0.0.1:" + (Environment.GetEnvironmentVariable("COUPON_PORT") ?? "8089") + "/";
@@ -125,6 +131,8 @@ namespace Host
 			S_Popup s = Add<S_Popup>("S_PopupObject", null);
 			Transform p = s.panSkill = Off(Rt("panSkill", s.transform));
 			s.btnSkillUpgrade = Row("btnSkillUpgrade", p, 4, (n, t) => { Button b = Btn(n, t); b.gameObject.AddComponent<CanvasGroup>(); return b; });
+			Link(s.uiBtnClick, 0, Btn("btnSkillClose", p));
+			Link(s.uiBtnClick, 1, s.btnSkillUpgrade);
 			s.txtSkillTitle = Txt("txtSkillTitle", p);
 			s.txtSkillName = Row("txtSkillName", p, 4, Txt);
 			s.txtSkillDescription = Row("txtSkillDescription", p, 4, Txt);
@@ -150,6 +158,10 @@ namespace Host
 			m.rightBtn_0 = Btn("rightBtn_0", p); m.rightBtn_1 = Btn("rightBtn_1", p); m.rightBtn_2 = Btn("rightBtn_2", p);
 			m.rightBtn_3 = Btn("rightBtn_3", p); m.rightBtn_4 = Btn("rightBtn_4", p);
 			m.goldPlusBtn = Btn("goldPlusBtn", p); m.gemPlusBtn = Btn("gemPlusBtn", p);
+			// back, the center button, play, the pets' skills 0 to 3, roulette, shop, gold and gem ads, ranking
+			Link(m.uiBtnClick, 0, m.leftBtn_0, m.centerBtn_0, m.rightBtn_4);
+			Link(m.uiBtnClick, 4, m.rightBtn_0, m.rightBtn_1, m.rightBtn_2, m.rightBtn_3, m.leftBtn_1, m.goldPlusBtn, m.gemPlusBtn,
+				m.leftBtn_2, m.leftBtn_3, m.leftBtn_4);
 			m.leftTxt_0 = Txt("leftTxt_0", p); m.leftTxt_1 = Txt("leftTxt_1", p); m.leftTxt_2 = Txt("leftTxt_2", p);
 			m.centerTxt_0 = Txt("centerTxt_0", p); m.centerTxt_1 = Txt("centerTxt_1", p);
 			m.centerTxt_2 = Txt("centerTxt_2", p); m.centerTxt_3 = Txt("centerTxt_3", p);
@@ -172,9 +184,13 @@ namespace Host
 			Transform title = t.TitlePanel = Rt("TitlePanel", t.transform);
 			t.playBtn = Btn("playBtn", title).gameObject;
 			t.noticeBtn_0 = Off(Btn("noticeBtn_0", title));
+			Link(t.uiBtnClick, 0, t.playBtn.GetComponent<Button>(), Btn("achieveBtn", title), Btn("infoBtn", title),
+				Btn("communityBtn", title), Btn("giftBtn", title), Btn("settingBtn", title));
+			Link(t.uiBtnClick, 13, Btn("rankingBtn", title), t.noticeBtn_0);
 			t.iosBtns = new Button[0];
 			Transform pop = t.PopupPanel = Rt("PopupPanel", t.transform);
 			t.titleTxt = Txt("titleTxt", pop);
+			Link(t.uiBtnClick, 6, Btn("closeBtn", pop));
 			t.InfoPanel = Rt("InfoPanel", pop);
 			t.descriptionTxt = Txt("descriptionTxt", t.InfoPanel);
 			t.AchievePanel = Rt("AchievePanel", pop);
@@ -188,6 +204,7 @@ namespace Host
 			Func<string, Button> lit = n => Rt(n, set, typeof(Image), typeof(Button)).GetComponent<Button>();
 			t.soundBtn_0 = lit("soundBtn_0"); t.soundBtn_1 = lit("soundBtn_1");
 			t.qualityBtn_0 = lit("qualityBtn_0"); t.qualityBtn_1 = lit("qualityBtn_1"); t.qualityBtn_2 = lit("qualityBtn_2");
+			Link(t.uiBtnClick, 7, t.soundBtn_0, t.soundBtn_1, t.qualityBtn_0, t.qualityBtn_1, t.qualityBtn_2, Btn("nameBtn", set));
 		}
 
 		static void BuildMatchingScene()

@@ -20,10 +20,10 @@ namespace Tests
 		static void ToMapList(int mode, int stake = 0, int gold = 0)
 		{
 			Game.Start();
-			Game.Run("wait 2", "send N_PopupObject uiBtnClick 1", "send TitleSceneCanvas uiBtnClick 0", "send MainSceneCanvas uiBtnClick 1",
-				"wait 6", "send MainSceneCanvas uiBtnClick 1");
+			Game.Run("wait 2", "click btnPopup1", "click playBtn", "click centerBtn_0",
+				"wait 8", "click centerBtn_0");
 			if (gold > 0) Game.Find<DataSet>("DataObject").setGoldES2(gold);
-			Game.Run("send MainSceneCanvas uiBtnClick 2", "send N_PopupObject uiBtnClick " + mode, "frames 2");
+			Game.Run("click rightBtn_4", "click btnPopup" + mode, "frames 2");
 			// A slow drag (100 pixels a unit, 9 units a slot), so the carousel settles on the slot it was left on.
 			if (stake > 0) Game.Run("mouse down " + (100 + 900 * stake) + " 400", "mouse move 120 400", "mouse move 110 400",
 				"mouse move 100 400", "mouse up 100 400", "frames 30");
@@ -57,7 +57,7 @@ namespace Tests
 		{
 			ToMapList(3);
 			Assert.Contains("centerTxt_2: 1000 Gold", Game.Screen());
-			string matching = Game.Run("send MainSceneCanvas uiBtnClick 1", "frames 5", "screen");
+			string matching = Game.Run("click centerBtn_0", "frames 5", "screen");
 			Assert.Contains("gui: Cancel", matching);
 			Assert.Contains("myName: Guest_", matching);
 
@@ -107,7 +107,7 @@ namespace Tests
 			int fee = new[] { 1000, 5000, 10000 }[stake];
 			ToMapList(3, stake, stake == 2 ? 12000 : 0);
 			Assert.Contains("centerTxt_2: " + fee + " Gold", Game.Screen());
-			Game.Run("send MainSceneCanvas uiBtnClick 1", "frames 5");
+			Game.Run("click centerBtn_0", "frames 5");
 			Assert.Equal(fee, PhotonNetwork.room.customProperties[RoomProperty.EntryFee]);
 			ToRace();
 			Assert.Equal(ViewState.MultiGame, StateManager.instance.ViewState);
@@ -116,7 +116,7 @@ namespace Tests
 			{
 				string warned = Game.Run("key Escape", "screen");
 				Assert.Contains(LocalizedString.NOTIFICATIO_DESCRIPTION[LocalizedString.LANGUAGE, 7].Replace("\n", " / "), warned);
-				Game.Run("send N_PopupObject uiBtnClick 1", "wait 2");
+				Game.Run("click btnPopup1", "wait 2");
 			}
 			else Game.Run(end, "wait 1");
 			string screen = Game.Screen();
@@ -130,7 +130,7 @@ namespace Tests
 		public void EscapeWhileMatchingGoesBackToTheMapList()
 		{
 			ToMapList(3);
-			Game.Run("send MainSceneCanvas uiBtnClick 1", "frames 5");
+			Game.Run("click centerBtn_0", "frames 5");
 			Assert.True(PhotonNetwork.inRoom);
 			string back = Game.Run("key Escape", "frames 2", "screen");
 			Assert.False(PhotonNetwork.connected);
@@ -144,13 +144,13 @@ namespace Tests
 		public void FriendMatchAsksAgainThenWaitsInTheNamedRoom()
 		{
 			ToMapList(4);
-			string ask = Game.Run("send MainSceneCanvas uiBtnClick 1", "screen");
+			string ask = Game.Run("click centerBtn_0", "screen");
 			Assert.Contains("popup open: ", ask);
-			string again = Game.Run("type inputField pals", "send N_PopupObject uiBtnClick 1", "frames 5", "screen");
+			string again = Game.Run("type inputField pals", "click btnPopup1", "frames 5", "screen");
 			Assert.Contains("txtDescription: " + LocalizedString.ROOMNAME_DESCRIPTION[LocalizedString.LANGUAGE, 1], again);
 			Assert.False(PhotonNetwork.inRoom);
 
-			Game.Run("type inputField pals", "send N_PopupObject uiBtnClick 1", "frames 5");
+			Game.Run("type inputField pals", "click btnPopup1", "frames 5");
 			Assert.Equal("pals", PhotonNetwork.room.name);
 			Assert.True(PhotonNetwork.isMasterClient);
 			string found = Game.Run("opponent join Amy", "wait 10", "screen");
@@ -162,9 +162,9 @@ namespace Tests
 		public void CancelOfTheRetypedRoomNameEndsTheMatch()
 		{
 			ToMapList(4);
-			Game.Run("send MainSceneCanvas uiBtnClick 1", "type inputField pals", "send N_PopupObject uiBtnClick 1", "frames 5");
+			Game.Run("click centerBtn_0", "type inputField pals", "click btnPopup1", "frames 5");
 			Assert.True(PhotonNetwork.connected);
-			string back = Game.Run("send N_PopupObject uiBtnClick 0", "frames 2", "screen");
+			string back = Game.Run("click btnPopup0", "frames 2", "screen");
 			Assert.False(PhotonNetwork.connected);
 			Assert.Equal(ViewState.Main, StateManager.instance.ViewState);
 			Assert.Contains("centerTxt_2: 1000 Gold", back);
@@ -183,7 +183,7 @@ namespace Tests
 		public void GuestRebuildsTheMastersMazeWithEndsSwapped()
 		{
 			ToMapList(3);
-			Game.Run("send MainSceneCanvas uiBtnClick 1", "frames 5", "opponent join Bob", "frames 2");
+			Game.Run("click centerBtn_0", "frames 5", "opponent join Bob", "frames 2");
 			Hashtable props = new Hashtable();
 			foreach (var p in PhotonNetwork.room.customProperties) props[p.Key] = p.Value;
 			string walls = Walls(props);
@@ -193,7 +193,7 @@ namespace Tests
 			ToMapList(3);
 			PhotonCloud.CreateRoom("theirs", props, new[] { RoomProperty.MapIndex }, true, new Hashtable { { "skinIndex", 0 },
 				{ "myProfileName", "Cid" }, { "myTexture", new byte[0] }, { "myCountryCode", "xx" } });
-			Game.Run("send MainSceneCanvas uiBtnClick 1", "frames 5");
+			Game.Run("click centerBtn_0", "frames 5");
 			Assert.Equal("theirs", PhotonNetwork.room.name);
 			Assert.False(PhotonNetwork.isMasterClient);
 			Assert.Equal(walls, Walls(props));

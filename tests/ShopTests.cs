@@ -20,7 +20,7 @@ namespace Tests
 		static void Start()
 		{
 			Game.Start();
-			Game.Run("frames 2", "send N_PopupObject uiBtnClick 1");
+			Game.Run("frames 2", "click btnPopup1");
 		}
 
 		// A start whose save owns these heroes, the first one in use, then the main screen's title
@@ -30,7 +30,7 @@ namespace Tests
 			Start();
 			Own(heroes);
 			Save.saveMyStuffIndex(Save.MY_CHARACTER_INDEX, heroes[0]);
-			Game.Run("send TitleSceneCanvas uiBtnClick 0", "key Escape");
+			Game.Run("click playBtn", "key Escape");
 			Assert.False(Popup.isPopupOpen);
 		}
 
@@ -66,26 +66,26 @@ namespace Tests
 		public void FirstHeroByRouletteAndSecondUnlocksThePet()
 		{
 			Start();
-			Game.Run("send TitleSceneCanvas uiBtnClick 0");
+			Game.Run("click playBtn");
 			Assert.Equal("roulette", Main.currentMode);
 			Assert.False(Main.leftBtn_0.gameObject.activeSelf);
-			Game.Run("key Escape", "send MainSceneCanvas uiBtnClick 1");
+			Game.Run("key Escape", "click centerBtn_0");
 			Assert.Equal("roulettePlay", Main.currentMode);
-			Game.Run("wait 6");
+			Game.Run("wait 8");
 			Assert.Equal("rouletteStop", Main.currentMode);
 			Assert.Equal(30, Data.getGemES2());
 			Assert.Equal(1, Data.getCollectedCharacter());
 			int hero = Enumerable.Range(0, 30).Single(i => Save.getMyCharacterDictionary(Save.MY_CHARACTERS_INFOMATION)[CharacterSkinSets.CHARACTER_INFO_NAME[i, 0]].isPurchase);
-			Game.Run("send MainSceneCanvas uiBtnClick 1", "key Escape");
+			Game.Run("click centerBtn_0", "key Escape");
 			Assert.Equal("title", Main.currentMode);
 			Assert.Equal(hero, Save.getMyStuffIndex(Save.MY_CHARACTER_INDEX));
 			Assert.Contains("centerTxt_3: " + Name(hero), Game.Screen());
 			Assert.Equal(new[] { false, false, false, false }, Pets());
 
-			Game.Run("send MainSceneCanvas uiBtnClick 8", "send MainSceneCanvas uiBtnClick 1", "send N_PopupObject uiBtnClick 1");
+			Game.Run("click leftBtn_1", "click centerBtn_0", "click btnPopup1");
 			for (int i = 0; i < 300 && Main.currentMode != "rouletteStop"; i++) Engine.Frame();
 			Assert.Contains("txtRewardDescription: " + LocalizedString.ACHIEVEMENT_DESCRIPTION[LocalizedString.LANGUAGE, 5, 0] + 2, Game.Screen());
-			Game.Run("wait 3", "send MainSceneCanvas uiBtnClick 1");
+			Game.Run("wait 3", "click centerBtn_0");
 			Assert.Equal(0, Data.getGemES2());
 			Assert.Equal(2, Data.getCollectedCharacter());
 			Assert.Equal(new[] { true, false, false, false }, Pets());
@@ -102,7 +102,7 @@ namespace Tests
 			try
 			{
 				StartOwning(0, 29);
-				Game.Run("send MainSceneCanvas uiBtnClick 1", "frames 10");
+				Game.Run("click centerBtn_0", "frames 10");
 				Assert.Equal("listCharacter", Main.currentMode);
 				Transform blank = Main.childObj.GetComponent<ListCharacter>().contentPanel.FindChild("blank");
 				Assert.True(blank.FindChild("p29") != null && blank.FindChild("p30") == null);
@@ -111,16 +111,16 @@ namespace Tests
 				Assert.Contains("centerTxt_3: Wonder Girl", Game.Screen());
 				Assert.True(Main.centerImg_1.gameObject.activeSelf);
 				Assert.False(Main.centerTxt_0.gameObject.activeSelf);
-				Game.Run("send MainSceneCanvas uiBtnClick 1", "key Escape");
+				Game.Run("click centerBtn_0", "key Escape");
 				Assert.Equal("title", Main.currentMode);
 				Assert.Equal(29, Save.getMyStuffIndex(Save.MY_CHARACTER_INDEX));
 
-				Game.Run("send MainSceneCanvas uiBtnClick 1", "frames 10");
+				Game.Run("click centerBtn_0", "frames 10");
 				Drag(200);
 				string screen = Game.Screen();
 				Assert.Contains("centerTxt_3: X-Hero", screen);
 				Assert.Contains("centerTxt_0: $1.49", screen);
-				string billing = Game.Console(() => Game.Run("send MainSceneCanvas uiBtnClick 1"));
+				string billing = Game.Console(() => Game.Run("click centerBtn_0"));
 				Assert.Contains("purchase of mazeheroes.character.x_hero not paid", billing);
 				Assert.Equal("listCharacter", Main.currentMode);
 				Assert.Equal(2, Data.getCollectedCharacter());
@@ -138,26 +138,26 @@ namespace Tests
 		public void SpinAgainAsksFirstAndNeedsGemsAndAnUnownedHero()
 		{
 			StartOwning(0);
-			Game.Run("send MainSceneCanvas uiBtnClick 8", "send MainSceneCanvas uiBtnClick 1");
+			Game.Run("click leftBtn_1", "click centerBtn_0");
 			string screen = Game.Screen();
 			Assert.Contains("txtDescription: " + LocalizedString.NOTIFICATIO_DESCRIPTION[LocalizedString.LANGUAGE, 5].Replace("\n", " / "), screen);
 			Assert.Contains("button btnPopup0", screen);
-			Game.Run("send N_PopupObject uiBtnClick 0", "wait 6");
+			Game.Run("click btnPopup0", "wait 6");
 			Assert.Equal("roulette", Main.currentMode);
 			Assert.Equal(60, Data.getGemES2());
 			Assert.Equal(1, Data.getCollectedCharacter());
 
 			Data.setGemES2(29);
-			Game.Run("send MainSceneCanvas uiBtnClick 1");
+			Game.Run("click centerBtn_0");
 			Assert.Equal(LocalizedString.NOTIFICATIO_DESCRIPTION[LocalizedString.LANGUAGE, 0], Popup.txtDescription.text);
-			Game.Run("send N_PopupObject uiBtnClick 1", "wait 6");
+			Game.Run("click btnPopup1", "wait 6");
 			Assert.Equal("roulette", Main.currentMode);
 
 			Own(Enumerable.Range(0, 30));
 			Data.setGemES2(100);
-			Game.Run("send MainSceneCanvas uiBtnClick 1");
+			Game.Run("click centerBtn_0");
 			Assert.Equal(LocalizedString.NOTIFICATIO_DESCRIPTION[LocalizedString.LANGUAGE, 4], Popup.txtDescription.text);
-			Game.Run("send N_PopupObject uiBtnClick 1", "wait 6");
+			Game.Run("click btnPopup1", "wait 6");
 			Assert.Equal("roulette", Main.currentMode);
 			Assert.Equal(100, Data.getGemES2());
 		}
@@ -169,10 +169,10 @@ namespace Tests
 		{
 			StartOwning(Enumerable.Range(0, 30).Where(i => i != 17).ToArray());
 			Data.setGemES2(30);
-			Game.Run("send MainSceneCanvas uiBtnClick 8", "send MainSceneCanvas uiBtnClick 1", "send N_PopupObject uiBtnClick 1", "wait 10");
+			Game.Run("click leftBtn_1", "click centerBtn_0", "click btnPopup1", "wait 10");
 			Assert.Equal(0, Data.getGemES2());
 			Assert.Equal("rouletteStop", Main.currentMode);
-			Game.Run("send MainSceneCanvas uiBtnClick 1");
+			Game.Run("click centerBtn_0");
 			Assert.Equal(17, Save.getMyStuffIndex(Save.MY_CHARACTER_INDEX));
 			Assert.Equal(30, Data.getCollectedCharacter());
 			Assert.Equal(0, Data.getGemES2());
@@ -186,9 +186,9 @@ namespace Tests
 			StartOwning(0);
 			OwnPet(0);
 			string unlock = "Unlock 5 heroes !";
-			Game.Run("send MainSceneCanvas uiBtnClick 5");
+			Game.Run("click rightBtn_1");
 			Assert.Equal(unlock, Popup.txtDescription.text);
-			Game.Run("send N_PopupObject uiBtnClick 1", "send MainSceneCanvas uiBtnClick 4");
+			Game.Run("click btnPopup1", "click rightBtn_0");
 			string screen = Game.Screen();
 			Assert.Contains("skill popup open", screen);
 			Assert.Contains("txtSkillDescription0: 5sec", screen);
@@ -199,7 +199,7 @@ namespace Tests
 			Assert.True(s.btnSkillUpgrade[0].enabled);
 			Assert.False(s.btnSkillUpgrade[1].enabled);
 
-			Game.Run("send S_PopupObject uiBtnClick 1");
+			Game.Run("click btnSkillUpgrade0");
 			screen = Game.Screen();
 			Assert.Equal(0, Data.getGoldES2());
 			Assert.Equal(1, Data.getPetLevelES2(0));
@@ -222,13 +222,13 @@ namespace Tests
 			Save.saveMyStuffBoolArray(Save.MY_ACHIVEMENT_EARN_GOLD_INFOMATION, Enumerable.Repeat(true, 10).ToArray());
 			Save.saveMyStuffIndex(Save.MY_GOLD, 380000);
 			S_Popup s = Game.Find<S_Popup>("S_PopupObject");
-			Game.Run("send MainSceneCanvas uiBtnClick 6");
+			Game.Run("click rightBtn_2");
 			int gold = 380000;
 			foreach (int cost in new[] { 10000, 20000, 50000, 100000, 200000 })
 			{
 				Assert.Equal(cost.ToString(), s.txtSkillRequire[2].text);
 				Assert.True(s.btnSkillUpgrade[2].enabled);
-				Game.Run("send S_PopupObject uiBtnClick 3");
+				Game.Run("click btnSkillUpgrade2");
 				Assert.Equal(gold -= cost, Data.getGoldES2());
 			}
 			Assert.Equal(5, Data.getPetLevelES2(2));
@@ -236,7 +236,7 @@ namespace Tests
 			Assert.Equal("", s.txtSkillRequire[2].text);
 			Assert.All(Main.skillUpgradeImg_2, i => Assert.True(i.gameObject.activeSelf));
 			Save.saveMyStuffIndex(Save.MY_GOLD, 1000000);
-			Game.Run("send S_PopupObject uiBtnClick 0", "send MainSceneCanvas uiBtnClick 6");
+			Game.Run("click btnSkillClose", "click rightBtn_2");
 			Assert.False(s.btnSkillUpgrade[2].enabled);
 		}
 
@@ -246,16 +246,16 @@ namespace Tests
 		public void GoldAndGemShopIsRefusedUnpaid()
 		{
 			StartOwning(0);
-			Game.Run("send MainSceneCanvas uiBtnClick 9");
+			Game.Run("click goldPlusBtn");
 			string screen = Game.Screen();
 			Assert.Contains("button btnPopup5: 10000 Gold  $0.99", screen);
 			Assert.Contains("button btnPopup12: 500 Gem  $9.99", screen);
-			string billing = Game.Console(() => Game.Run(Enumerable.Range(5, 8).Select(i => "send N_PopupObject uiBtnClick " + i).ToArray()));
+			string billing = Game.Console(() => Game.Run(Enumerable.Range(5, 8).Select(i => "click btnPopup" + i).ToArray()));
 			for (int i = 0; i < 8; i++) Assert.Contains("purchase of " + Data.INAPP_PRODUCT_SKU[i, 1] + " not paid", billing);
 			Assert.Equal(5000, Data.getGoldES2());
 			Assert.Equal(60, Data.getGemES2());
 			Assert.True(Popup.isPopupOpen);
-			Game.Run("send N_PopupObject uiBtnClick 0", "send MainSceneCanvas uiBtnClick 10");
+			Game.Run("click btnPopup0", "click gemPlusBtn");
 			Assert.Contains("button btnPopup9: 30 Gem  $0.99", Game.Screen());
 		}
 
@@ -265,23 +265,23 @@ namespace Tests
 		public void ConfirmedPurchasesCreditPacksAndUnlockHeroes()
 		{
 			StartOwning(0);
-			Game.Run("send MainSceneCanvas uiBtnClick 10");
+			Game.Run("click gemPlusBtn");
 			OpenIAB.ConfirmNextPurchase();
-			Game.Run("send N_PopupObject uiBtnClick 10");
+			Game.Run("click btnPopup10");
 			Assert.Equal(140, Data.getGemES2());
 			Assert.Contains("txtRewardValue: 80", Game.Screen());
 			OpenIAB.ConfirmNextPurchase();
-			Game.Run("send N_PopupObject uiBtnClick 5");
+			Game.Run("click btnPopup5");
 			// 10000 gold bought, and 2000 more for holding 10000 gold (achievement).
 			Assert.Equal(17000, Data.getGoldES2());
-			Game.Run("send N_PopupObject uiBtnClick 11");
+			Game.Run("click btnPopup11");
 			Assert.Equal(140, Data.getGemES2());
 
-			Game.Run("send N_PopupObject uiBtnClick 0", "send MainSceneCanvas uiBtnClick 1", "frames 10");
+			Game.Run("click btnPopup0", "click centerBtn_0", "frames 10");
 			Drag(-200);
 			Assert.Contains("centerTxt_3: American Boxer", Game.Screen());
 			OpenIAB.ConfirmNextPurchase();
-			Game.Run("send MainSceneCanvas uiBtnClick 1");
+			Game.Run("click centerBtn_0");
 			Assert.Equal(2, Data.getCollectedCharacter());
 			Assert.Equal(1, Save.getMyStuffIndex(Save.MY_CHARACTER_INDEX));
 			Assert.Contains("rightTxt_0: 2/30", Game.Screen());
@@ -296,29 +296,29 @@ namespace Tests
 			StartOwning(0);
 			Assert.True(Main.leftBtn_2.gameObject.activeSelf);
 			Assert.True(Main.leftBtn_3.gameObject.activeSelf);
-			Game.Run("send MainSceneCanvas uiBtnClick 11", "frames 2");
+			Game.Run("click leftBtn_2", "frames 2");
 			Assert.Equal(5500, Data.getGoldES2());
 			string screen = Game.Screen();
 			Assert.Contains("rightTxt_2: 5500", screen);
 			Assert.Contains("txtRewardValue: 500", screen);
-			Game.Run("send MainSceneCanvas uiBtnClick 12", "frames 2");
+			Game.Run("click leftBtn_3", "frames 2");
 			Assert.Equal(62, Data.getGemES2());
 			Assert.Contains("rightTxt_3: 62", Game.Screen());
 		}
 
 		// Job 14: the play-mode popup opens the map list with an interstitial ad; single maps open
-		// up to the saved index, multi maps by the gold they stake.
+		// up to the saved index, multi maps by the gold they stake: a locked map's button is refused.
 		[Fact]
 		public void PlayModeOpensMapListsLockedByProgressAndGold()
 		{
 			StartOwning(0);
 			Save.saveMyStuffIndex(Save.MY_SINGLE_MAP_INDEX, 1);
-			Game.Run("send MainSceneCanvas uiBtnClick 2");
+			Game.Run("click rightBtn_4");
 			string screen = Game.Screen();
 			Assert.Contains("button btnPopup2: Single", screen);
 			Assert.Contains("button btnPopup3: VS World", screen);
 			Assert.Contains("button btnPopup4: VS Friend", screen);
-			string ads = Game.Console(() => Game.Run("send N_PopupObject uiBtnClick 2", "wait 1"));
+			string ads = Game.Console(() => Game.Run("click btnPopup2", "wait 1"));
 			Assert.Contains("AdMob: interstitial", ads);
 			Assert.Equal("listMap", Main.currentMode);
 			Assert.Contains("centerTxt_2: 8 x 8", Game.Screen());
@@ -328,15 +328,17 @@ namespace Tests
 			Assert.True(Main.centerBtn_0.enabled);
 			Drag(-1800);
 			Assert.Contains("centerTxt_2: 10 x 10", Game.Screen());
-			Assert.False(Main.centerBtn_0.enabled);
+			Assert.Contains("the button is disabled", Game.Run("click centerBtn_0"));
+			Assert.Equal("listMap", Main.currentMode);
 			Assert.True(Main.centerImg_2.gameObject.activeSelf);
 
-			Game.Run("key Escape", "send MainSceneCanvas uiBtnClick 2", "send N_PopupObject uiBtnClick 3", "wait 1");
+			Game.Run("key Escape", "click rightBtn_4", "click btnPopup3", "wait 1");
 			Assert.Contains("centerTxt_2: 1000 Gold", Game.Screen());
 			Assert.True(Main.centerBtn_0.enabled);
 			Drag(-1800);
 			Assert.Contains("centerTxt_2: 10000 Gold", Game.Screen());
-			Assert.False(Main.centerBtn_0.enabled);
+			Assert.Contains("the button is disabled", Game.Run("click centerBtn_0"));
+			Assert.Equal("listMap", Main.currentMode);
 		}
 
 		// Collection tiers, one per check: 2, 5, 10 and 20 heroes unlock the four pets in turn,
@@ -391,7 +393,7 @@ namespace Tests
 		{
 			StartOwning(0);
 			Save.saveMyStuffIndex(Save.MY_SINGLE_MAP_INDEX, 3);
-			Game.Run("send MainSceneCanvas uiBtnClick 2", "send N_PopupObject uiBtnClick 2", "wait 1");
+			Game.Run("click rightBtn_4", "click btnPopup2", "wait 1");
 			Action<float, int, bool> at = (x, slot, open) =>
 			{
 				ListMap list = Main.childObj.GetComponent<ListMap>();
@@ -406,7 +408,7 @@ namespace Tests
 			at(-31.4f, 3, true);
 			at(-117f, 13, false);
 
-			Game.Run("key Escape", "send MainSceneCanvas uiBtnClick 2", "send N_PopupObject uiBtnClick 3", "wait 1");
+			Game.Run("key Escape", "click rightBtn_4", "click btnPopup3", "wait 1");
 			at(-9f, 1, true);
 			Save.saveMyStuffIndex(Save.MY_GOLD, 4999);
 			at(-9f, 1, false);

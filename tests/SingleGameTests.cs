@@ -23,8 +23,8 @@ namespace Tests
 		{
 			Game.Start();
 			if (save != null) save(Save);
-			Game.Run("wait 2", "send N_PopupObject uiBtnClick 1", "send TitleSceneCanvas uiBtnClick 0",
-				"send MainSceneCanvas uiBtnClick 1", "wait 6", "send MainSceneCanvas uiBtnClick 1");
+			Game.Run("wait 2", "click btnPopup1", "click playBtn",
+				"click centerBtn_0", "wait 8", "click centerBtn_0");
 		}
 
 		// Play, Single, then the map list's button on the last unlocked map (map unlocked first when
@@ -32,7 +32,7 @@ namespace Tests
 		static void Play(int map = 0, bool countdown = true)
 		{
 			if (map > 0) Save.saveMyStuffIndex(Save.MY_SINGLE_MAP_INDEX, map);
-			Game.Run("send MainSceneCanvas uiBtnClick 2", "send N_PopupObject uiBtnClick 2", "send MainSceneCanvas uiBtnClick 1");
+			Game.Run("click rightBtn_4", "click btnPopup2", "click centerBtn_0");
 			if (countdown) Game.Run("wait 7");
 		}
 
@@ -105,7 +105,7 @@ namespace Tests
 			Assert.False(Player.gameObject.activeSelf);
 			Assert.True(Popup.isPopupOpen);
 			Assert.Contains(GameVar.RevivalGemCost + " ", Popup.txtDescription.text);
-			Game.Run("send N_PopupObject uiBtnClick 1");
+			Game.Run("click btnPopup1");
 			Assert.True(Player.gameObject.activeSelf);
 			Assert.Equal(29, Data.getGemES2());
 			Assert.Contains("text_gem: 29", Game.Screen());
@@ -143,7 +143,7 @@ namespace Tests
 			Assert.Equal(5000 + Data.ACHIEVEMENT_CLEAR_SINGLEGAME[0, 1], Data.getGoldES2());
 			Assert.True(Save.getMyStuffBoolArray(Save.MY_ACHIVEMENT_CLEAR_SINGLE_MAP_INFOMATION)[0]);
 
-			Game.Run("send N_PopupObject uiBtnClick 1", "wait 2");
+			Game.Run("click btnPopup1", "wait 2");
 			Assert.Equal(ViewState.Main, StateManager.instance.ViewState);
 			Assert.True(Player == null);
 			Assert.Contains("centerTxt_2: 8 x 8", Game.Screen());
@@ -172,7 +172,7 @@ namespace Tests
 			Finish();
 			string time = Popup.mapClearPopupData[5];
 			Assert.Equal(best == "0.5" ? best : time, Data.getSingleMapHighestTimeES2(map));
-			Game.Run("send N_PopupObject uiBtnClick 1", "wait 2");
+			Game.Run("click btnPopup1", "wait 2");
 			Assert.Equal(popup >= 0, Popup.isPopupOpen);
 			if (popup >= 0) Assert.Equal(LocalizedString.SNS_REVIEW_TITLE[Lang, popup - 9], Popup.txtTitle.text);
 		}
@@ -186,10 +186,10 @@ namespace Tests
 			ToMain();
 			Play();
 			Finish();
-			Game.Run("send N_PopupObject uiBtnClick 1", "wait 2");
+			Game.Run("click btnPopup1", "wait 2");
 			int gold = Data.getGoldES2();
 			SPTwitter.AccountRefuses = refuses;
-			try { Game.Run("send N_PopupObject uiBtnClick 1", "frames 2"); }
+			try { Game.Run("click btnPopup1", "frames 2"); }
 			finally { SPTwitter.AccountRefuses = false; }
 			Assert.Equal(gold + (refuses ? 0 : 3000), Data.getGoldES2());
 			Assert.Equal(refuses, Popup.isPopupOpen);
@@ -207,7 +207,7 @@ namespace Tests
 			Game.Run("key Escape");
 			Assert.False(Popup.isPopupOpen);
 			Assert.Equal(ViewState.SingleGame, StateManager.instance.ViewState);
-			Game.Run("key Escape", "send N_PopupObject uiBtnClick 1", "frames 2");
+			Game.Run("key Escape", "click btnPopup1", "frames 2");
 			Assert.Equal(ViewState.Main, StateManager.instance.ViewState);
 			Assert.Null(GameObject.Find("GameSceneObjects"));
 			Assert.Contains("centerTxt_2: 6 x 6", Game.Screen());

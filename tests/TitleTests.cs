@@ -25,15 +25,15 @@ namespace Tests
 		{
 			save = Game.Start(save, user);
 			Game.Run("frames 2");
-			if (Popup.isPopupOpen) Game.Run("send N_PopupObject uiBtnClick 1");
+			if (Popup.isPopupOpen) Game.Run("click btnPopup1");
 			return save;
 		}
 
 		// From the title to the main screen with a first hero from the roulette and a nickname.
 		static void ToMainWithHero()
 		{
-			Game.Run("send TitleSceneCanvas uiBtnClick 0", "send MainSceneCanvas uiBtnClick 1", "wait 6", "send MainSceneCanvas uiBtnClick 1",
-				"type inputField Hunter", "send N_PopupObject uiBtnClick 1", "send N_PopupObject uiBtnClick 1");
+			Game.Run("click playBtn", "click centerBtn_0", "wait 8", "click centerBtn_0",
+				"type inputField Hunter", "click btnPopup1", "click btnPopup1");
 			Assert.Equal("title", Main.currentMode);
 		}
 
@@ -79,15 +79,15 @@ namespace Tests
 		public void SoundAndQualitySettingsAreKeptAcrossStarts()
 		{
 			string save = Start();
-			Game.Run("send TitleSceneCanvas uiBtnClick 5", "send TitleSceneCanvas uiBtnClick 7", "send TitleSceneCanvas uiBtnClick 11");
+			Game.Run("click settingBtn", "click soundBtn_0", "click qualityBtn_2");
 			Assert.True(Game.Find<AudioSource>("UI_Audio").mute);
 
 			Start(save);
 			Assert.True(Game.Find<AudioSource>("Game_Scene_AudioSource").mute);
-			Game.Run("send TitleSceneCanvas uiBtnClick 5");
+			Game.Run("click settingBtn");
 			Assert.Equal(new[] { "red_on", "red_off", "red_off", "red_on" },
 				new[] { Title.soundBtn_0, Title.qualityBtn_0, Title.qualityBtn_1, Title.qualityBtn_2 }.Select(b => b.image.sprite.name));
-			Game.Run("send TitleSceneCanvas uiBtnClick 8", "send TitleSceneCanvas uiBtnClick 9");
+			Game.Run("click soundBtn_1", "click qualityBtn_0");
 			Assert.False(Game.Find<AudioSource>("Game_Scene_AudioSource").mute);
 			Assert.Equal(new[] { 1, 0 }, new[] { Data.getSoundES2(), Data.getQualityES2() });
 			Assert.Equal("red_on", Title.qualityBtn_0.image.sprite.name);
@@ -97,14 +97,14 @@ namespace Tests
 		public void InfoPanelAndAchievementListWithProgress()
 		{
 			Start();
-			string info = Game.Run("send TitleSceneCanvas uiBtnClick 2", "screen");
+			string info = Game.Run("click infoBtn", "screen");
 			Assert.Contains("titleTxt: Information", info);
 			Assert.Contains("v1.7.9", info);
-			Game.Run("send TitleSceneCanvas uiBtnClick 6");
+			Game.Run("click closeBtn");
 			Assert.False(Title.PopupPanel.gameObject.activeSelf);
 
 			Data.setZombieKillES2(12);
-			Game.Run("send TitleSceneCanvas uiBtnClick 1");
+			Game.Run("click achieveBtn");
 			Transform rows = Title.AchievePanel.GetComponent<PopupList>().contentPanel;
 			Assert.Equal(36, rows.GetComponentsInChildren<PopupListItem>().Length);
 			PopupListItem done = rows.FindChild("achievementListItem12").GetComponent<PopupListItem>();
@@ -119,23 +119,23 @@ namespace Tests
 		public void NicknameFirstChangeFreeThenThirtyGems()
 		{
 			Start();
-			Game.Run("send TitleSceneCanvas uiBtnClick 5", "send TitleSceneCanvas uiBtnClick 12", "send N_PopupObject uiBtnClick 1");
+			Game.Run("click settingBtn", "click nameBtn", "click btnPopup1");
 			Assert.Equal("Please retype your nickname.", Popup.txtDescription.text);
-			Game.Run("type inputField Neo", "send N_PopupObject uiBtnClick 1");
+			Game.Run("type inputField Neo", "click btnPopup1");
 			Assert.Equal("Neo\n\nis your nickname", Popup.txtDescription.text);
 			Assert.Equal(new[] { "Neo", "Neo", "1" }, new[] { Title.nameTxt.text, Data.getNameES2(), Data.getNameChangedES2() });
 			Assert.Equal(60, Data.getGemES2());
 
 			// The next change asks for 30 gems: declined, nothing is paid; confirmed, 30 are paid.
-			Game.Run("send N_PopupObject uiBtnClick 1", "send TitleSceneCanvas uiBtnClick 12");
+			Game.Run("click btnPopup1", "click nameBtn");
 			Assert.Contains("Need to use 30 Gems", Popup.txtDescription.text);
-			Game.Run("send N_PopupObject uiBtnClick 0", "send TitleSceneCanvas uiBtnClick 12", "send N_PopupObject uiBtnClick 1");
+			Game.Run("click btnPopup0", "click nameBtn", "click btnPopup1");
 			Assert.Equal(30, Data.getGemES2());
-			Game.Run("type inputField Trinity", "send N_PopupObject uiBtnClick 1", "send N_PopupObject uiBtnClick 1");
+			Game.Run("type inputField Trinity", "click btnPopup1", "click btnPopup1");
 			Assert.Equal(new[] { "Trinity", "1" }, new[] { Data.getNameES2(), Data.getNameChangedES2() });
 
-			Game.Run("send TitleSceneCanvas uiBtnClick 12", "send N_PopupObject uiBtnClick 1", "type inputField Morpheus",
-				"send N_PopupObject uiBtnClick 1", "send N_PopupObject uiBtnClick 1", "send TitleSceneCanvas uiBtnClick 12");
+			Game.Run("click nameBtn", "click btnPopup1", "type inputField Morpheus",
+				"click btnPopup1", "click btnPopup1", "click nameBtn");
 			Assert.Contains("Not enough Gem", Popup.txtDescription.text);
 			Assert.Equal(0, Data.getGemES2());
 			Assert.Equal("Morpheus", Data.getNameES2());
@@ -152,9 +152,9 @@ namespace Tests
 
 			Start(save);
 			Assert.False(Popup.isPopupOpen);
-			Game.Run("send TitleSceneCanvas uiBtnClick 14");
+			Game.Run("click noticeBtn_0");
 			Assert.Equal(notice, Popup.txtDescription.text);
-			Game.Run("send N_PopupObject uiBtnClick 1");
+			Game.Run("click btnPopup1");
 
 			// Before any notice was shown: one tagged with the installed version hides the button;
 			// one of another version shows once.
@@ -163,7 +163,7 @@ namespace Tests
 			Assert.False(Popup.isPopupOpen || Title.noticeBtn_0.gameObject.activeSelf);
 			Title.parseNoticeCheck("News", "1.8.0");
 			Assert.Equal("News", Popup.txtDescription.text);
-			Game.Run("send N_PopupObject uiBtnClick 1");
+			Game.Run("click btnPopup1");
 			Title.parseNoticeCheck("Later news", "1.9.0");
 			Assert.False(Popup.isPopupOpen);
 			Assert.True(Title.noticeBtn_0.gameObject.activeSelf);
@@ -175,10 +175,10 @@ namespace Tests
 		public void GiftCodeCreditedUsedIncorrectOrNetworkError()
 		{
 			Start();
-			Game.Run("send TitleSceneCanvas uiBtnClick 4");
+			Game.Run("click giftBtn");
 			Func<string, string> redeem = code =>
 			{
-				Game.Run("type inputField " + code, "send N_PopupObject uiBtnClick 1");
+				Game.Run("type inputField " + code, "click btnPopup1");
 				return Popup.txtDescription.text;
 			};
 			Assert.Equal("Successfully processed.\n\n Gold : 0\n\n Gem : 50", redeem("GEMGIFT"));
@@ -198,12 +198,12 @@ namespace Tests
 			Start(null, "Hunter");
 			Data.setZombieKillES2(10);
 			Data.setDinosaurKillES2(5);
-			Assert.Contains("Leaderboard LEADERBOARD_ID_GOLD_RANKING: Hunter 20", Game.Console(() => Game.Run("send TitleSceneCanvas uiBtnClick 13")));
+			Assert.Contains("Leaderboard LEADERBOARD_ID_GOLD_RANKING: Hunter 20", Game.Console(() => Game.Run("click rankingBtn")));
 
 			ToMainWithHero();
 			Data.setMultiGameWinES2(1, 0);
-			Game.Run("send MainSceneCanvas uiBtnClick 2", "send N_PopupObject uiBtnClick 3");
-			Assert.Contains("Leaderboard LEADERBOARD_ID_BRONZE: Hunter 1", Game.Console(() => Game.Run("send MainSceneCanvas uiBtnClick 13")));
+			Game.Run("click rightBtn_4", "click btnPopup3");
+			Assert.Contains("Leaderboard LEADERBOARD_ID_BRONZE: Hunter 1", Game.Console(() => Game.Run("click leftBtn_4")));
 
 			// Single map 6 x 6: the five best times on Parse, one of them just sent.
 			string nick = "T1_" + Guid.NewGuid().ToString("N").Substring(0, 6);
@@ -213,7 +213,7 @@ namespace Tests
 			ParseObject[] top = new ParseQuery<ParseObject>("SingleRank").WhereEqualTo("mapIndex", 0).OrderBy("clearTime").Limit(5).FindAsync().Result.ToArray();
 			string[] best = Enumerable.Range(0, 5).Select(i => i < top.Length ? (i + 1) + "  " + top[i].Get<string>("countryCode") + "  "
 				+ top[i].Get<string>("nick") + "  " + top[i].Get<float>("clearTime") : (i + 1) + "      0").ToArray();
-						Game.Run("send MainSceneCanvas uiBtnClick 0", "send MainSceneCanvas uiBtnClick 2", "send N_PopupObject uiBtnClick 2", "send MainSceneCanvas uiBtnClick 13");
+						Game.Run("click leftBtn_0", "click rightBtn_4", "click btnPopup2", "click leftBtn_4");
 			Game.Run("frames 3");
 			Assert.Equal("Rank  Country  Name  Time Record\n\n" + string.Join("\n\n", best), Popup.txtDescription.text);
 		}
@@ -228,7 +228,7 @@ namespace Tests
 				Start();
 				Assert.False(Popup.isPopupOpen || Title.noticeBtn_0.gameObject.activeSelf);
 				ToMainWithHero();
-				Game.Run("send MainSceneCanvas uiBtnClick 2", "send N_PopupObject uiBtnClick 2", "send MainSceneCanvas uiBtnClick 13");
+				Game.Run("click rightBtn_4", "click btnPopup2", "click leftBtn_4");
 				Game.Run("frames 3");
 				Assert.StartsWith("Network Error !", Popup.txtDescription.text);
 			}
@@ -249,25 +249,26 @@ namespace Tests
 		public void BackKeyStepsBackOnEveryScreen()
 		{
 			Start();
-			Game.Run("send TitleSceneCanvas uiBtnClick 5", "key Escape");
+			Game.Run("click settingBtn", "key Escape");
 			Assert.True(Title.TitlePanel.gameObject.activeSelf && !Title.SetPanel.gameObject.activeSelf);
 			Game.Run("key Escape");
 			Assert.Equal("Do you want to quit the game?", Popup.txtDescription.text);
 			Game.Run("key Escape");
 			Assert.False(Popup.isPopupOpen);
+			Assert.Contains("no button btnPopup1 is shown", Game.Run("click btnPopup1"));
 
 			ToMainWithHero();
-			Game.Run("send MainSceneCanvas uiBtnClick 2", "send N_PopupObject uiBtnClick 2", "key Escape");
+			Game.Run("click rightBtn_4", "click btnPopup2", "key Escape");
 			Assert.Equal("title", Main.currentMode);
-			Game.Run("send MainSceneCanvas uiBtnClick 2", "send N_PopupObject uiBtnClick 2", "send MainSceneCanvas uiBtnClick 1", "wait 1", "key Escape");
+			Game.Run("click rightBtn_4", "click btnPopup2", "click centerBtn_0", "wait 1", "key Escape");
 			Assert.Equal("Do you want to quit the game?", Popup.txtDescription.text);
 			Game.Run("key Escape");
 			Assert.False(Popup.isPopupOpen);
-			Game.Run("key Escape", "send N_PopupObject uiBtnClick 1", "wait 2", "key Escape");
+			Game.Run("key Escape", "click btnPopup1", "wait 2", "key Escape");
 			Assert.Equal(ViewState.Main, StateManager.instance.ViewState);
 			Assert.Equal("title", Main.currentMode);
 
-			Game.Run("send MainSceneCanvas uiBtnClick 2", "send N_PopupObject uiBtnClick 3", "send MainSceneCanvas uiBtnClick 1");
+			Game.Run("click rightBtn_4", "click btnPopup3", "click centerBtn_0");
 			Assert.Equal(ViewState.Matching, StateManager.instance.ViewState);
 			Game.Run("key Escape");
 			Assert.Equal(ViewState.Main, StateManager.instance.ViewState);
@@ -299,7 +300,7 @@ namespace Tests
 						popup = Task.Run(() => p.StandardOutput.ReadLine());
 					Assert.True(popup.IsCompleted && popup.Result != null);
 					Assert.False(p.HasExited);
-					p.StandardInput.WriteLine("send N_PopupObject uiBtnClick 1");
+					p.StandardInput.WriteLine("click btnPopup1");
 					p.StandardInput.Flush();
 					Assert.True(p.WaitForExit(20000));
 				}
@@ -319,7 +320,7 @@ namespace Tests
 			try
 			{
 				Start();
-				Game.Run("send TitleSceneCanvas uiBtnClick 5");
+				Game.Run("click settingBtn");
 				Assert.Equal(language, LocalizedString.LANGUAGE);
 				Assert.Equal(settingTitle, Title.titleTxt.text);
 			}
@@ -333,11 +334,11 @@ namespace Tests
 			ToMainWithHero();
 			for (int map = 0; map < 5; map++) Data.setSingleMapES2(map);
 			Save.saveMyStuffBoolArray(Save.MY_ACHIVEMENT_EARN_GOLD_INFOMATION, Enumerable.Repeat(true, 10).ToArray());
-			string[] playAndQuit = { "send MainSceneCanvas uiBtnClick 1", "wait 1", "key Escape", "send N_PopupObject uiBtnClick 1", "wait 2" };
-			Game.Run("send MainSceneCanvas uiBtnClick 2", "send N_PopupObject uiBtnClick 2");
+			string[] playAndQuit = { "click centerBtn_0", "wait 1", "key Escape", "click btnPopup1", "wait 2" };
+			Game.Run("click rightBtn_4", "click btnPopup2");
 			Game.Run(playAndQuit);
 			Assert.Equal("Review and Rating", Popup.txtTitle.text);
-			Game.Run("send N_PopupObject uiBtnClick 0");
+			Game.Run("click btnPopup0");
 			Assert.Equal(1, Data.getRatingES2());
 
 			// Asked later: again only when the games played come to 6 modulo 7.
@@ -347,7 +348,7 @@ namespace Tests
 			Game.Run(playAndQuit);
 			Assert.Equal("Review and Rating", Popup.txtTitle.text);
 			int gold = Data.getGoldES2();
-			Assert.Contains("OpenURL http://store.example/android", Game.Console(() => Game.Run("send N_PopupObject uiBtnClick 1")));
+			Assert.Contains("OpenURL http://store.example/android", Game.Console(() => Game.Run("click btnPopup1")));
 			Assert.Equal(new[] { gold + 30000, 2 }, new[] { Data.getGoldES2(), Data.getRatingES2() });
 			Assert.Equal((gold + 30000).ToString(), Main.rightTxt_2.text);
 		}
@@ -394,7 +395,7 @@ namespace Tests
 		{
 			Start();
 			ToMainWithHero();
-			Game.Run("send MainSceneCanvas uiBtnClick 2", "send N_PopupObject uiBtnClick 3", "send MainSceneCanvas uiBtnClick 1", "frames 2");
+			Game.Run("click rightBtn_4", "click btnPopup3", "click centerBtn_0", "frames 2");
 			Assert.Contains(Engine.GUILabels, l => l.StartsWith("Status: ") || l.StartsWith("Wating"));
 			Assert.Contains("Cancel", Engine.GUILabels);
 			Game.Run("click Cancel", "frames 2");
@@ -402,7 +403,7 @@ namespace Tests
 			Assert.DoesNotContain("Cancel", Engine.GUILabels);
 			// A full server refuses the connect: the box says so.
 			PhotonCloud.Refuse = true;
-			Game.Run("send MainSceneCanvas uiBtnClick 2", "send N_PopupObject uiBtnClick 3", "send MainSceneCanvas uiBtnClick 1", "frames 3");
+			Game.Run("click centerBtn_0", "frames 3");
 			Assert.Contains("Server is full", Engine.GUILabels);
 		}
 	}
