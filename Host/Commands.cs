@@ -4,6 +4,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using DopplerInteractive.TidyTileMapper.LevelGeneration;
@@ -61,6 +62,19 @@ namespace Host
 						Find(a[1]).SendMessage(a[3] == "exit" ? "OnTriggerExit" : "OnTriggerEnter", other, SendMessageOptions.DontRequireReceiver);
 						break;
 					case "opponent": Opponent(a); break;
+					case "add": Add(a); return true;   // the editor's part: no time passes
+					case "show":
+						Transform t = Find(a[1]).transform;
+						Light light = t.GetComponent<Light>();
+						output.WriteLine(a[1] + ": position " + t.position + ", rotation " + Euler(t.rotation) + ", scale " + t.localScale
+							+ (light != null ? ", intensity " + light.intensity.ToString("F2", Inv) : ""));
+						break;
+					case "perlin":
+						// The tile mapper's part: it hands the level generator the map's size; a solid cell prints #.
+						bool[,] map = new PerlinGenerator().GetLevelMap(int.Parse(a[1]), int.Parse(a[2]));
+						for (int y = 0; y < map.GetLength(1); y++)
+							output.WriteLine(string.Concat(Enumerable.Range(0, map.GetLength(0)).Select(x => map[x, y] ? '#' : '.')));
+						break;
 					case "screen": Show(output); break;
 					default: output.WriteLine("unknown command: " + line); return true;
 				}
@@ -85,6 +99,33 @@ namespace Host
 			GameObject g = GameObject.Find(name);
 			if (g == null) throw new Exception("no active object " + name);
 			return g;
+		}
+
+		// What a scene author does in the editor: adds the component to the object (made if there is
+		// none, and woken once its fields are set) and sets its public fields as the inspector does.
+		static void Add(string[] a)
+		{
+			GameObject g = GameObject.Find(a[1]);
+			if (g == null) { g = new GameObject(a[1]); g.SetActive(false); }
+			Type type = typeof(Main).Assembly.GetType(a[2]) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + a[2])
+				?? throw new Exception("no component " + a[2]);
+			Component c = g.AddComponent(type);
+			for (int i = 3; i + 1 < a.Length; i += 2)
+			{
+				FieldInfo f = type.GetField(a[i]) ?? throw new Exception(a[2] + " has no field " + a[i]);
+				Type t = f.FieldType;
+				f.SetValue(c, t == typeof(GameObject) ? Find(a[i + 1]) : typeof(Component).IsAssignableFrom(t) ? Find(a[i + 1]).transform.GetComponent(t)
+					: t == typeof(bool) ? bool.Parse(a[i + 1]) : Convert.ChangeType(Num(a[i + 1]), t, Inv));
+			}
+			g.SetActive(true);
+		}
+
+		// A rotation's Euler angles as Unity gives them (degrees 0 to 360, turned about z, then x, then y).
+		static Vector3 Euler(Quaternion q)
+		{
+			Vector3 f = q * new Vector3(0, 0, 1), r = q * new Vector3(1, 0, 0), u = q * Vector3.up;
+			Func<double, float> deg = v => (float)Math.Round((v * 180 / Math.PI + 360) % 360, 3);
+			return new Vector3(deg(Math.Asin(-f.y)), deg(Math.Atan2(f.x, f.z)), deg(Math.Atan2(r.y, u.y)));
 		}
 
 		// The Photon stand-in's remote peer.

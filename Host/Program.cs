@@ -14,6 +14,7 @@ namespace Host
 				?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "maze-game");
 			Directory.CreateDirectory(Engine.DataPath);
 			if (Environment.GetEnvironmentVariable("GAME_OFFLINE") == "1") Engine.Reachability = NetworkReachability.NotReachable;
+			PhotonCloud.Refuse = Environment.GetEnvironmentVariable("PHOTON_SERVER_FULL") == "1";
 			Engine.Log = Console.Error;
 
 			Scene.Load();

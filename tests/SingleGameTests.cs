@@ -376,24 +376,27 @@ namespace Tests
 			StateManager.instance.ViewState = ViewState.SingleGame;
 		}
 
-		// Job 26: the side-view map: each column solid from a noise height up to the top, heights
-		// changing smoothly along the columns, a new map each call.
+		// Job 26: the side-view map that the Host hands out as the tile mapper: each column solid from
+		// a noise height down, heights changing smoothly along the columns, a new map each call.
 		[Fact]
 		public void PerlinSideViewMap()
 		{
-			PerlinGenerator generator = new PerlinGenerator();
-			bool[,] a = generator.GetLevelMap(60, 10), b = generator.GetLevelMap(60, 10);
+			Game.Start();
+			Func<string[]> map = () => Game.Run("perlin 60 10").Split('\n', StringSplitOptions.RemoveEmptyEntries);
+			string[] a = map(), b = map();
+			Assert.Equal(10, a.Length);
+			Assert.All(a, row => Assert.Equal(60, row.Length));
 			int[] heights = new int[60];
 			for (int x = 0; x < 60; x++)
 			{
 				int h = 0;
-				while (h < 10 && !a[x, h]) h++;
-				for (int y = h; y < 10; y++) Assert.True(a[x, y]);
+				while (h < 10 && a[h][x] == '.') h++;
+				for (int y = h; y < 10; y++) Assert.Equal('#', a[y][x]);
 				heights[x] = h;
 			}
 			Assert.True(heights.Zip(heights.Skip(1), (p, q) => Math.Abs(p - q)).Max() <= 2);
 			Assert.True(heights.Distinct().Count() > 1);
-			Assert.NotEqual(a.Cast<bool>(), b.Cast<bool>());
+			Assert.NotEqual(a, b);
 		}
 	}
 }

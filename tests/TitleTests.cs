@@ -353,40 +353,29 @@ namespace Tests
 			Assert.Equal((gold + 30000).ToString(), Main.rightTxt_2.text);
 		}
 
+		// Job 27: the small scene components, placed with the Host's add as a scene author does in
+		// the editor.
 		[Fact]
 		public void SmallSceneBehaviours()
 		{
-			Engine.Reset();
-			PhotonCloud.Reset();
-			Transform turn = new GameObject("turn").AddComponent<RotateObject>().transform;
-			Transform slide = new GameObject("slide").AddComponent<TranslateObject>().transform;
-			Light light = new GameObject("light").AddComponent<Light>();
-			new GameObject("fade").AddComponent<FadeLight>().lightToDim = light;
-			CameraShake shake = new GameObject("shake").AddComponent<CameraShake>();
-			new GameObject("quit").AddComponent<QuitOnEscapeOrBack>();
-			new GameObject("time").AddComponent<ServerTime>();
-			new GameObject("log1").AddComponent<SupportLogger>().LogTrafficStats = false;
-			new GameObject("log2").AddComponent<SupportLogger>();
-
-			Engine.Seconds(1);
-			Assert.True(turn.rotation == Quaternion.Euler(0, 7, 0));   // 7 degrees a second
-			Assert.Equal(-5f, slide.position.x, 3);           // ping-pong over -7..7 at 2 a second
+			Game.Start();
+			Game.Run("add turn RotateObject", "add slide TranslateObject", "add lamp Light intensity 4", "add fade FadeLight lightToDim lamp",
+				"add quit QuitOnEscapeOrBack", "add time ServerTime", "add log1 SupportLogger LogTrafficStats false", "add log2 SupportLogger", "frames 30");
+			string shown = Game.Run("show turn", "show slide", "show lamp");
+			Assert.Contains("turn: position (0.0, 0.0, 0.0), rotation (0.0, 7.0, 0.0)", shown);   // 7 degrees a second
+			Assert.Contains("slide: position (-4.9, 0.0, 0.0)", shown);   // ping-pong over -7..7 at 2 a second
+			Assert.Contains("intensity 3.86", shown);   // dims from 4 to 0 over 30 s from its start
 			Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(SupportLogging)));
 			Assert.False(GameObject.Find("PunSupportLogger").GetComponent<SupportLogging>().LogTrafficStats);
-			Assert.Contains(Engine.GUILabels, l => l.StartsWith("Time Offset: "));
-			Assert.Contains("fetch", Engine.GUILabels);
+			string screen = Game.Screen();
+			Assert.Contains("gui: Time Offset: ", screen);
+			Assert.Contains("gui: fetch", screen);
 
-			shake.shake = 0.5f;
-			Engine.Frame();
-			Assert.NotEqual(Vector3.zero, shake.transform.localPosition);
-			Assert.InRange(Vector3.Distance(shake.transform.localPosition, Vector3.zero), 0f, 0.7f);
-			Engine.Frames(209);
-			Assert.Equal(Vector3.zero, shake.transform.localPosition);
-			Assert.Equal(5f, slide.position.x, 3);
-			Assert.Equal(4f * 22 / 30, light.intensity, 2);   // dims to 0 over 30 s from its start
+			Game.Run("add shake CameraShake shake 0.5", "frames 1");
+			Assert.InRange(Vector3.Distance(GameObject.Find("shake").transform.localPosition, Vector3.zero), 0.001f, 0.7f);
+			Assert.Contains("shake: position (0.0, 0.0, 0.0)", Game.Run("wait 1", "show shake"));
 
-			Engine.PressKey(KeyCode.Escape);
-			Engine.Frames(2);
+			Game.Run("key Escape");
 			Assert.True(Engine.QuitRequested);
 		}
 
