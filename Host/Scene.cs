@@ -228,6 +228,7 @@ namespace Host
 			InGameUIControl c = Canvas<InGameUIControl>("MobilePadcraftControls");
 			Transform ui = c.UiPanel = Rt("UiPanel", c.transform);
 			Img("myRankObject", ui);
+			c.ReadyCountImage = Img("ReadyCountImage", ui);
 			Transform panel = Rt("Panel", ui);
 			Txt("MyText", panel); Txt("OtherText", panel);
 			Txt("text_gold", ui); Txt("text_gem", ui); Rt("image_gold", ui); Rt("image_gem", ui);

@@ -36,7 +36,7 @@ namespace Tests
 		// The opponent joins the room, its character appears, it says it is ready: the countdown runs to the race.
 		static void ToRace()
 		{
-			Game.Run("opponent join Bob", Body, "wait 10", "opponent rpc OnReadyOk", "wait 7");
+			Game.Run("opponent join Bob", Body, "wait 12", "opponent rpc OnReadyOk", "wait 7");
 		}
 
 		// The local player crosses the start line into the maze, then the finish line out of it.
@@ -68,9 +68,12 @@ namespace Tests
 			Assert.Equal(1000, room.customProperties[RoomProperty.EntryFee]);
 			Assert.Equal(GameData.instance.GetOneDimensionMazeData(), (bool[])room.customProperties[RoomProperty.MazeData]);
 
-			string found = Game.Run("opponent join Bob", "wait 10", "screen");
-			Assert.Contains("opName: Bob", found);
+			// Found, both stakes' coins fly to the pot: this player is ready when the last has landed.
+			Game.Run("opponent join Bob");
+			for (int n = 0; n < 600 && !PhotonCloud.Sent.Contains("RPC 1 JoinReadyOk 1"); n++) Game.Run("frames 1");
 			Assert.Contains("RPC 1 JoinReadyOk 1", PhotonCloud.Sent);
+			Assert.Null(GameObject.Find("0"));   // each side's coin 0 lands last
+			Assert.Contains("opName: Bob", Game.Screen());
 			Assert.False(room.open);
 
 			string race = Game.Run(Body, "opponent rpc OnReadyOk", "wait 3", "screen", "wait 4", "screen");
@@ -80,6 +83,9 @@ namespace Tests
 			Assert.NotEqual("0", far);
 			Assert.Contains("OtherText: Bob : " + far + "M", race);
 			Assert.Equal(ViewState.MultiGame, StateManager.instance.ViewState);
+			// The HUD's own countdown image takes the count it is given.
+			Game.Run("send MobilePadcraftControls OnRedyAni 3");
+			Assert.Equal("3", GameObject.Find("ReadyCountImage").GetComponent<UnityEngine.UI.Image>().sprite.name);
 
 			// The opponent runs into the maze from its end: its copy here follows what it sends, and this
 			// player, still at the start, is second.
@@ -153,7 +159,7 @@ namespace Tests
 			Game.Run("type inputField pals", "click btnPopup1", "frames 5");
 			Assert.Equal("pals", PhotonNetwork.room.name);
 			Assert.True(PhotonNetwork.isMasterClient);
-			string found = Game.Run("opponent join Amy", "wait 10", "screen");
+			string found = Game.Run("opponent join Amy", "wait 12", "screen");
 			Assert.Contains("opName: Amy", found);
 			Assert.Contains("RPC 1 JoinReadyOk 1", PhotonCloud.Sent);
 		}
@@ -201,9 +207,19 @@ namespace Tests
 			Assert.Equal(start, GameObject.Find("FinishBox").transform.position);
 			Assert.Equal(coins, Game.Find<Main>("GameMain").EarnObjectControls.Select(e => e.transform.position));
 
-			Assert.Contains("opName: Cid", Game.Run("wait 10", "screen"));
+			Assert.Contains("opName: Cid", Game.Run("wait 12", "screen"));
 			Game.Run("opponent rpc JoinReadyOk 1", "wait 1");
 			Assert.Contains("RPC 1 OnReadyOk", PhotonCloud.Sent);
+
+			// The master's dinosaur here follows what the master sends of it: standing on its last target, idle,
+			// turned east.
+			GameObject dino = PhotonCloud.Instantiate("Prefabs/Dinosaur", new Vector3(3, 0, 3), Quaternion.identity, new object[] { "Dinosaur", 0, 1 }, true);
+			Game.Run("frames 1");
+			Transform t = dino.transform;
+			PhotonCloud.Serialize(dino.GetComponent<PhotonView>().viewID, t.position, Quaternion.Euler(0, 90, 0), t.localScale, 0, 1f, 2f, 1f, t.position, false);
+			Game.Run("wait 5");
+			Assert.True(dino.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Idle"));
+			Assert.InRange(Vector3.Distance(t.rotation * new Vector3(0, 0, 1), new Vector3(1, 0, 0)), 0f, 0.01f);   // facing east
 		}
 	}
 }

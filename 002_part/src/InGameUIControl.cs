@@ -53,7 +53,7 @@ public class InGameUIControl : MonoBehaviour
 	float centerXPos;
 	float centerYPos;
 
-	Image ReadyCountImage;
+	public Image ReadyCountImage;
 
 	CarmeraState viewMode;
 

@@ -227,11 +227,11 @@ public class MatchingScene : MonoBehaviour
 
 		if(isAnimation)
 		{
+			// The snap speed is proportional to the remaining distance plus 1, so the motion never
+			// reaches zero speed before the 0.1 threshold; every slot moves by the same step.
+			posGabDis = opProfileImages[fixedIndex].rectTransform.localPosition.y + 1;
 			for(int i = 0; i < opProfileImages.Length; i++)
 			{
-				// The snap speed is proportional to the remaining distance plus 1, so the motion
-				// never reaches zero speed before the 0.1 threshold.
-				posGabDis = opProfileImages[fixedIndex].rectTransform.localPosition.y + 1;
 				opProfileImages[i].rectTransform.Translate((new Vector3(0, -posGabDis * 50, 0) * Time.deltaTime));
 
 				if(opProfileImages[fixedIndex].rectTransform.localPosition.y <= 0.1f)
@@ -392,9 +392,8 @@ public class MatchingScene : MonoBehaviour
 		}
 
 		// Ready fires only after every coin of both players has completed, which means 2 *
-		// maxObject callbacks. With maxObject counting one side, the check matches halfway, when
-		// the first maxObject coins arrive.
-		if (aniCnt == maxObject)
+		// maxObject callbacks.
+		if (aniCnt == maxObject * 2)
 		{			
             StateManager.instance.IsReadyMine = true;
 			main.MultiInit();

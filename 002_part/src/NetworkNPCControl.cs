@@ -65,15 +65,19 @@ public class NetworkNPCControl : MonoBehaviour {
             NPCTr.position = Vector3.Lerp(NPCTr.position, correctCNPCPos, Time.deltaTime * correctNPCSpeed);
         }
 
-        // Faces the path target first, then eases toward the sent rotation, so the sent rotation
-        // wins over time.
-        Quaternion fromNPCRotation = Quaternion.LookRotation(correctNPCTargetPosition - NPCTr.position);
-        NPCTr.rotation = Quaternion.Lerp(NPCTr.rotation, fromNPCRotation, Time.deltaTime * correctNPCRatationSpeed);
+        // While the owner is pathfinding and the target is not reached, faces the path target
+        // first; then eases toward the sent rotation, which alone counts once the owner stands.
+        if (correctIsFindPath && correctNPCTargetPosition != NPCTr.position) {
+            Quaternion fromNPCRotation = Quaternion.LookRotation(correctNPCTargetPosition - NPCTr.position);
+            NPCTr.rotation = Quaternion.Lerp(NPCTr.rotation, fromNPCRotation, Time.deltaTime * correctNPCRatationSpeed);
+        }
 
         if(NPCTr.rotation != correctNPCRot) {
             NPCTr.rotation = Quaternion.Lerp(NPCTr.rotation, correctNPCRot, Time.deltaTime * correctNPCRatationSpeed);
         }
-        anim.Play(npcCtr.WalkAnimName);
+        NPCTr.localScale = correctNPCScale;
+        // The owner's AniState: 1 walking, 0 idle.
+        anim.Play(correctNPCAniState == 1 ? npcCtr.WalkAnimName : npcCtr.IdleAnimName);
         anim.speed = correctNPCAniSpeed;
     }
 

@@ -16,7 +16,11 @@ namespace UnityEngine
 		public float speed = 1f;
 		Dictionary<string, int> ints = new Dictionary<string, int>();
 
-		public void Play(string stateName) { }
+		string state;
+
+		// With no clips, the state last played is the current one at once.
+		public void Play(string stateName) { state = stateName; }
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(state); }
 
 		public void SetInteger(string name, int value) { ints[name] = value; }
 		public int GetInteger(string name)
@@ -24,5 +28,14 @@ namespace UnityEngine
 			int v;
 			return ints.TryGetValue(name, out v) ? v : 0;
 		}
+	}
+
+	public struct AnimatorStateInfo
+	{
+		readonly string name;
+
+		internal AnimatorStateInfo(string name) { this.name = name; }
+
+		public bool IsName(string name) { return this.name == name; }
 	}
 }
