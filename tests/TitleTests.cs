@@ -241,8 +241,11 @@ namespace Tests
 			Start();
 			string guest = "Guest_" + SystemInfo.deviceUniqueIdentifier.Substring(0, 7);
 			Assert.Equal(new[] { guest, guest, "0" }, new[] { Data.getNameES2(), PlayerData.instance.MyProfileName, Data.getSocialLoginedES2() });
-			Start(null, "Alice");
+			string save = Start(null, "Alice");
 			Assert.Equal(new[] { "Alice", "Alice", "1" }, new[] { Data.getNameES2(), PlayerData.instance.MyProfileName, Data.getSocialLoginedES2() });
+			// A later start that can't sign in keeps that name.
+			Start(save);
+			Assert.Equal(new[] { "Alice", "Alice" }, new[] { Data.getNameES2(), PlayerData.instance.MyProfileName });
 		}
 
 		[Fact]
@@ -362,7 +365,7 @@ namespace Tests
 			Game.Run("add turn RotateObject", "add slide TranslateObject", "add lamp Light intensity 4", "add fade FadeLight lightToDim lamp",
 				"add quit QuitOnEscapeOrBack", "add time ServerTime", "add log1 SupportLogger LogTrafficStats false", "add log2 SupportLogger", "frames 30");
 			string shown = Game.Run("show turn", "show slide", "show lamp");
-			Assert.Contains("turn: position (0.0, 0.0, 0.0), rotation (0.0, 7.0, 0.0)", shown);   // 7 degrees a second
+			Assert.Contains("turn: position (0.0, 0.0, 0.0), rotation (0.0, 7.1, 0.0)", shown);   // 50 / 7 degrees a second
 			Assert.Contains("slide: position (-4.9, 0.0, 0.0)", shown);   // ping-pong over -7..7 at 2 a second
 			Assert.Contains("intensity 3.86", shown);   // dims from 4 to 0 over 30 s from its start
 			Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(SupportLogging)));

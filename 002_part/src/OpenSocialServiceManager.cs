@@ -119,8 +119,7 @@ public class OpenSocialServiceManager : MonoBehaviour
                         // (이름) 이전에 접속해서 구글 플레이 이름을 받아온 상태 -> 종료 전 상태 그대로
                         if(nameChanged == "0")
                         {
-                            PlayerData.instance.MyProfileName = Social.localUser.userName;
-                            dataSet.setNameES2(Social.localUser.userName);
+                            PlayerData.instance.MyProfileName = dataSet.getNameES2();
                         }
                         // 이전에 접속해서 바꾼 이름이 이미 있을 때
                         else if(nameChanged == "1")

@@ -12,6 +12,6 @@ public class RotateObject : MonoBehaviour
     void Update()
     {
         if (rotate)
-            transform.Rotate(Vector3.up * (50 / 7) * Time.deltaTime);
+            transform.Rotate(Vector3.up * (50f / 7) * Time.deltaTime);
     }
 }

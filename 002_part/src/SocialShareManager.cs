@@ -30,6 +30,15 @@ public class SocialShareManager : MonoBehaviour
 		SPTwitter.instance.Init(TWITTER_CONSUMER_KEY, TWITTER_CONSUMER_SECRET);
 	}
 	
+	// The plug-in's object is shared and may outlive this one, so the handlers go with this one.
+	private void OnDestroy()
+	{
+		SPTwitter.Instance.OnTwitterInitedAction -= OnInitTwitter;
+		SPTwitter.Instance.OnAuthCompleteAction -= OnAuthTwitter;
+		SPTwitter.Instance.OnPostingCompleteAction -= OnPostResultTwitter;
+		SPTwitter.Instance.OnAuthCompleteAction -= onTwittPost;
+	}
+	
 	private void OnInitTwitter(TWResult res) 
 	{
 		// Auth state is kept in a static field, so it is shared by every instance and survives
