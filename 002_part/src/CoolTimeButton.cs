@@ -87,11 +87,11 @@ public class CoolTimeButton : MonoBehaviour {
 	} 
 
 	void Update() { 
-		// When the countdown crosses zero it re-enables the button; fill goes from 0 to 1 as the
+		// When the countdown reaches zero it re-enables the button; fill goes from 0 to 1 as the
 		// cooldown runs out.
 		if(leftTime > 0){ 
 			leftTime -= Time.deltaTime;
-			if(leftTime < 0) { 
+			if(leftTime <= 0) { 
 				leftTime = 0;
 				if(btn){
 					btn.enabled = true;
@@ -113,7 +113,7 @@ public class CoolTimeButton : MonoBehaviour {
 
 		if(skillDuringLeftTime > 0){
 			skillDuringLeftTime -= Time.deltaTime;
-			if(skillDuringLeftTime < 0){
+			if(skillDuringLeftTime <= 0){
 				skillDuringLeftTime = 0;
 				SetSkillDuringImage (false);  
 			}

@@ -194,12 +194,12 @@ public class ListCharacter : MonoBehaviour
 				void Update ()
 				{
 								// Selected slot from scroll position. For example, x = -5.2 gives
-								// -(-2.6) rounded, which is 3. This is read before the clamp
-								// further down.
+								// -(-2.6) rounded, which is 3. The name is read at the clamped
+								// index, as characterIndex is clamped further down.
 								characterIndex = -Mathf.RoundToInt(parentTrf.localPosition.x/charGabDis);
 								
 								
-								string[] charInfoSplit = CHARACTER_INFO_NAME[characterIndex,0].Split(new string[] {"_"}, System.StringSplitOptions.RemoveEmptyEntries);
+								string[] charInfoSplit = CHARACTER_INFO_NAME[Mathf.Clamp(characterIndex, 0, characterTotalLength-1),0].Split(new string[] {"_"}, System.StringSplitOptions.RemoveEmptyEntries);
 								
 								// Names with one "_" show as two words. Other part counts leave
 								// the previous text in place.

@@ -186,7 +186,8 @@ public class ListMap : MonoBehaviour
 		if (n_popup.isPopupOpen) {		return;	}
 
 		// Rounds to the nearest slot. At x = -20, -20 / 9 = -2.22 rounds to -2, so the index is 2.
-		itemIndex = -Mathf.RoundToInt(parentTrf.localPosition.x / itemGabDis);
+		// A flick past either end reads the end slot.
+		itemIndex = Mathf.Clamp(-Mathf.RoundToInt(parentTrf.localPosition.x / itemGabDis), 0, levelLength - 1);
 //		The chosen image can be pressed.
 		if (mapKind == 0) {
 			// Each branch runs only when the enabled state actually changes, so the images and
@@ -260,6 +261,8 @@ public class ListMap : MonoBehaviour
 			// dragging the carousel.
 			if (Input.mousePosition.y < 150) {		return;		}
 
+			// A press cancels any flick in progress.
+			isFlick = false;
 			isDown = true;
 			startMPosX = Input.mousePosition.x;
 			firstPosX = prevPosX = parentTrf.localPosition.x;

@@ -353,7 +353,7 @@ public class MainScene : MonoBehaviour {
 				currentMode = "main";
 				main.OnChangeView(num);
 			} else {
-				if(currentMode == "listMap") {
+				if(currentMode == "listMap" || currentMode == "friend") {
 					bgObj.gameObject.SetActive(true);
 				}
 				setTitleView();
