@@ -194,8 +194,8 @@ public class ListCharacter : MonoBehaviour
 				void Update ()
 				{
 								// Selected slot from scroll position. For example, x = -5.2 gives
-								// -(-2.6) rounded, which is 3. The name is read at the clamped
-								// index, as characterIndex is clamped further down.
+								// -(-2.6) rounded, which is 3. The name is read at that index kept
+								// within the list, as characterIndex is clamped further down.
 								characterIndex = -Mathf.RoundToInt(parentTrf.localPosition.x/charGabDis);
 								
 								
