@@ -1,5 +1,6 @@
-// Multiplayer matches (jobs 17 for a multi game, 18, 19, 20) against the Photon stand-in's opponent, and the
-// rules they rest on: the stakes, the opponent leaving, the guest rebuilding the master's maze.
+// Multiplayer matches (random by stake, by room name, the guest's side, quitting one) against the Photon
+// stand-in's opponent, and the rules they rest on: the stakes, the opponent leaving, the guest rebuilding the
+// master's maze.
 using System;
 using System.Linq;
 using System.Text.RegularExpressions;

@@ -1,5 +1,5 @@
-// The hero, pet and gold/gem shop jobs (8-14) played through the Host's commands, and the rules they
-// rest on: roulette cost, pet upgrade costs and cap, collection tiers, the map list, the store refusing.
+// The hero, pet and gold/gem shops, the ad rewards and the map list played through the Host's commands, and
+// the rules they rest on: roulette cost, pet upgrade costs and cap, collection tiers, the map list, the store refusing.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -60,7 +60,7 @@ namespace Tests
 				$"mouse move {x + dx} 400", $"mouse up {x + dx} 400", "wait 3");
 		}
 
-		// Job 8: the first hero comes from the roulette for 30 gems; a second hero unlocks the
+		// The first hero comes from the roulette for 30 gems; a second hero unlocks the
 		// Shield pet through the collection achievement.
 		[Fact]
 		public void FirstHeroByRouletteAndSecondUnlocksThePet()
@@ -93,7 +93,7 @@ namespace Tests
 			Assert.False(Main.skillDimImg[0].gameObject.activeSelf);
 		}
 
-		// Job 9: the list holds the 30 heroes; an owned one is equipped, an unowned one shows the
+		// The list holds the 30 heroes; an owned one is equipped, an unowned one shows the
 		// store's price (or the saved one) and goes to the store, which answers unpaid.
 		[Fact]
 		public void HeroListEquipsOwnedHeroAndAsksTheStoreForOthers()
@@ -132,7 +132,7 @@ namespace Tests
 			finally { OpenIAB.Prices.Clear(); }
 		}
 
-		// Job 10: a second spin asks first (No spends nothing), needs 30 gems, and is refused once
+		// A second spin asks first (No spends nothing), needs 30 gems, and is refused once
 		// every hero is owned.
 		[Fact]
 		public void SpinAgainAsksFirstAndNeedsGemsAndAnUnownedHero()
@@ -178,7 +178,7 @@ namespace Tests
 			Assert.Equal(0, Data.getGemES2());
 		}
 
-		// Job 11: a locked pet explains how to unlock it; an owned pet's skill time is upgraded
+		// A locked pet explains how to unlock it; an owned pet's skill time is upgraded
 		// with gold, shown on the popup and the title.
 		[Fact]
 		public void PetSkillShopUpgradesWithGoldAndExplainsLockedPets()
@@ -240,7 +240,7 @@ namespace Tests
 			Assert.False(s.btnSkillUpgrade[2].enabled);
 		}
 
-		// Job 12 and the store refusing: the shop lists the 8 packs; the store answers each unpaid
+		// The store refusing: the shop lists the 8 packs; the store answers each unpaid
 		// and nothing is credited.
 		[Fact]
 		public void GoldAndGemShopIsRefusedUnpaid()
@@ -259,7 +259,7 @@ namespace Tests
 			Assert.Contains("button btnPopup9: 30 Gem  $0.99", Game.Screen());
 		}
 
-		// Job 12, the store confirming (the billing stand-in's test hook): packs are credited, a
+		// The store confirming (the billing stand-in's test hook): packs are credited, a
 		// bought hero is unlocked with its collection achievement.
 		[Fact]
 		public void ConfirmedPurchasesCreditPacksAndUnlockHeroes()
@@ -288,7 +288,7 @@ namespace Tests
 			Assert.Equal(new[] { true, false, false, false }, Pets());
 		}
 
-		// Job 13: the ad buttons show while an ad is ready; a finished ad pays the amounts of the
+		// The ad buttons show while an ad is ready; a finished ad pays the amounts of the
 		// server's config (parse/seed/config.json: 500 gold, 2 gems).
 		[Fact]
 		public void AdRewardsPayTheServersAmounts()
@@ -306,7 +306,7 @@ namespace Tests
 			Assert.Contains("rightTxt_3: 62", Game.Screen());
 		}
 
-		// Job 14: the play-mode popup opens the map list with an interstitial ad; single maps open
+		// The play-mode popup opens the map list with an interstitial ad; single maps open
 		// up to the saved index, multi maps by the gold they stake: a locked map's button is refused.
 		[Fact]
 		public void PlayModeOpensMapListsLockedByProgressAndGold()

@@ -1,4 +1,5 @@
-// The single game (jobs 15, 16, 17, 23, 25, 26) and the rules it rests on, played through the Host's commands.
+// The single game (with its skills, quitting, sharing the record, the pads and the side-view map) and the rules
+// it rests on, played through the Host's commands.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -54,7 +55,7 @@ namespace Tests
 			return GameObject.Find("GameSceneObjects").GetComponentsInChildren<Transform>().Count(t => t.name.StartsWith(prefix));
 		}
 
-		// Job 15: the map's maze, the countdown, the timer and walking.
+		// The map's maze, the countdown, the timer and walking.
 		[Fact]
 		public void SingleGameCountsDownThenTimesAndWalks()
 		{
@@ -73,7 +74,7 @@ namespace Tests
 			Assert.Matches("OtherText: 00:00:0[34]", Game.Run("wait 1", "screen"));
 		}
 
-		// Job 15: coins and gems picked up count into the saved gold and gems and the game's counters.
+		// Coins and gems picked up count into the saved gold and gems and the game's counters.
 		[Fact]
 		public void PickupsAddToSavedGoldAndGems()
 		{
@@ -91,7 +92,7 @@ namespace Tests
 			Assert.Equal(Main.EarnObjectControls.Length - 2, Main.EarnObjectControls.Count(e => e));
 		}
 
-		// Job 15: a ghost's hit; with gems the player revives in place for one, with none a
+		// A ghost's hit; with gems the player revives in place for one, with none a
 		// countdown of 5 to 0 brings it back to the start.
 		[Fact]
 		public void HitRevivesForAGemOrRespawnsAfterCountdown()
@@ -123,7 +124,7 @@ namespace Tests
 			Assert.Equal(0, Data.getGemES2());
 		}
 
-		// Job 15: the finish: the result, the next map unlocked, the best time saved and sent to Parse,
+		// The finish: the result, the next map unlocked, the best time saved and sent to Parse,
 		// the first clear's achievement, then back on the map list with the SNS prompt.
 		[Fact]
 		public void FinishShowsResultUnlocksSavesBestTimeAndPrompts()
@@ -177,7 +178,7 @@ namespace Tests
 			if (popup >= 0) Assert.Equal(LocalizedString.SNS_REVIEW_TITLE[Lang, popup - 9], Popup.txtTitle.text);
 		}
 
-		// Job 23: sharing the record pays 3000 gold; a refused post says so.
+		// Sharing the record pays 3000 gold; a refused post says so.
 		[Theory]
 		[InlineData(false)]
 		[InlineData(true)]
@@ -196,7 +197,7 @@ namespace Tests
 			if (refuses) Assert.Equal(LocalizedString.SNS_REVIEW_DESCRIPTION[Lang, 2], Popup.txtDescription.text);
 		}
 
-		// Job 17: the back key asks; no keeps playing, yes leaves for the map list with nothing won.
+		// The back key asks; no keeps playing, yes leaves for the map list with nothing won.
 		[Fact]
 		public void QuitSingleGame()
 		{
@@ -214,7 +215,7 @@ namespace Tests
 			Assert.Equal(new[] { 0, 0 }, new[] { Data.getSingleMapES2(), Data.getTotalGameES2() });
 		}
 
-		// Job 16 and the cool-downs: pets at level 1 give 7 s skills; shield breaks a ghost and is used
+		// The skills and their cool-downs: pets at level 1 give 7 s skills; shield breaks a ghost and is used
 		// up, speed walks 3 a second, the hint pet walks the path, giant grows and shrinks back; shield
 		// and speed cool down in 40 s, hint and giant in 60 s.
 		[Fact]
@@ -268,7 +269,7 @@ namespace Tests
 			Game.Run(string.Format(CultureInfo.InvariantCulture, "wait {0}", time - Time.time));
 		}
 
-		// Job 25 and the Jpad axes: a finger held still on the move pad walks the player; the pad's
+		// The joystick and the Jpad axes: a finger held still on the move pad walks the player; the pad's
 		// drag gives axes clamped to its range of 100, moves the player and shows the diagonal buttons
 		// from 80 up; letting go stops it. The look pad's drag turns the player by half its x movement.
 		[Fact]
@@ -376,7 +377,7 @@ namespace Tests
 			StateManager.instance.ViewState = ViewState.SingleGame;
 		}
 
-		// Job 26: the side-view map that the Host hands out as the tile mapper: each column solid from
+		// The side-view map that the Host hands out as the tile mapper: each column solid from
 		// a noise height down, heights changing smoothly along the columns, a new map each call.
 		[Fact]
 		public void PerlinSideViewMap()

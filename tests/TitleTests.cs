@@ -1,4 +1,5 @@
-// The title's jobs (1-7, 21, 22, 24, 27) played through the Host's commands, and their error paths.
+// The start, the title's screens, the back key, the language, the review prompt and the small scene
+// components played through the Host's commands, and their error paths.
 using System;
 using System.Diagnostics;
 using System.Globalization;
@@ -356,7 +357,7 @@ namespace Tests
 			Assert.Equal((gold + 30000).ToString(), Main.rightTxt_2.text);
 		}
 
-		// Job 27: the small scene components, placed with the Host's add as a scene author does in
+		// The small scene components, placed with the Host's add as a scene author does in
 		// the editor.
 		[Fact]
 		public void SmallSceneBehaviours()
