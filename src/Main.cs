@@ -383,7 +383,7 @@ public class Main : MonoBehaviour
 
 	public void MakeTower()
 	{
-		GameObject fenceObject = (GameObject)Instantiate(Resources.Load("Prefabs/fence_tree_pyramid") as GameObject);
+		GameObject fenceObject = Instantiate(Resources.Load("Prefabs/fence_tree_pyramid") as GameObject);
 		fenceObject.transform.position = Vector3.zero;
 		float mazeX = (GameData.instance.GetMazeX() + 1) / 2f;
 
