@@ -182,7 +182,7 @@ public class Main : MonoBehaviour
 
 				_mainScene.Init();
                 DemoMap.gameObject.SetActive(false);
-                SetWeather(0);
+                SetWeather((int)WeatherType.NONE);
 			}
 		}
 		else if (StateManager.instance.ViewState == ViewState.Main)
@@ -987,7 +987,7 @@ public class Main : MonoBehaviour
 		GameData.instance.init();
 		PlayerData.instance.init ();
 		OnChangeView(0);
-        SetWeather(0);
+        SetWeather((int)WeatherType.NONE);
 	}
 	#endregion
 	private void CameraAnimInit()
