@@ -371,8 +371,8 @@ public class Main : MonoBehaviour
     //배경변경
     public void SetBackGround(int type)
 	{
-		GameObject gameObject = GameObject.Find("Ground");
-		Renderer materialRenderer = gameObject.GetComponent<Renderer>();
+		GameObject ground = GameObject.Find("Ground");
+		Renderer materialRenderer = ground.GetComponent<Renderer>();
 		if (materialRenderer != null)
 		{
 			materialRenderer.sharedMaterial.mainTexture = TextureSets.GetGroundTextures()[type];
@@ -1034,22 +1034,22 @@ public class Main : MonoBehaviour
 			EarnObjectControl earnObjectControl = null;
 			if (i < goldNum)
 			{
-				GameObject gameObject = null;
-				gameObject = Instantiate(earnGold, emptyBlocksPosition[i], Quaternion.identity) as GameObject;
-				earnObjectControl = gameObject.GetComponent<EarnObjectControl>();
+				GameObject coin = null;
+				coin = Instantiate(earnGold, emptyBlocksPosition[i], Quaternion.identity) as GameObject;
+				earnObjectControl = coin.GetComponent<EarnObjectControl>();
 				// The ID is the index into EarnObjectControls, so it runs from 0 up to
 				// totalEarnObjectNum - 1 across both coins and gems.
 				earnObjectControl.ID = i;
-				gameObject.transform.parent = EarnObjects.transform;
+				coin.transform.parent = EarnObjects.transform;
 
 			}
 			else
 			{
-				GameObject gameObject = null;
-				gameObject = Instantiate(earnGem, emptyBlocksPosition[i], Quaternion.identity) as GameObject;
-				earnObjectControl = gameObject.GetComponent<EarnObjectControl>();
+				GameObject gem = null;
+				gem = Instantiate(earnGem, emptyBlocksPosition[i], Quaternion.identity) as GameObject;
+				earnObjectControl = gem.GetComponent<EarnObjectControl>();
 				earnObjectControl.ID = i;
-				gameObject.transform.parent = EarnObjects.transform;
+				gem.transform.parent = EarnObjects.transform;
 			}
 			EarnObjectControls[i] = earnObjectControl;
 		}
@@ -1079,25 +1079,25 @@ public class Main : MonoBehaviour
 
             for (int i = 0; i < ghostCount; i++)
             {
-                GameObject gameObject = null;
+                GameObject ghost = null;
 
 				//텔레포트할 유령 배치
 				int idx = UnityEngine.Random.Range(0, emptyBlocksPosition.Length);
 				Vector3 ghostPosition = new Vector3(emptyBlocksPosition[idx].x, 0, emptyBlocksPosition[idx].z);
                 if (playMode != PlayMode.Multi) //데모모드인 경우 싱글로 실행 및 NetworkNPCControl false
                 {
-                    gameObject = Instantiate(NPC, ghostPosition, Quaternion.identity) as GameObject;
-                    gameObject.GetComponent<NetworkNPCControl>().enabled = false;
+                    ghost = Instantiate(NPC, ghostPosition, Quaternion.identity) as GameObject;
+                    ghost.GetComponent<NetworkNPCControl>().enabled = false;
                 }
                 else if (playMode == PlayMode.Multi)
                 {
                     // In multi play the scene object is created through Photon, and the
                     // instantiation data carries the type, index and dinosaur type.
-                    gameObject = PhotonNetwork.InstantiateSceneObject("Prefabs/Ghost", ghostPosition, Quaternion.identity, 0, new object[] { "Ghost", i });
+                    ghost = PhotonNetwork.InstantiateSceneObject("Prefabs/Ghost", ghostPosition, Quaternion.identity, 0, new object[] { "Ghost", i });
                 }
-                gameObject.name = "Ghost" + i;
+                ghost.name = "Ghost" + i;
 
-				gameObject.transform.SetParent(GameSceneObjects.transform);
+				ghost.transform.SetParent(GameSceneObjects.transform);
             }
         }
 		if (dinoCount != 0)
@@ -1106,14 +1106,14 @@ public class Main : MonoBehaviour
 			GameObject NPC = Resources.Load("Prefabs/Dinosaur") as GameObject;
 			for (int i = 0; i < dinoCount; i++)
 			{
-				GameObject gameObject = null;
+				GameObject dinosaur = null;
 				//텔레포트할 공룡 배치
 				int idx = UnityEngine.Random.Range(0, emptyBlocksPosition.Length);
 				Vector3 dinoPosition = new Vector3(emptyBlocksPosition[idx].x, 0, emptyBlocksPosition[idx].z);
 				if (playMode != PlayMode.Multi) //데모모드인 경우 싱글로 실행 및 NetworkNPCControl false
 				{
-					gameObject = Instantiate(NPC, dinoPosition, Quaternion.identity) as GameObject;
-					NetworkNPCControl nc = gameObject.GetComponent<NetworkNPCControl>();
+					dinosaur = Instantiate(NPC, dinoPosition, Quaternion.identity) as GameObject;
+					NetworkNPCControl nc = dinosaur.GetComponent<NetworkNPCControl>();
 					dinoTypes[i] = GetDragonType();
 					nc.SetTexture(dinoTypes[i]);
 					nc.enabled = false;
@@ -1123,12 +1123,12 @@ public class Main : MonoBehaviour
 					// The type is rolled before instantiating, so the same value goes both into
 					// the network data and into the local SetTexture call.
 					dinoTypes[i] = GetDragonType();
-					gameObject = PhotonNetwork.InstantiateSceneObject("Prefabs/Dinosaur", dinoPosition, Quaternion.identity, 0, new object[] { "Dinosaur", i, dinoTypes[i] });
-					NetworkNPCControl nc = gameObject.GetComponent<NetworkNPCControl>();
+					dinosaur = PhotonNetwork.InstantiateSceneObject("Prefabs/Dinosaur", dinoPosition, Quaternion.identity, 0, new object[] { "Dinosaur", i, dinoTypes[i] });
+					NetworkNPCControl nc = dinosaur.GetComponent<NetworkNPCControl>();
 					nc.SetTexture(dinoTypes[i]);
 				}
-				gameObject.name = "Dinosaur" + i;
-				gameObject.transform.SetParent(GameSceneObjects.transform);
+				dinosaur.name = "Dinosaur" + i;
+				dinosaur.transform.SetParent(GameSceneObjects.transform);
 
 			}
 			// Stored by index, so dinoTypes[i] belongs to the object named "Dinosaur" + i.
