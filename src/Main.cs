@@ -130,7 +130,7 @@ public class Main : MonoBehaviour
 		// Init order matters: CameraAnimInit builds the demo map and finds cameraObject first, and
 		// SetController must find iguc before SetControllerActive uses it.
 		SetController();
-		SetWeather(SetWeatherType());
+		SetWeather(GetRandomWeatherType());
 		SetPopUp();
 	}
 
@@ -197,7 +197,7 @@ public class Main : MonoBehaviour
                 cameraObject.GetComponent<CameraMoveMent>().Reset();
 
 				SoundManager.instance.InGameBackSound();
-                SetWeather(SetWeatherType());
+                SetWeather(GetRandomWeatherType());
             }
 			else if (type==1)		//멀티매칭
 			{
@@ -212,15 +212,15 @@ public class Main : MonoBehaviour
                     _mainScene.setGameClear();
                     return;
                 }
-				int Type = GameData.instance.MultiMapIndex;
+				int mapIndex = GameData.instance.MultiMapIndex;
 
                 StateManager.instance.ViewState = ViewState.Matching;
                 _mainScene.UiPanel.gameObject.SetActive(false);
                 _matchingScene.UiPanel.gameObject.SetActive(true);
 
-                _matchingScene.goldType = Type;
+                _matchingScene.goldType = mapIndex;
                 _matchingScene.Init();
-                MultiJoin(Type);
+                MultiJoin(mapIndex);
             }
 		}
 
@@ -297,7 +297,7 @@ public class Main : MonoBehaviour
     #endregion
 
     #region 분위기 설정
-    private int SetWeatherType()
+    private int GetRandomWeatherType()
     {
         // Values 0..14 (15 of 20) give no weather; 15..19 map through 20 - Type to 5..1, so only
         // weather ids 1 to 5 can be produced.
@@ -390,15 +390,15 @@ public class Main : MonoBehaviour
         //타워와 맵사이 거리 조절
         for (int i=0; i<2; i++)
 		{
-			GameObject fenceTr = GameObject.Find("pyramid"+i);
-			fenceTr.name = "tower" + i;
+			GameObject tower = GameObject.Find("pyramid"+i);
+			tower.name = "tower" + i;
 			if (i == 0)
 			{
-                fenceTr.transform.position = new Vector3(mazeX+ TowerDistance, 0f, 0f);
+                tower.transform.position = new Vector3(mazeX+ TowerDistance, 0f, 0f);
 			}
 			else if(i == 1)
 			{
-                fenceTr.transform.position = new Vector3((-1) * mazeX - TowerDistance, 0f, 0f);
+                tower.transform.position = new Vector3((-1) * mazeX - TowerDistance, 0f, 0f);
 			}
 		}
 	}
@@ -431,13 +431,13 @@ public class Main : MonoBehaviour
         tower2.transform.position = new Vector3((-1) * mazeX - TowerDistance, 0, 0);
         // Two palm trees stand on each side of each tower at z = +7 and -7. The order must match
         // palmtree0 to palmtree3.
-        Vector3[] towerPositions = { new Vector3(tower1.transform.position.x, 0, 7), new Vector3(tower1.transform.position.x, 0, -7),
+        Vector3[] palmTreePositions = { new Vector3(tower1.transform.position.x, 0, 7), new Vector3(tower1.transform.position.x, 0, -7),
                                       new Vector3(tower2.transform.position.x, 0, 7), new Vector3(tower2.transform.position.x, 0, -7) };
 
         for (int i = 0; i < 4; i++)
         {
             Transform palmTree = fenceTr.FindChild("palmtree" + i);
-            palmTree.position = towerPositions[i];
+            palmTree.position = palmTreePositions[i];
         }
     }
 	
@@ -522,7 +522,7 @@ public class Main : MonoBehaviour
 			{
 				backgroundType = 10 - backgroundProb;
 			}
-            int weatherType = SetWeatherType();
+            int weatherType = GetRandomWeatherType();
             SetWeather(weatherType);
 
 			string mapName = "DynamicMap";
@@ -1147,19 +1147,19 @@ public class Main : MonoBehaviour
 		while (count < range)
 		{
 			checkNum++;
-			// Random.Range with ints excludes the upper bound, so temp is 1 or 2; 1 adds a ghost
+			// Random.Range with ints excludes the upper bound, so step is 1 or 2; 1 adds a ghost
 			// (result[0]) and 2 adds a dinosaur (result[1]). A step that would overshoot range is
 			// undone, so the total weight ends exactly at range. Example: range 3 can end as one
 			// ghost and one dinosaur, or as three ghosts.
-			int temp = UnityEngine.Random.Range(1, 3);
-			count += temp;
+			int step = UnityEngine.Random.Range(1, 3);
+			count += step;
 			if (count > range)
 			{
-				count -= temp;
+				count -= step;
 			}
 			else
 			{
-				result[temp - 1]++;
+				result[step - 1]++;
 			}
 		}
 		return result;
@@ -1200,13 +1200,13 @@ public class Main : MonoBehaviour
     }
     #endregion
 	
-	private void temp()
+	private void MakeFragments()
 	{
-		GameObject lol = Instantiate(Resources.Load("Prefabs/Flagments")) as GameObject;
-		lol.transform.localPosition = new Vector3(0, 2, 0);
+		GameObject fragments = Instantiate(Resources.Load("Prefabs/Flagments")) as GameObject;
+		fragments.transform.localPosition = new Vector3(0, 2, 0);
 
-		lol.transform.FindChild("item1").transform.GetComponent<ParticleSystemRenderer>().material.color = new Color32(0, 175, 175, 255);
-		lol.transform.FindChild("item2").transform.GetComponent<ParticleSystemRenderer>().material.color = new Color32(70, 58, 165, 255);
+		fragments.transform.FindChild("item1").transform.GetComponent<ParticleSystemRenderer>().material.color = new Color32(0, 175, 175, 255);
+		fragments.transform.FindChild("item2").transform.GetComponent<ParticleSystemRenderer>().material.color = new Color32(70, 58, 165, 255);
 
 
 	}
@@ -1415,13 +1415,13 @@ public class Main : MonoBehaviour
                 }
 				// Gems are spent after the revival call and without a balance check; the popup is
 				// only offered when the saved gem count is above zero.
-				int gemCost = _dataSet.getGemES2();
-				gemCost -= GameVar.RevivalGemCost;
+				int gemCount = _dataSet.getGemES2();
+				gemCount -= GameVar.RevivalGemCost;
 				// EarnGem can go negative here, because the session count shows the revival cost
 				// as a loss.
 				PlayerData.instance.EarnGem -= GameVar.RevivalGemCost;
-				iguc.SetGemText(gemCost.ToString());
-				_dataSet.setGemES2(gemCost);
+				iguc.SetGemText(gemCount.ToString());
+				_dataSet.setGemES2(gemCount);
 			}
 			else 
 			{
@@ -1579,12 +1579,12 @@ public class Main : MonoBehaviour
     //매칭 화면으로 전환
     public void ClientJoinRoom()
     {
-        int Type = GameData.instance.MultiMapIndex;
+        int mapIndex = GameData.instance.MultiMapIndex;
         StateManager.instance.ViewState = ViewState.Matching;
         _mainScene.UiPanel.gameObject.SetActive(false);
         _mainScene.childObj.gameObject.SetActive(false);
         _matchingScene.UiPanel.gameObject.SetActive(true);
-        _matchingScene.goldType = Type;
+        _matchingScene.goldType = mapIndex;
         _matchingScene.Init();
         SetCameraObject(null);
     }
@@ -1656,7 +1656,7 @@ public class Main : MonoBehaviour
 
 
     //게임이 포커스를 잃었을 때(휴대폰 Home버튼 직접 터치한 것 감지하게 됨)
-    private void OnApplicationPause(bool WaitAMoment)
+    private void OnApplicationPause(bool pauseStatus)
     {
         // Going to the background while online always ends the session, since the Photon
         // connection is not kept across a pause. Offline single games survive.
