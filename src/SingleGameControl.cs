@@ -54,13 +54,13 @@ public class SingleGameControl : MonoBehaviour
         // Single Game 플레이하는 플레이어 오브젝트를 생성한다.
         Vector3 myStartPosition = new Vector3(0, 0, 0);
         Quaternion myStartRotaion = Quaternion.identity;
-        GameObject _P = GameObject.Find("pyramid0");
-        GameObject _P2 = GameObject.Find("pyramid1");
+        GameObject startPyramid = GameObject.Find("pyramid0");
+        GameObject ceremonyPyramid = GameObject.Find("pyramid1");
         // The player starts at "pyramid0" at height 10 facing -90° yaw; the ceremony camera goes
         // to "pyramid1" at height 6.
-        myStartPosition = new Vector3(_P.transform.position.x, 10, _P.transform.position.z);
+        myStartPosition = new Vector3(startPyramid.transform.position.x, 10, startPyramid.transform.position.z);
         myStartRotaion = Quaternion.Euler(0, -90, 0);
-        GameData.instance.SingleCeremonyCameraPosition = new Vector3(_P2.transform.position.x, 6, _P2.transform.position.z);
+        GameData.instance.SingleCeremonyCameraPosition = new Vector3(ceremonyPyramid.transform.position.x, 6, ceremonyPyramid.transform.position.z);
         
         Texture2D img = PlayerData.instance.MyProfileImg;
 
