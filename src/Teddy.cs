@@ -30,8 +30,7 @@ public class Teddy : NPCController
     {
         if (GameData.instance.IsPlayerEnterMaze)
         {
-            bool result = SetTargetPath(GameData.instance.GetFinishPosition());
-            if (result)
+            if (SetTargetPath(GameData.instance.GetFinishPosition()))
                 isFindPath = true;
         }
         else
