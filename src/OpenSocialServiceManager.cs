@@ -96,7 +96,7 @@ public class OpenSocialServiceManager : MonoBehaviour
                     PlayerData.instance.MyProfileImg = myProfileTexture;
                     // The guest name is "Guest_" plus the first 7 characters of the device id;
                     // Substring throws if the id is shorter than 7.
-                    string uniqueSystem = SystemInfo.deviceUniqueIdentifier;
+                    string deviceId = SystemInfo.deviceUniqueIdentifier;
 
                     // 첫 접속시 저장된 변수에 아무값도 없을 때 (이름,소셜로그인 값)
                     if(dataSet.getSocialLoginedES2() == "0")
@@ -104,7 +104,7 @@ public class OpenSocialServiceManager : MonoBehaviour
                         // (이름) 처음할 때 (최초 설치 후 실행할 때 + 앱 삭제 후 처음 실행할 때)
                         if(nameChanged == "0")
                         {
-                            PlayerData.instance.MyProfileName = "Guest_" + uniqueSystem.Substring(0,7);
+                            PlayerData.instance.MyProfileName = "Guest_" + deviceId.Substring(0,7);
                             dataSet.setNameES2(PlayerData.instance.MyProfileName);
                         }
                         // (이름) 이전에 접속해서 바꾼 이름이 이미 있을 때 -> 소셜로그인 시 시작 창에서 선택할 수 있도록 함
@@ -177,25 +177,25 @@ public class OpenSocialServiceManager : MonoBehaviour
     public void sendWinRanking(int win, int grade)
     {
         // 승 횟수에 따른 등급 됬을 때
-        string bid = string.Empty;
+        string boardId = string.Empty;
 
         // 브론즈
         if (grade == 0)
         {
-            bid = LEADERBOARD_BRONZE;
+            boardId = LEADERBOARD_BRONZE;
         }
         // 실버
         else if (grade == 1)
         {
-            bid = LEADERBOARD_SILVER;
+            boardId = LEADERBOARD_SILVER;
         }
         // 금
         else if (grade == 2)
         {
-            bid = LEADERBOARD_GOLD;
+            boardId = LEADERBOARD_GOLD;
         }
 
-        Social.ReportScore(win, bid, (bool success) =>
+        Social.ReportScore(win, boardId, (bool success) =>
         {
             return;
         });
@@ -207,27 +207,27 @@ public class OpenSocialServiceManager : MonoBehaviour
     /// </summary>
     public void showWinRanking(int grade)
     {
-        string bid = string.Empty;
+        string boardId = string.Empty;
 
         // 브론즈
         if (grade == 0)
         {
-            bid = LEADERBOARD_BRONZE;
+            boardId = LEADERBOARD_BRONZE;
         }
         // 실버
         else if (grade == 1)
         {
-            bid = LEADERBOARD_SILVER;
+            boardId = LEADERBOARD_SILVER;
         }
         // 금
         else if (grade == 2)
         {
-            bid = LEADERBOARD_GOLD;
+            boardId = LEADERBOARD_GOLD;
         }
 
         if (Social.localUser.authenticated)
         {
-            PlayGamesPlatform.Instance.ShowLeaderboardUI(bid);
+            PlayGamesPlatform.Instance.ShowLeaderboardUI(boardId);
         }
         else
         {
@@ -235,7 +235,7 @@ public class OpenSocialServiceManager : MonoBehaviour
             {
                 if (success)
                 {
-                    PlayGamesPlatform.Instance.ShowLeaderboardUI(bid);
+                    PlayGamesPlatform.Instance.ShowLeaderboardUI(boardId);
                 }
                 else
                 {
