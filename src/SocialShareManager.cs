@@ -89,12 +89,12 @@ public class SocialShareManager : MonoBehaviour
 		
 	}
 
-	public void TwittPost(string val)
+	public void TwittPost(string mapSize)
 	{
 		// The shared value is written twice around "x", e.g. "5" gives "5x5". The store lines are
 		// appended after it.
 		twitDescription = LocalizedString.SNS_POSTING_TITLE[LocalizedString.LANGUAGE]
-						+ LocalizedString.SNS_POSTING_DESCRIPTION[LocalizedString.LANGUAGE, 0] + val + "x" + val
+						+ LocalizedString.SNS_POSTING_DESCRIPTION[LocalizedString.LANGUAGE, 0] + mapSize + "x" + mapSize
 						+ LocalizedString.SNS_POSTING_DESCRIPTION[LocalizedString.LANGUAGE, 1] + "\n"
 						+ androidAddress + "\n"
 						+ iosAddress;
