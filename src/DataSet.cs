@@ -638,10 +638,10 @@ public class DataSet : MonoBehaviour
     }
 
     /// <summary>
-    /// Overwrites the best time with val2 with no comparison, and also marks the map open; callers
-    /// must decide whether val2 beats the stored value.
+    /// Overwrites the best time with newTime with no comparison, and also marks the map open; callers
+    /// must decide whether newTime beats the stored value.
     /// </summary>
-    public void setSingleMapHighestTimeES2(int val1, string val2)
+    public void setSingleMapHighestTimeES2(int mapIndex, string newTime)
     {
 		if(esm.checkMyStuffExist(esm.MY_SINGLE_MAP_INFOMATION))
 		{
@@ -649,11 +649,11 @@ public class DataSet : MonoBehaviour
 		}
     	
     	SingleMapInfoClass singleMapInfo = new SingleMapInfoClass();    
-    	singleMapInfo.name = SINGLE_MAP_INFO_NAME[val1, 0];
-    	singleMapInfo.id = SINGLE_MAP_INFO_NAME[val1, 1];
-    	singleMapInfo.maxTime = val2;
+    	singleMapInfo.name = SINGLE_MAP_INFO_NAME[mapIndex, 0];
+    	singleMapInfo.id = SINGLE_MAP_INFO_NAME[mapIndex, 1];
+    	singleMapInfo.maxTime = newTime;
     	singleMapInfo.isOpen = true;
-    	singleMapInfoDictionary[SINGLE_MAP_INFO_NAME[val1, 0]] = singleMapInfo;
+    	singleMapInfoDictionary[SINGLE_MAP_INFO_NAME[mapIndex, 0]] = singleMapInfo;
 
 		esm.saveMySingleMapDictionary(esm.MY_SINGLE_MAP_INFOMATION, singleMapInfoDictionary);
     }
