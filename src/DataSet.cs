@@ -741,23 +741,23 @@ public class DataSet : MonoBehaviour
 	/// <summary>
 	/// 0, 1 and 2 select the bronze, silver and gold boards; any other value updates no board.
 	/// </summary>
-	private void sendMatchWinLeaderBoard(int val) 
+	private void sendMatchWinLeaderBoard(int grade) 
 	{
-		if(val == 0) 
+		if(grade == 0) 
 		{
 			// The local board count is raised first so the sent value includes this win.
 			setBronzeWinBoardES2(getBronzeWinBoardES2() + 1);
-			openSocialServiceManager.sendWinRanking(getBronzeWinBoardES2(), val);
+			openSocialServiceManager.sendWinRanking(getBronzeWinBoardES2(), grade);
 		}
-		else if(val == 1)
+		else if(grade == 1)
 		{
 			setSilverWinBoardES2(getSilverWinBoardES2() + 1);
-			openSocialServiceManager.sendWinRanking(getSilverWinBoardES2(), val);
+			openSocialServiceManager.sendWinRanking(getSilverWinBoardES2(), grade);
 		}
-		else if(val == 2)
+		else if(grade == 2)
 		{
 			setGoldWinBoardES2(getGoldWinBoardES2() + 1);
-			openSocialServiceManager.sendWinRanking(getGoldWinBoardES2(), val);
+			openSocialServiceManager.sendWinRanking(getGoldWinBoardES2(), grade);
 		}
 	}	
 	
