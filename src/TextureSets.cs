@@ -23,45 +23,45 @@ public class TextureSets  {
     /// </summary>
     public static Texture[] GetBlockTextures()
     {
-        Texture[] temp = new Texture[BlockTextures.Length];
+        Texture[] textures = new Texture[BlockTextures.Length];
         for (int i = 0; i < BlockTextures.Length; i++)
         {
-            temp[i] = Resources.Load("Textures/" + BlockTextures[i]) as Texture;
+            textures[i] = Resources.Load("Textures/" + BlockTextures[i]) as Texture;
         }
 
-        return temp;
+        return textures;
     }
 
     public static Texture[] GetGroundTextures()
     {
-        Texture[] temp = new Texture[GroundTextures.Length];
+        Texture[] textures = new Texture[GroundTextures.Length];
         for (int i = 0; i < GroundTextures.Length; i++)
         {
-            temp[i] = Resources.Load("Textures/" + GroundTextures[i]) as Texture;
+            textures[i] = Resources.Load("Textures/" + GroundTextures[i]) as Texture;
         }
 
-        return temp;
+        return textures;
     }
 
     public static Texture[] GetTowerTextures()
     {
-        Texture[] temp = new Texture[TowerTextures.Length];
+        Texture[] textures = new Texture[TowerTextures.Length];
         for (int i = 0; i < TowerTextures.Length; i++)
         {
-            temp[i] = Resources.Load("Textures/" + TowerTextures[i]) as Texture;
+            textures[i] = Resources.Load("Textures/" + TowerTextures[i]) as Texture;
         }
 
-        return temp;
+        return textures;
     }
 
     public static Texture[] GetFenceTextures()
     {
-        Texture[] temp = new Texture[FenceTextures.Length];
+        Texture[] textures = new Texture[FenceTextures.Length];
         for (int i = 0; i < FenceTextures.Length; i++)
         {
-            temp[i] = Resources.Load("Textures/" + FenceTextures[i]) as Texture;
+            textures[i] = Resources.Load("Textures/" + FenceTextures[i]) as Texture;
         }
 
-        return temp;
+        return textures;
     }
 }
