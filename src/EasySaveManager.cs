@@ -75,9 +75,9 @@ public class EasySaveManager : MonoBehaviour
 								return ES2.Load<int> (myStuffIdxTag);
 				}
 
-				public string getMyStuffString(string myStuffIdxTag)
+				public string getMyStuffString(string myStuffStrTag)
 				{
-								return ES2.Load<string> (myStuffIdxTag);
+								return ES2.Load<string> (myStuffStrTag);
 				}
 
 				public bool[] getMyStuffBoolArray(string myStuffBoolArrayTag)
@@ -113,9 +113,9 @@ public class EasySaveManager : MonoBehaviour
 								ES2.Save<int>(myStuffIdx, myStuffIdxTag);
 				}
 
-				public void saveMyStuffString(string myStuffIdxTag, string myStuffStr)
+				public void saveMyStuffString(string myStuffStrTag, string myStuffStr)
 				{
-								ES2.Save<string>(myStuffStr, myStuffIdxTag);
+								ES2.Save<string>(myStuffStr, myStuffStrTag);
 				}
 
 				public void saveMyStuffBoolArray(string myStuffBoolArrayTag, bool[] myStuffBoolArray)
