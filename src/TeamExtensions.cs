@@ -28,10 +28,9 @@ internal static class TeamExtensions
         PunTeams.Team currentTeam = player.GetTeam();
         if (currentTeam != team)
         {
-            PhotonPlayer playerToChange = player;
             ExitGames.Client.Photon.Hashtable playerProps = new ExitGames.Client.Photon.Hashtable();
             playerProps.Add("team", (byte)team);
-            playerToChange.SetCustomProperties(playerProps);
+            player.SetCustomProperties(playerProps);
         }
     }
 }
