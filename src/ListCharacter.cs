@@ -81,7 +81,7 @@ public class ListCharacter : MonoBehaviour
 												go.transform.localPosition = new Vector3(centerXPos + (i*charGabDis),centerYPos,3f);
 												go.transform.parent = parentTrf;
 
-												GameObject child = Instantiate(CharacterSkinSets.CHARACTER_MODEL_PREFAB) as GameObject;
+												GameObject child = Instantiate(CharacterSkinSets.CHARACTER_MODEL_PREFAB);
 
 												child.transform.name = "child";
 												child.transform.parent = go.transform;
@@ -689,7 +689,7 @@ public class ListCharacter : MonoBehaviour
 								
 								SoundManager.instance.SpinEndEffectSoundPlay ();
 
-								GameObject go = (GameObject)Instantiate (Resources.Load ("Prefabs/glitter2")) as GameObject;
+								GameObject go = Instantiate (Resources.Load ("Prefabs/glitter2")) as GameObject;
 								
 								go.transform.parent = this.gameObject.transform;
 								

@@ -47,12 +47,12 @@ public class Title : MonoBehaviour
 		// Set before parenting in world space. The local position after parenting replaces it.
 		characterObject.transform.localPosition = new Vector3(centerXPos, centerYPos, 4);
 		characterObject.transform.parent = contentPanel;
-		BoxCollider characterBoxCollider = characterObject.AddComponent<BoxCollider>() as BoxCollider;
+		BoxCollider characterBoxCollider = characterObject.AddComponent<BoxCollider>();
 		characterBoxCollider.center = new Vector3(0, 1.0f, 0);
 		characterBoxCollider.size = new Vector3(3.0f, 2.0f, 1.0f);
 		characterObject.transform.localPosition = new Vector3(0, -0.85f, 4);
 		
-		GameObject characterModel = (GameObject)Instantiate(CharacterSkinSets.CHARACTER_MODEL_PREFAB);
+		GameObject characterModel = Instantiate(CharacterSkinSets.CHARACTER_MODEL_PREFAB);
 		characterModel.transform.parent = characterObject.transform;
 		characterModel.transform.name = "child";
 		characterModel.transform.localPosition = new Vector3(0, 0, 0);
@@ -94,7 +94,7 @@ public class Title : MonoBehaviour
 			petObjects[i].transform.parent = contentPanel;
 			petObjects[i].transform.localPosition = new Vector3(-3 + i * 2, -0.85f, 6);
 			
-			GameObject petModel = (GameObject)Instantiate(petObj);
+			GameObject petModel = Instantiate(petObj);
 			petModel.transform.parent = petObjects[i].transform;
 			petModel.transform.name = "child";
 			petModel.transform.localPosition = new Vector3(0, 0, 0);
