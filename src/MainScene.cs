@@ -69,8 +69,8 @@ public class MainScene : MonoBehaviour {
 	bool notTouched;
 	int tCnt;
 	int rCnt;
-	string adGoldReword;
-	string adGemReword;
+	string adGoldReward;
+	string adGemReward;
 	
 	/// <summary>
 	/// Looks up every scene service by object name, so each named object must exist when this scene
@@ -690,9 +690,9 @@ public class MainScene : MonoBehaviour {
 	/// Rewards are kept as strings and converted with Convert.ToInt32 when an ad completes. A
 	/// non-numeric value throws there, and a null value adds 0.
 	/// </summary>
-	public void SetADReward(string val1, string val2) {
-		adGoldReword = val1;
-		adGemReword = val2;
+	public void SetADReward(string goldReward, string gemReward) {
+		adGoldReward = goldReward;
+		adGemReward = gemReward;
 	}
 
 	/// <summary>
@@ -706,26 +706,26 @@ public class MainScene : MonoBehaviour {
 			a_popup.cnt ++;
 			// Language 1 puts the amount before the verb phrase. All other languages put it after.
 			if(LocalizedString.LANGUAGE != 1) {
-				a_popup.infoPopupData[a_popup.cnt, 0] = LocalizedString.GAME_OVER_DESCRIPTION[LocalizedString.LANGUAGE,0]+" "+adGoldReword+" "+LocalizedString.UI_BUTTON_DESCRIPTION[LocalizedString.LANGUAGE,9]+" ! "+LocalizedString.UI_BUTTON_DESCRIPTION[LocalizedString.LANGUAGE,11];
+				a_popup.infoPopupData[a_popup.cnt, 0] = LocalizedString.GAME_OVER_DESCRIPTION[LocalizedString.LANGUAGE,0]+" "+adGoldReward+" "+LocalizedString.UI_BUTTON_DESCRIPTION[LocalizedString.LANGUAGE,9]+" ! "+LocalizedString.UI_BUTTON_DESCRIPTION[LocalizedString.LANGUAGE,11];
 			} else {
-				a_popup.infoPopupData[a_popup.cnt, 0] = adGoldReword+" "+LocalizedString.UI_BUTTON_DESCRIPTION[LocalizedString.LANGUAGE,9]+" "+LocalizedString.GAME_OVER_DESCRIPTION[LocalizedString.LANGUAGE,0]+" ! "+LocalizedString.UI_BUTTON_DESCRIPTION[LocalizedString.LANGUAGE,11];
+				a_popup.infoPopupData[a_popup.cnt, 0] = adGoldReward+" "+LocalizedString.UI_BUTTON_DESCRIPTION[LocalizedString.LANGUAGE,9]+" "+LocalizedString.GAME_OVER_DESCRIPTION[LocalizedString.LANGUAGE,0]+" ! "+LocalizedString.UI_BUTTON_DESCRIPTION[LocalizedString.LANGUAGE,11];
 			}
-			a_popup.infoPopupData[a_popup.cnt, 1] = adGoldReword;
+			a_popup.infoPopupData[a_popup.cnt, 1] = adGoldReward;
 			a_popup.infoPopupData[a_popup.cnt, 2] = "gold";
 			a_popup.MakePopup();
-			dataSet.setGoldES2(dataSet.getGoldES2()+Convert.ToInt32(adGoldReword));
+			dataSet.setGoldES2(dataSet.getGoldES2()+Convert.ToInt32(adGoldReward));
 			rightTxt_2.text = dataSet.getGoldES2().ToString();
 		} else if(type == 1) {
 			a_popup.cnt ++;
 			if(LocalizedString.LANGUAGE != 1) {
-				a_popup.infoPopupData[a_popup.cnt, 0] = LocalizedString.GAME_OVER_DESCRIPTION[LocalizedString.LANGUAGE,0]+" "+adGemReword+" "+LocalizedString.UI_BUTTON_DESCRIPTION[LocalizedString.LANGUAGE,10]+" ! "+LocalizedString.UI_BUTTON_DESCRIPTION[LocalizedString.LANGUAGE,11];
+				a_popup.infoPopupData[a_popup.cnt, 0] = LocalizedString.GAME_OVER_DESCRIPTION[LocalizedString.LANGUAGE,0]+" "+adGemReward+" "+LocalizedString.UI_BUTTON_DESCRIPTION[LocalizedString.LANGUAGE,10]+" ! "+LocalizedString.UI_BUTTON_DESCRIPTION[LocalizedString.LANGUAGE,11];
 			} else {
-				a_popup.infoPopupData[a_popup.cnt, 0] = adGemReword+" "+LocalizedString.UI_BUTTON_DESCRIPTION[LocalizedString.LANGUAGE,10]+" "+LocalizedString.GAME_OVER_DESCRIPTION[LocalizedString.LANGUAGE,0]+" ! "+LocalizedString.UI_BUTTON_DESCRIPTION[LocalizedString.LANGUAGE,11];
+				a_popup.infoPopupData[a_popup.cnt, 0] = adGemReward+" "+LocalizedString.UI_BUTTON_DESCRIPTION[LocalizedString.LANGUAGE,10]+" "+LocalizedString.GAME_OVER_DESCRIPTION[LocalizedString.LANGUAGE,0]+" ! "+LocalizedString.UI_BUTTON_DESCRIPTION[LocalizedString.LANGUAGE,11];
 			}
-			a_popup.infoPopupData[a_popup.cnt, 1] = adGemReword;
+			a_popup.infoPopupData[a_popup.cnt, 1] = adGemReward;
 			a_popup.infoPopupData[a_popup.cnt, 2] = "gem";
 			a_popup.MakePopup();
-			dataSet.setGemES2(dataSet.getGemES2()+Convert.ToInt32(adGemReword));
+			dataSet.setGemES2(dataSet.getGemES2()+Convert.ToInt32(adGemReward));
 			rightTxt_3.text = dataSet.getGemES2().ToString();
 		}
 	}
