@@ -448,10 +448,10 @@ public class MainScene : MonoBehaviour {
 				if(notTouched) {
 					return;
 				}
-				int _mapIndex = esm.getMyStuffIndex(esm.MY_CHARACTER_INDEX);
+				int _characterIndex = esm.getMyStuffIndex(esm.MY_CHARACTER_INDEX);
 				// The value here is the selected character index, used as the player skin for the
 				// match.
-				PlayerData.instance.PlayerSkinIndex = _mapIndex;
+				PlayerData.instance.PlayerSkinIndex = _characterIndex;
 				if(GameData.instance.GameMode == 0) {
 					UiPanel.gameObject.SetActive(false);
 					childObj.gameObject.SetActive(false);
