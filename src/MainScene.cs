@@ -475,13 +475,11 @@ public class MainScene : MonoBehaviour {
 					UiPanel.gameObject.SetActive(false);
 					childObj.gameObject.SetActive(false);
 					currentMode = "multi";
-					int _index = LMcs.itemIndex;
-					GameData.instance.MultiMapIndex = _index;
+					GameData.instance.MultiMapIndex = LMcs.itemIndex;
 					main.OnChangeView(num);
 				} else if(GameData.instance.GameMode == 2) {
 					currentMode = "friend";
-					int _index = LMcs.itemIndex;
-					GameData.instance.MultiMapIndex = _index;
+					GameData.instance.MultiMapIndex = LMcs.itemIndex;
 					n_popup.inputPopupData[0] = LocalizedString.ROOMNAME_TITLE[LocalizedString.LANGUAGE];
 					n_popup.inputPopupData[1] = LocalizedString.ROOMNAME_DESCRIPTION[LocalizedString.LANGUAGE,0];
 					n_popup.inputPopupData[2] = "room";
