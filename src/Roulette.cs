@@ -140,11 +140,11 @@ public class Roulette : MonoBehaviour {
 
                     // Underscores in the name become spaces; names with more than one underscore
                     // leave the previous text unchanged.
-                    string[] tempStirng = CHARACTER_INFO_NAME[targetIndex, 0].Split (new string[] { "_" }, System.StringSplitOptions.RemoveEmptyEntries);
-                    if (tempStirng.Length == 1) {
-                        charInfoText.text = tempStirng[0];
-                    } else if (tempStirng.Length == 2) {
-                        charInfoText.text = tempStirng[0] + " " + tempStirng[1];
+                    string[] charInfoSplit = CHARACTER_INFO_NAME[targetIndex, 0].Split (new string[] { "_" }, System.StringSplitOptions.RemoveEmptyEntries);
+                    if (charInfoSplit.Length == 1) {
+                        charInfoText.text = charInfoSplit[0];
+                    } else if (charInfoSplit.Length == 2) {
+                        charInfoText.text = charInfoSplit[0] + " " + charInfoSplit[1];
                     }
                 }
             }
