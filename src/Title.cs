@@ -29,7 +29,7 @@ public class Title : MonoBehaviour
 	float cDragPosX;
 	Transform selectedCharacter;
 	
-	int aCnt;
+	int animationIndex;
 
 	// Use this for initialization
 	void Start () 
@@ -39,7 +39,7 @@ public class Title : MonoBehaviour
 		centerYPos = canvasObject.position.y;
 		// One animation is picked at random and shared by the character and every companion.
 		// Random.Range with ints excludes 11, so the index is always valid for the 11 names.
-		aCnt = Random.Range(0, 11);
+		animationIndex = Random.Range(0, 11);
 		CHARACTER_INFO_NAME = GetComponentInParent<Canvas>().GetComponent<MainScene>().CHARACTER_INFO_NAME;
 		PET_INFO_NAME = GetComponentInParent<Canvas>().GetComponent<MainScene>().PET_INFO_NAME;
 		
@@ -60,7 +60,7 @@ public class Title : MonoBehaviour
 		// models face the camera.
 		characterModel.transform.localRotation = new Quaternion(0, 180, 0, 0);
 		characterModel.transform.localScale = new Vector3(1, 1, 1);
-		characterModel.transform.GetComponent<Animator>().Play(CHARACTER_ANIMATION_INFO[aCnt]);
+		characterModel.transform.GetComponent<Animator>().Play(CHARACTER_ANIMATION_INFO[animationIndex]);
 
 		loadMyCharacter();
 		loadMyPets();
@@ -100,7 +100,7 @@ public class Title : MonoBehaviour
 			petModel.transform.localPosition = new Vector3(0, 0, 0);
 			petModel.transform.localRotation = new Quaternion(0, 180, 0, 0);
 			petModel.transform.localScale = new Vector3(1, 1, 1);
-			petModel.transform.GetComponent<Animator>().Play(CHARACTER_ANIMATION_INFO[aCnt]);
+			petModel.transform.GetComponent<Animator>().Play(CHARACTER_ANIMATION_INFO[animationIndex]);
 			DSPPetSet(i, petObjects[i].transform);
 		}
 		
