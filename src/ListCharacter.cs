@@ -548,15 +548,15 @@ public class ListCharacter : MonoBehaviour
 												{
 																if(Mathf.Abs(parentTrf.localPosition.x) > characterIndex * charGabDis)
 																{
-																				float calcRotate = Mathf.Abs(Mathf.Abs(parentTrf.localPosition.x) - (characterIndex * charGabDis + (charGabDis/2)));
+																				float midDistance = Mathf.Abs(Mathf.Abs(parentTrf.localPosition.x) - (characterIndex * charGabDis + (charGabDis/2)));
 																				
 																				float f = 0f;
 																				
 																				for(int i=0; i<fCnt; i++)
 																				{
-																								// f is the 1-based step that calcRotate falls in.
-																								// For example, calcRotate = 0.35 gives f = 18.
-																								if(calcRotate >= i * (charGabDis/2) / fCnt && calcRotate < (i+1) * (charGabDis/2) / fCnt)
+																								// f is the 1-based step that midDistance falls in.
+																								// For example, midDistance = 0.35 gives f = 18.
+																								if(midDistance >= i * (charGabDis/2) / fCnt && midDistance < (i+1) * (charGabDis/2) / fCnt)
 																								{
 																												f = i+1;
 																												break;
@@ -606,13 +606,13 @@ public class ListCharacter : MonoBehaviour
 																{
 																				if(Mathf.Abs(parentTrf.localPosition.x) < characterIndex * charGabDis)
 																				{
-																								float calcRotate = Mathf.Abs(Mathf.Abs(parentTrf.localPosition.x) - (characterIndex * charGabDis - (charGabDis/2)));
+																								float midDistance = Mathf.Abs(Mathf.Abs(parentTrf.localPosition.x) - (characterIndex * charGabDis - (charGabDis/2)));
 																				
 																								float f = 0;
 																								
 																								for(int i=0; i<fCnt; i++)	
 																								{
-																												if(calcRotate >= i * (charGabDis/2) / fCnt && calcRotate < (i+1) * (charGabDis/2) / fCnt)
+																												if(midDistance >= i * (charGabDis/2) / fCnt && midDistance < (i+1) * (charGabDis/2) / fCnt)
 																												{
 																																f = i+1;
 																																break;

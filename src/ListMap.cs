@@ -336,10 +336,10 @@ public class ListMap : MonoBehaviour
 			}
 			// Distance from the midpoint between slots. At the midpoint it is 0, which gives step
 			// 1; near the slot it approaches 4.5, which gives step 50.
-			float currentXpos = Mathf.Abs(Mathf.Abs(parentTrf.localPosition.x) - ((itemIndex * itemGabDis) + (itemGabDis / 2.0f)));
+			float midDistance = Mathf.Abs(Mathf.Abs(parentTrf.localPosition.x) - ((itemIndex * itemGabDis) + (itemGabDis / 2.0f)));
 			float moveSizeIndex = 0;
 			for (int i = 0; i < fCnt; i++) {
-				if (currentXpos >= (i * itemGabDis / 2.0f / fCnt) && currentXpos < ((i + 1) * itemGabDis / 2.0f / fCnt)) {
+				if (midDistance >= (i * itemGabDis / 2.0f / fCnt) && midDistance < ((i + 1) * itemGabDis / 2.0f / fCnt)) {
 					moveSizeIndex = i + 1;
 					break;
 				}
@@ -369,10 +369,10 @@ public class ListMap : MonoBehaviour
 					parentTrf.FindChild("p" + itemIndex).transform.GetComponent<SpriteRenderer>().sprite = mapSprites[SINGLE_MAP_TEXT.Length - 1];
 				}
 			}
-			float currentXpos = Mathf.Abs(Mathf.Abs(parentTrf.localPosition.x) - ((itemIndex * itemGabDis) - (itemGabDis / 2.0f)));
+			float midDistance = Mathf.Abs(Mathf.Abs(parentTrf.localPosition.x) - ((itemIndex * itemGabDis) - (itemGabDis / 2.0f)));
 			float moveSizeIndex = 0;
 			for (int i = 0; i < fCnt; i++) {
-				if (currentXpos >= (i * itemGabDis / 2.0f / fCnt) && currentXpos < ((i + 1) * itemGabDis / 2.0f / fCnt)) {
+				if (midDistance >= (i * itemGabDis / 2.0f / fCnt) && midDistance < ((i + 1) * itemGabDis / 2.0f / fCnt)) {
 					moveSizeIndex = i + 1;
 					break;
 				}
