@@ -287,9 +287,9 @@ public class ListMap : MonoBehaviour
 						// Projects ten times the last frame's movement. Example: at -20 with prev
 						// -19, the target is -30. -30 / 9 = -3.33 converts to -3, so the goal is
 						// -27.
-						float testTXpos = parentTrf.localPosition.x + (parentTrf.localPosition.x - prevPosX) * 10;
-						int tReduce = Convert.ToInt32(testTXpos / itemGabDis);
-						goalPosX = tReduce * itemGabDis;
+						float calcPosX = parentTrf.localPosition.x + (parentTrf.localPosition.x - prevPosX) * 10;
+						int goalSlot = Convert.ToInt32(calcPosX / itemGabDis);
+						goalPosX = goalSlot * itemGabDis;
 						posGabDis = parentTrf.localPosition.x - goalPosX;
 						
 						if (goalPosX >= leftLimit) {
