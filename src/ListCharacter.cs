@@ -18,8 +18,7 @@ public class ListCharacter : MonoBehaviour
 				public UnityEngine.UI.Image selectButtonImage;
 				
 				/// <summary>
-				/// Spacing between slots in world units. The snap code later multiplies by 2
-				/// directly, so that literal must change together with this value.
+				/// Spacing between slots in world units.
 				/// </summary>
 				float centerXPos, centerYPos, charGabDis=2f;
 				
@@ -410,7 +409,7 @@ public class ListCharacter : MonoBehaviour
 																								}
 																				}
 																}
-																else if(parentTrf.localPosition.x == Mathf.RoundToInt (parentTrf.localPosition.x/charGabDis)*2)
+																else if(parentTrf.localPosition.x == Mathf.RoundToInt (parentTrf.localPosition.x/charGabDis)*charGabDis)
 																{
 																				stoppedListMoving();
 																}
@@ -418,7 +417,7 @@ public class ListCharacter : MonoBehaviour
 																{
 																				isFlick = true;
 																				
-																				goalPosX = Mathf.RoundToInt (parentTrf.localPosition.x/charGabDis)*2;
+																				goalPosX = Mathf.RoundToInt (parentTrf.localPosition.x/charGabDis)*charGabDis;
 																				posGabDis = parentTrf.localPosition.x - goalPosX;
 																}
 												}
