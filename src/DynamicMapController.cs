@@ -47,7 +47,7 @@ public class DynamicMapController
                     emptyCount++;
                     continue;
                 }
-                GameObject instBlock = (GameObject)Object.Instantiate (blockPrefab);
+                GameObject instBlock = Object.Instantiate (blockPrefab);
                 Block newbBlock = instBlock.GetComponent<OrientedBlock>();
 
                 BlockUtilities.AddBlockToMap (resultMap, newbBlock, false, 0, false, x, y);

@@ -17,9 +17,9 @@ public class PerlinGenerator : LevelGenerator
         float seed = UnityEngine.Random.value;
         for (int x = 0; x < levelWidth; x++)
         {
-            float n = Mathf.PerlinNoise((float)x / (float)levelHeight, seed);
+            float n = Mathf.PerlinNoise((float)x / levelHeight, seed);
             // With levelHeight 10 and n 0.5: (int)(5 - 2) + 1 = 4, so rows 4-9 are true.
-            int h = (int)(n * (float)levelHeight - 2) + 1;
+            int h = (int)(n * levelHeight - 2) + 1;
             for (int y = h; y < levelHeight; y++)
                 result[x, y] = true;
         }
