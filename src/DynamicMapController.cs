@@ -82,8 +82,7 @@ public class DynamicMapController
             for (int x = 0; x < mazeX; x++) { // 열 갯수
 
                 if (mazeData [x, y]) {
-                    Vector2 coords = new Vector2(x,y);
-                    coord [idx] = coords;
+                    coord [idx] = new Vector2(x,y);
                     idx++;
                     continue;
                 }
@@ -217,10 +216,7 @@ public class DynamicMapController
 
     public static GameObject GetStandardBlock(){
     
-        GameObject blockPrefab = (Resources.Load("Prefabs/block/Standard_Block")) as GameObject;
-
-
-        return blockPrefab;
+        return (Resources.Load("Prefabs/block/Standard_Block")) as GameObject;
     }
 
 
@@ -498,10 +494,7 @@ public class DynamicMapController
 
         Main main = GameObject.Find ("GameMain").GetComponent<Main> ();
 
-        InGameUIControl igc = main.iguc;
-
-
-        igc.SetEntryBox (EntryBox, FinishBox );
+        main.iguc.SetEntryBox (EntryBox, FinishBox );
         // Boxes are parented only after the UI receives them, and they stay under GameSceneObjects
         // so they are cleared together with the scene.
         EntryBox.transform.parent = GameSceneObjects.transform;

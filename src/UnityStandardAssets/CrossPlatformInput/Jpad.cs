@@ -211,14 +211,12 @@ namespace UnityStandardAssets.CrossPlatformInput
 			if (m_UseX)
 			{
 				// The int cast truncates the offset toward zero.
-				int val = (int)(data.position.x - m_StartPos.x);
-				delta.x = val;
+				delta.x = (int)(data.position.x - m_StartPos.x);
 			}
 
 			if (m_UseY)
 			{
-				int val = (int)(data.position.y - m_StartPos.y);
-				delta.y = val;
+				delta.y = (int)(data.position.y - m_StartPos.y);
 			}
 			Vector3 newPos = Vector3.ClampMagnitude(new Vector3(delta.x, delta.y, delta.z), MovementRange) + m_StartPos;
 			UpdateVirtualAxes(newPos);
