@@ -111,7 +111,7 @@ public class DynamicMapController
 
         Material[] blockMats = GetBlockMaterialData (type);
 
-        int emptyCount = 0;
+        int wallCount = 0;
         // Counts wall cells. matTypes needs one entry per renderer, not per cell, so this count
         // fits only while each block has one renderer.
         for (int y = 0; y < mazeY; y++) { // 미로 행 갯수
@@ -121,12 +121,12 @@ public class DynamicMapController
             for (int x = 0; x < mazeX; x++) { // 열 갯수
 
                 if (!mazeData [x, y]) {
-                    emptyCount++;
+                    wallCount++;
                 }
             }
         }
 
-        int[] matTypes = new int[emptyCount];
+        int[] matTypes = new int[wallCount];
 
         int cnt = 0;
 
