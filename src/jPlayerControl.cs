@@ -255,10 +255,10 @@ public class jPlayerControl : UnityStandardAssets.Characters.FirstPerson.JfirstP
 					int mePpId = PhotonNetwork.player.ID;
 					// Sends this player's own view ID, not the enemy's, so receivers know which
 					// character was hit.
-					int otherPViewId = gameObject.GetComponent<PhotonView>().viewID;
+					int playerViewId = gameObject.GetComponent<PhotonView>().viewID;
 					MultiConnector.ScenePhotonView.RPC("OnAttackedCharacter", PhotonTargets.All
 					                                                  , mePpId
-					                                                  , otherPViewId);
+					                                                  , playerViewId);
 					
 				}
             }
