@@ -483,16 +483,16 @@ public class jPlayerControl : UnityStandardAssets.Characters.FirstPerson.JfirstP
             // EarnGold counts this match's earnings. The saved total is updated and shown
             // separately.
             PlayerData.instance.EarnGold += value;
-            int val = main._dataSet.getGoldES2() +  value;
-            iguc.SetGoldText(val.ToString());
-            main._dataSet.setGoldES2(val);
+            int gold = main._dataSet.getGoldES2() +  value;
+            iguc.SetGoldText(gold.ToString());
+            main._dataSet.setGoldES2(gold);
         }
         else if (type == "gem")
         {
             PlayerData.instance.EarnGem += value;
-            int val = main._dataSet.getGemES2() +  value;
-            iguc.SetGemText(val.ToString());
-            main._dataSet.setGemES2(val);
+            int gem = main._dataSet.getGemES2() +  value;
+            iguc.SetGemText(gem.ToString());
+            main._dataSet.setGemES2(gem);
         }
 		
 		if (StateManager.instance.ViewState == ViewState.MultiGame)
