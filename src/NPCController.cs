@@ -100,7 +100,7 @@ public class NPCController : MonoBehaviour
     public bool SetTargetPath(Vector3 pos)
     {
 
-        bool flag = true;
+        bool pathFound = true;
 
         Vector3 startPos = DopplerInteractive.TidyTileMapper.Utilities.BlockUtilities.GetMathematicalCoordinates(map, npcTr.position);
         Vector3 goalPos = DopplerInteractive.TidyTileMapper.Utilities.BlockUtilities.GetMathematicalCoordinates(map, pos);
@@ -108,7 +108,7 @@ public class NPCController : MonoBehaviour
         System.Collections.Generic.List<Vector3> path = DopplerInteractive.TidyTileMapper.Utilities.BlockUtilities.GetPath(map, (int)startPos.x, (int)startPos.y, (int)goalPos.x, (int)goalPos.y, 0, false);
         if (path.Count == 0)
         {
-            flag = false;
+            pathFound = false;
         }
         targetPositionArray = new Vector3[path.Count];
 
@@ -120,7 +120,7 @@ public class NPCController : MonoBehaviour
 
         PositionIndex = 0;
 
-        return flag;
+        return pathFound;
 
     }
     public virtual void OnFinishFindPath()
