@@ -68,8 +68,8 @@ public class NetworkNPCControl : MonoBehaviour {
         // While the owner is pathfinding and the target is not reached, faces the path target
         // first; then eases toward the sent rotation, which alone counts once the owner stands.
         if (correctIsFindPath && correctNPCTargetPosition != NPCTr.position) {
-            Quaternion fromNPCRotation = Quaternion.LookRotation(correctNPCTargetPosition - NPCTr.position);
-            NPCTr.rotation = Quaternion.Lerp(NPCTr.rotation, fromNPCRotation, Time.deltaTime * correctNPCRatationSpeed);
+            Quaternion targetRotation = Quaternion.LookRotation(correctNPCTargetPosition - NPCTr.position);
+            NPCTr.rotation = Quaternion.Lerp(NPCTr.rotation, targetRotation, Time.deltaTime * correctNPCRatationSpeed);
         }
 
         if(NPCTr.rotation != correctNPCRot) {
