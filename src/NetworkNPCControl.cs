@@ -123,8 +123,8 @@ public class NetworkNPCControl : MonoBehaviour {
     /// copies of a "Dinosaur" get the skin here.
     /// </summary>
     public void OnPhotonInstantiate(PhotonMessageInfo info) {
-        string name = GetComponent<PhotonView>().instantiationData[0].ToString();
-        if (info.sender != PhotonNetwork.player && name == "Dinosaur") {
+        string typeName = GetComponent<PhotonView>().instantiationData[0].ToString();
+        if (info.sender != PhotonNetwork.player && typeName == "Dinosaur") {
             int skin = (int)(GetComponent<PhotonView>().instantiationData[2]);
             SetTexture(skin);
         }
