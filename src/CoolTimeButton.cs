@@ -30,8 +30,8 @@ public class CoolTimeButton : MonoBehaviour {
 		if (image == null) {  
 			imageObject = transform.FindChild ("Image").gameObject;
 			image = imageObject.GetComponent<Image> (); 
-			GameObject obj = transform.FindChild ("btn_bg").gameObject;
-			imageBg = obj.GetComponent<Image> ();
+			GameObject bgObject = transform.FindChild ("btn_bg").gameObject;
+			imageBg = bgObject.GetComponent<Image> ();
 			timeText =  (transform.FindChild ("Text") as RectTransform).GetComponent<Text> ();  
 			imageObjectDuring = (UiPanel.gameObject.GetComponent<RectTransform> ().FindChild (this.gameObject.name + "ImageObjectDuring") as RectTransform).gameObject;
 			imageObjectDuring_dim = (UiPanel.gameObject.GetComponent<RectTransform> ().FindChild (this.gameObject.name + "ImageObjectDuring_dim") as RectTransform).gameObject;
