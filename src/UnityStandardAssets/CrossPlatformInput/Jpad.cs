@@ -197,8 +197,8 @@ namespace UnityStandardAssets.CrossPlatformInput
 				lookPad.gameObject.SetActive(false);
 			}
 
-			var down = data.pointerCurrentRaycast.gameObject.name;
-			if(down == "Up") {
+			var pressedName = data.pointerCurrentRaycast.gameObject.name;
+			if(pressedName == "Up") {
 				setCrossBtnActive(true);
 			}
         }
