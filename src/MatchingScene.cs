@@ -160,43 +160,43 @@ public class MatchingScene : MonoBehaviour
 
 		for (int i = 0; i < maxObject; i++)
 		{
-			GameObject obj2 = Instantiate(pGold);
+			GameObject myCoin = Instantiate(pGold);
 			// The coin's name is its index; EndGoldAnimation parses it back, so it must stay
 			// numeric.
-			obj2.name = Convert.ToString(i);
-			obj2.transform.SetParent(GetComponentInParent<Canvas>().GetComponent<RectTransform>());
-			obj2.transform.localScale = new Vector3(1.5f, 1.5f, 1);
+			myCoin.name = Convert.ToString(i);
+			myCoin.transform.SetParent(GetComponentInParent<Canvas>().GetComponent<RectTransform>());
+			myCoin.transform.localScale = new Vector3(1.5f, 1.5f, 1);
 			// Odd sorting orders from 6 upward mean higher coins in a stack draw over lower ones.
-			obj2.GetComponent<SpriteRenderer>().sortingOrder = 5 + (i * 2 + 1);
+			myCoin.GetComponent<SpriteRenderer>().sortingOrder = 5 + (i * 2 + 1);
 
 			if (i < 10)
-				obj2.transform.localPosition = new Vector3(-10, -8 + (i * 0.2f), -17);
+				myCoin.transform.localPosition = new Vector3(-10, -8 + (i * 0.2f), -17);
 
 			else if (i < 20)
-				obj2.transform.localPosition = new Vector3(-11.4f, -8 + ((i - 10) * 0.2f), -17);
+				myCoin.transform.localPosition = new Vector3(-11.4f, -8 + ((i - 10) * 0.2f), -17);
 
 			else if (i < 30)
-				obj2.transform.localPosition = new Vector3(-10.1f, -8 + ((i - 20) * 0.2f), -18);
+				myCoin.transform.localPosition = new Vector3(-10.1f, -8 + ((i - 20) * 0.2f), -18);
 
-			myGoldObjects[i] = obj2;
+			myGoldObjects[i] = myCoin;
 			myGoldObjects[i].gameObject.SetActive(false);
 
-			GameObject obj = Instantiate(pGold);
-			obj.name = Convert.ToString(i);
-			obj.transform.SetParent(GetComponentInParent<Canvas>().GetComponent<RectTransform>());
-			obj.transform.localScale = new Vector3(1.5f, 1.5f, 1);
-			obj.GetComponent<SpriteRenderer>().sortingOrder = 5 + (i * 2 + 1);
+			GameObject opCoin = Instantiate(pGold);
+			opCoin.name = Convert.ToString(i);
+			opCoin.transform.SetParent(GetComponentInParent<Canvas>().GetComponent<RectTransform>());
+			opCoin.transform.localScale = new Vector3(1.5f, 1.5f, 1);
+			opCoin.GetComponent<SpriteRenderer>().sortingOrder = 5 + (i * 2 + 1);
 
 			if (i < 10)
-				obj.transform.localPosition = new Vector3(10, -8 + (i * 0.2f), -17);
+				opCoin.transform.localPosition = new Vector3(10, -8 + (i * 0.2f), -17);
 
 			else if (i < 20)
-				obj.transform.localPosition = new Vector3(11.4f, -8 + ((i - 10) * 0.2f), -17);
+				opCoin.transform.localPosition = new Vector3(11.4f, -8 + ((i - 10) * 0.2f), -17);
 
 			else if (i < 30)
-				obj.transform.localPosition = new Vector3(10.1f, -8 + ((i - 20) * 0.2f), -18);
+				opCoin.transform.localPosition = new Vector3(10.1f, -8 + ((i - 20) * 0.2f), -18);
 
-			opGoldObjects[i] = obj;
+			opGoldObjects[i] = opCoin;
 			opGoldObjects[i].gameObject.SetActive(false);
 		}
 		pGold.gameObject.SetActive(false);
