@@ -316,29 +316,29 @@ public class InGameUIControl : MonoBehaviour
 	private void CalPlayTime()
 	{
 		CurrentTime = Time.time - StartTime;
-		int second =(int) (CurrentTime * 1.0f/60f);
-		int miliSecond = (int)(CurrentTime % 60);
+		int minute =(int) (CurrentTime * 1.0f/60f);
+		int second = (int)(CurrentTime % 60);
 
-		int countDown = (int)(second * 1.0f/60f);
+		int hour = (int)(minute * 1.0f/60f);
 
 		if(StateManager.instance.ViewState == ViewState.SingleGame && StateManager.instance.IsGameOver == false)
 		{
-			string countText = countDown.ToString ();
+			string hourText = hour.ToString ();
+			string minuteText = minute.ToString ();
 			string secondText = second.ToString ();
-			string miliSecondText = miliSecond.ToString ();
 
-			if (countDown < 10) {
-				countText = "0" + countDown;
+			if (hour < 10) {
+				hourText = "0" + hour;
+			}
+
+			if (minute < 10) {
+				minuteText = "0" + minute;
 			}
 
 			if (second < 10) {
 				secondText = "0" + second;
 			}
-
-			if (miliSecond < 10) {
-				miliSecondText = "0" + miliSecond;
-			}
-			otherText.text =  countText + ":" + secondText + ":" + miliSecondText;
+			otherText.text =  hourText + ":" + minuteText + ":" + secondText;
 
 		}
 
