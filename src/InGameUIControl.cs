@@ -253,8 +253,7 @@ public class InGameUIControl : MonoBehaviour
 	public float CalCaracterDistance(Vector3 a, Vector3 b)//거리계산
 	{
 		float cal =  Vector3.Distance(a,b);
-		float convertValueDistance = cal * meterConversionValue;
-		return convertValueDistance;
+		return cal * meterConversionValue;
 	}
 
 	/// <summary>

@@ -127,9 +127,8 @@ public class MultiConnector : MonoBehaviour
 
         playerCustomValue.Add("skinIndex", PlayerData.instance.PlayerSkinIndex);
         playerCustomValue.Add("myProfileName", PlayerData.instance.MyProfileName);
-        Texture2D tex = PlayerData.instance.MyProfileImg;
         // The profile image is sent as PNG bytes, and EncodeToPNG needs a readable texture.
-        playerCustomValue.Add("myTexture", tex.EncodeToPNG());
+        playerCustomValue.Add("myTexture", PlayerData.instance.MyProfileImg.EncodeToPNG());
         playerCustomValue.Add("myCountryCode", PlayerData.instance.MyCountryCode);
 
         PhotonNetwork.player.SetCustomProperties(playerCustomValue);

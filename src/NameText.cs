@@ -29,9 +29,7 @@ public class NameText : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-        Quaternion rotation = Quaternion.LookRotation(cameraTransform.position - myTr.position);
-
-        myTr.rotation = rotation;
+        myTr.rotation = Quaternion.LookRotation(cameraTransform.position - myTr.position);
 
 	}
 }
