@@ -385,7 +385,7 @@ public class MatchingScene : MonoBehaviour
 			// Only the first column updates the counters. The name holds the coin index, so coin k
 			// shows k * stake / 10; for stake 5000, coin 3 shows 1500, and the last coin (index 0)
 			// shows 0.
-			myGold.text = opGold.text = Convert.ToString(Convert.ToInt32(obj.name) * Convert.ToInt32(goldInfo[goldType]) / 10);
+			myGold.text = opGold.text = Convert.ToString(Convert.ToInt32(obj.name) * goldInfo[goldType] / 10);
 			// Pot alpha grows as coins land in the order 9..0: coin 9 gives 0.1, and coin 0 gives
 			// 0.05 * 20 = 1.0, fully opaque.
 			tGold.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.05f * ((9 - Convert.ToInt32(obj.name)) * 2 + 2));

@@ -131,7 +131,7 @@ public class PopupList : MonoBehaviour {
     /// </summary>
     private void CreateListItems() {
         for(int i = 0 ; i < achievementLength ; i++) {
-            GameObject item = Instantiate(PopupListItemPrefab) as GameObject;
+            GameObject item = Instantiate(PopupListItemPrefab);
             item.name = "achievementListItem" + i;
             item.transform.SetParent(contentPanel);
             ResfreshListItems(i);
