@@ -428,55 +428,55 @@ public class MultiConnector : MonoBehaviour
     public void OnAttackedCharacter(int playerID, int viewID)
     {
         // Returns quietly if the character's view or jPlayerControl no longer exists.
-        PhotonView cmd = PhotonView.Find(viewID);
-        if (cmd == null)
+        PhotonView view = PhotonView.Find(viewID);
+        if (view == null)
         {
             return;
         }
-        GameObject character = cmd.gameObject;
+        GameObject character = view.gameObject;
 
         jPlayerControl jPlayerCtrl = character.GetComponent<jPlayerControl>();
         if (jPlayerCtrl == null)
         {
             return;
         }
-        jPlayerCtrl.OnAttackedMe(main, cmd.isMine);
+        jPlayerCtrl.OnAttackedMe(main, view.isMine);
     }
 
     [RPC]
     public void OnRevivalPlayer(int playerID, int viewID)
     {
-        PhotonView cmd = PhotonView.Find(viewID);
-        if (cmd == null)
+        PhotonView view = PhotonView.Find(viewID);
+        if (view == null)
         {
             return;
         }
-        GameObject character = cmd.gameObject;
+        GameObject character = view.gameObject;
 
         jPlayerControl jPlayerCtrl = character.GetComponent<jPlayerControl>();
         if (jPlayerCtrl == null)
         {
             return;
         }
-        main.RevivalPlayer(jPlayerCtrl, cmd.isMine);
+        main.RevivalPlayer(jPlayerCtrl, view.isMine);
     }
 
     [RPC]
     public void OnReSpawnPlayer(int playerID, int viewID)
     {
-        PhotonView cmd = PhotonView.Find(viewID);
-        if (cmd == null)
+        PhotonView view = PhotonView.Find(viewID);
+        if (view == null)
         {
             return;
         }
-        GameObject character = cmd.gameObject;
+        GameObject character = view.gameObject;
 
         jPlayerControl jPlayerCtrl = character.GetComponent<jPlayerControl>();
         if (jPlayerCtrl == null)
         {
             return;
         }
-        main.ReSpawnPlayer(jPlayerCtrl, cmd.isMine);
+        main.ReSpawnPlayer(jPlayerCtrl, view.isMine);
     }
 
     [RPC]
@@ -484,18 +484,18 @@ public class MultiConnector : MonoBehaviour
     {
         // Each client applies the skill to the character owning viewID. isMine tells the handler
         // whether that character is the local one.
-        PhotonView cmd = PhotonView.Find(viewID);
-        if (cmd == null)
+        PhotonView view = PhotonView.Find(viewID);
+        if (view == null)
         {
             return;
         }
-        GameObject obj = cmd.gameObject;
+        GameObject obj = view.gameObject;
 
         jPlayerControl jPlayerCtrl = obj.GetComponent<jPlayerControl>();
         if (jPlayerCtrl == null)
         {
             return;
         }
-        jPlayerCtrl.OnUseSkill(type, skillDuringTime, main, targetPathArray, cmd.isMine);
+        jPlayerCtrl.OnUseSkill(type, skillDuringTime, main, targetPathArray, view.isMine);
     }
 }
