@@ -206,32 +206,32 @@ public class S_Popup : MonoBehaviour
 		panSkill.gameObject.SetActive(false);
 	}
 
-	void dspSkillEffect(int val)
+	void dspSkillEffect(int petIndex)
 	{
 		float starXPos = 0;
 		float starYPos = 0;
 
-		if(val == 0)
+		if(petIndex == 0)
 		{
 			// Read after setSkillUpgrade, so the level is already at least 1 and level-1 is the
 			// mark that was just lit.
-			starXPos = imgShieldUpgrade[dataSet.getPetLevelES2(val) - 1].GetComponent<RectTransform>().localPosition.x;
-			starYPos = imgShieldUpgrade[dataSet.getPetLevelES2(val) - 1].GetComponent<RectTransform>().localPosition.y;
+			starXPos = imgShieldUpgrade[dataSet.getPetLevelES2(petIndex) - 1].GetComponent<RectTransform>().localPosition.x;
+			starYPos = imgShieldUpgrade[dataSet.getPetLevelES2(petIndex) - 1].GetComponent<RectTransform>().localPosition.y;
 		}
-		else if(val == 1)
+		else if(petIndex == 1)
 		{
-			starXPos = imgSpeedUpgrade[dataSet.getPetLevelES2(val) - 1].GetComponent<RectTransform>().localPosition.x;
-			starYPos = imgSpeedUpgrade[dataSet.getPetLevelES2(val) - 1].GetComponent<RectTransform>().localPosition.y;
+			starXPos = imgSpeedUpgrade[dataSet.getPetLevelES2(petIndex) - 1].GetComponent<RectTransform>().localPosition.x;
+			starYPos = imgSpeedUpgrade[dataSet.getPetLevelES2(petIndex) - 1].GetComponent<RectTransform>().localPosition.y;
 		}
-		else if(val == 2)
+		else if(petIndex == 2)
 		{
-			starXPos = imghintUpgrade[dataSet.getPetLevelES2(val) - 1].GetComponent<RectTransform>().localPosition.x;
-			starYPos = imghintUpgrade[dataSet.getPetLevelES2(val) - 1].GetComponent<RectTransform>().localPosition.y;
+			starXPos = imghintUpgrade[dataSet.getPetLevelES2(petIndex) - 1].GetComponent<RectTransform>().localPosition.x;
+			starYPos = imghintUpgrade[dataSet.getPetLevelES2(petIndex) - 1].GetComponent<RectTransform>().localPosition.y;
 		}
-		else if(val == 3)
+		else if(petIndex == 3)
 		{
-			starXPos = imgGiantUpgrade[dataSet.getPetLevelES2(val) - 1].GetComponent<RectTransform>().localPosition.x;
-			starYPos = imgGiantUpgrade[dataSet.getPetLevelES2(val) - 1].GetComponent<RectTransform>().localPosition.y;
+			starXPos = imgGiantUpgrade[dataSet.getPetLevelES2(petIndex) - 1].GetComponent<RectTransform>().localPosition.x;
+			starYPos = imgGiantUpgrade[dataSet.getPetLevelES2(petIndex) - 1].GetComponent<RectTransform>().localPosition.y;
 		}
 
 		starEffect.gameObject.SetActive(true);
@@ -257,7 +257,7 @@ public class S_Popup : MonoBehaviour
 	}
 
 	/* 샾에서 스킬을 강화시킨다. */
-	void setSkillUpgrade(int val)
+	void setSkillUpgrade(int petIndex)
 	{
 		if(esm.checkMyStuffExist(esm.MY_PETS_INFOMATION))
 		{	
@@ -268,14 +268,14 @@ public class S_Popup : MonoBehaviour
 		// into the saved entry.
 		PetInfoClass singlePetInfo = new PetInfoClass();
 
-		singlePetInfo.name = dataSet.PET_INFO_NAME[val, 0];
-		singlePetInfo.id = esm.getMyPetDictionary(esm.MY_PETS_INFOMATION)[dataSet.PET_INFO_NAME[val, 0]].id;
+		singlePetInfo.name = dataSet.PET_INFO_NAME[petIndex, 0];
+		singlePetInfo.id = esm.getMyPetDictionary(esm.MY_PETS_INFOMATION)[dataSet.PET_INFO_NAME[petIndex, 0]].id;
 		// Level is stored as a string. It is parsed, incremented by one, and written back as a
 		// string.
-		singlePetInfo.level = System.Convert.ToString(System.Convert.ToInt32(esm.getMyPetDictionary(esm.MY_PETS_INFOMATION)[dataSet.PET_INFO_NAME[val, 0]].level) + 1);
+		singlePetInfo.level = System.Convert.ToString(System.Convert.ToInt32(esm.getMyPetDictionary(esm.MY_PETS_INFOMATION)[dataSet.PET_INFO_NAME[petIndex, 0]].level) + 1);
 		singlePetInfo.isPurchase = true;
 
-		petInfoDictionary[dataSet.PET_INFO_NAME[val, 0]] = singlePetInfo;
+		petInfoDictionary[dataSet.PET_INFO_NAME[petIndex, 0]] = singlePetInfo;
 
 		esm.saveMyPetDictionary(esm.MY_PETS_INFOMATION, petInfoDictionary);
 
