@@ -139,48 +139,48 @@ public class PopupList : MonoBehaviour {
     }
 
     /// <summary>
-    /// Fails if no child named for val exists under contentPanel.
+    /// Fails if no child named for index exists under contentPanel.
     /// </summary>
-    private void ResfreshListItems(int val) {
-        PopupListItem uiItem = contentPanel.transform.FindChild("achievementListItem" + val).GetComponent<PopupListItem>();
+    private void ResfreshListItems(int index) {
+        PopupListItem uiItem = contentPanel.transform.FindChild("achievementListItem" + index).GetComponent<PopupListItem>();
 
-        uiItem.index = val;
+        uiItem.index = index;
         // The displayed number is 1-based.
         uiItem.mainText_1.text = Convert.ToString(uiItem.index + 1);
-        uiItem.mainText_2.text = listDataArray[val];
-        uiItem.subText_0.text = Convert.ToString(listRewardArray[val]);
-        uiItem.subText_1.text = objectDataArray[val];
+        uiItem.mainText_2.text = listDataArray[index];
+        uiItem.subText_0.text = Convert.ToString(listRewardArray[index]);
+        uiItem.subText_1.text = objectDataArray[index];
 
         // Reward values 0 to 5 are codes, not amounts: 0 to 3 pick a skill icon and its localized
         // text, 4 and 5 show fixed amounts. Larger values are shown as the number itself.
-        if (listRewardArray[val] <= 5) {
-            if (listRewardArray[val] <= 3) {
+        if (listRewardArray[index] <= 5) {
+            if (listRewardArray[index] <= 3) {
                 // Cleared first so only codes 0 to 3 replace it with skill text; codes 4 and 5 set
                 // their own text.
                 uiItem.subText_0.text = string.Empty;
             }
-            if (listRewardArray[val] == 0) {
+            if (listRewardArray[index] == 0) {
                 uiItem.subImage_0.sprite = Resources.Load<Sprite>("Textures/ui/magic_shield");
                 uiItem.subText_0.text = LocalizedString.SKILL_DESCRIPTION[LocalizedString.LANGUAGE, 0];
-            } else if (listRewardArray[val] == 1) {
+            } else if (listRewardArray[index] == 1) {
                 uiItem.subImage_0.sprite = Resources.Load<Sprite>("Textures/ui/magic_speed");
                 uiItem.subText_0.text = LocalizedString.SKILL_DESCRIPTION[LocalizedString.LANGUAGE, 1];
-            } else if (listRewardArray[val] == 2) {
+            } else if (listRewardArray[index] == 2) {
                 uiItem.subImage_0.sprite = Resources.Load<Sprite>("Textures/ui/magic_hint");
                 uiItem.subText_0.text = LocalizedString.SKILL_DESCRIPTION[LocalizedString.LANGUAGE, 2];
-            } else if (listRewardArray[val] == 3) {
+            } else if (listRewardArray[index] == 3) {
                 uiItem.subImage_0.sprite = Resources.Load<Sprite>("Textures/ui/magic_giant");
                 uiItem.subText_0.text = LocalizedString.SKILL_DESCRIPTION[LocalizedString.LANGUAGE, 3];
-            } else if (listRewardArray[val] == 4) {
+            } else if (listRewardArray[index] == 4) {
                 uiItem.subText_0.text = "50000";
-            } else if (listRewardArray[val] == 5) {
+            } else if (listRewardArray[index] == 5) {
                 uiItem.subText_0.text = "100000";
             }
         }
 
         // Done rows are greyed out; nothing resets the colours in the else branch, so a row once
         // greyed stays grey on Refresh.
-        if (listCheckArray[val]) {
+        if (listCheckArray[index]) {
             uiItem.mainText_0.gameObject.SetActive(true);
             uiItem.mainText_0.text = LocalizedString.ACHIEVEMENT_DESCRIPTION[LocalizedString.LANGUAGE, 6, 0];
             uiItem.mainText_1.color = new Color32(155, 155, 155, 255);
